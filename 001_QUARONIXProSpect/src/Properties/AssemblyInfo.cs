@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyDescription("Set-up and read-out of QUARONIX X-ray detector boards")]
 [assembly: AssemblyCompany("QUARONIX")]
 [assembly: AssemblyProduct("ProSpect")]
+[assembly: AssemblyConfiguration("")]
 [assembly: AssemblyCopyright("Copyright © QUARONIX")]
 [assembly: ComVisible(false)]
 [assembly: AssemblyVersion("1.0.0.0")]
