@@ -49,8 +49,8 @@ namespace QUARONIX.ProSpect
         private void Handel_StatusChanged(Object sender, QUARONIX.Components.HandelStatusChangeEventArgs statusChangeInfo)
         {
             // Reading the board is only attempted while the connection is in its normal state.
-            tabsDiagnostics.Enabled = statusChangeInfo.NewStatus == HandelStatus.Normal;
-            btnExport.Enabled = statusChangeInfo.NewStatus == HandelStatus.Normal;
+            tabsDiagnostics.Enabled = statusChangeInfo.NewStatus == HandelStatus.Ready;
+            btnExport.Enabled = statusChangeInfo.NewStatus == HandelStatus.Ready;
         }
         protected override void Dispose(bool disposing)
         {

@@ -175,7 +175,7 @@ namespace QUARONIX.ProSpect
                 _PageSystem = SetConfigPageVisible(_PageSystem,
                     () => new PageSystem(_Handel),
                     PageNoop);
-                SetCharacterizationPageVisibility(_Handel.Board.Type == BoardType.FalconX);
+                SetCharacterizationPageVisibility(_Handel.Board.Type == BoardType.falconxn);
                 SetADCPageVisibility();
                 SetScaPageVisible(HandelUdxp.SupportsSca(_Handel));
                 SetSTJAuxPageVisible();
@@ -393,7 +393,7 @@ namespace QUARONIX.ProSpect
             // The prompt names the kind of run: "mapping run", "special run" or "run". acqName
             // stays empty when the focused control is not an AcquisitionInput.
             if (_Handel.Mapping) runName = "mapping " + runName;
-            else if (_Handel.CurrentStatus == HandelStatus.HANDEL_STATUS_SPECIALRUN)
+            else if (_Handel.CurrentStatus == HandelStatus.SpecialRun)
             {
                 runName = "special " + runName;
             }
@@ -1028,7 +1028,7 @@ namespace QUARONIX.ProSpect
         private void _Handel_ChannelUpdated(object sender, EventArgs e)
         {
             // Serial number and clock are not read while disconnected or in error.
-            if (_Handel.Connected && _Handel.CurrentStatus != HandelStatus.HANDEL_STATUS_ERROR)
+            if (_Handel.Connected && _Handel.CurrentStatus != HandelStatus.Error)
             {
                 UpdateSerialNumber();
                 UpdateClockSpeed();
@@ -1200,12 +1200,12 @@ namespace QUARONIX.ProSpect
         private bool StatusChanged(HandelStatus newStatus, HandelStatus oldStatus)
         {
             // A status counts as changed when it differs from the old one, or when it is
-            // NOT_READY. That means a repeated disconnect is always handled. A RUN to BUSY step is
+            // Stopped. That means a repeated disconnect is always handled. A Running to Busy step is
             // never treated as a change, so a running acquisition keeps its run label and LED.
-            // Examples: IDLE to IDLE gives false, NOT_READY to NOT_READY gives true, RUN to BUSY
-            // gives false, BUSY to RUN gives true.
-            return (newStatus != oldStatus || newStatus == HandelStatus.HANDEL_STATUS_NOT_READY) &&
-                    (oldStatus != HandelStatus.HANDEL_STATUS_RUN || newStatus != HandelStatus.HANDEL_STATUS_BUSY);
+            // Examples: Ready to Ready gives false, Stopped to Stopped gives true, Running to Busy
+            // gives false, Busy to Running gives true.
+            return (newStatus != oldStatus || newStatus == HandelStatus.Stopped) &&
+                    (oldStatus != HandelStatus.Running || newStatus != HandelStatus.Busy);
         }
 
         private void HandelConfLoaded()
@@ -1249,14 +1249,14 @@ namespace QUARONIX.ProSpect
 
             switch (newStatus)
             {
-                case HandelStatus.HANDEL_STATUS_NOT_READY:
+                case HandelStatus.Stopped:
                     log.Info("Disconnected from Handel");
                     toolStripStatusLabelOpStatus.Text = "Disconnected";
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_WARN);
                     ToogleSaveStatus(enableSave: false);
                     break;
 
-                case HandelStatus.HANDEL_STATUS_IDLE:
+                case HandelStatus.Ready:
                     // Saving all MCA channels is enabled at idle only while the MCA tab is
                     // selected.
                     mnuFileSaveMcaAllChannels.Enabled = IsPageActive(_PageMCA);
@@ -1264,27 +1264,27 @@ namespace QUARONIX.ProSpect
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_GOOD);
 
                     //specific 'else' action cannot be performed w/o falling w/o falling through to ToggleControls(), therefore 'if'
-                    if (oldStatus == HandelStatus.HANDEL_STATUS_INITIALIZING)
+                    if (oldStatus == HandelStatus.Startingup)
                         InitFormAfterConnection();  //when previously connecting to handel, need to init the form
-                    if (oldStatus == HandelStatus.HANDEL_STATUS_RUN)
+                    if (oldStatus == HandelStatus.Running)
                         ToggleDSPAvailability(true);
                     break;
 
-                case HandelStatus.HANDEL_STATUS_BUSY:
+                case HandelStatus.Busy:
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_BUSY);
                     break;
 
-                case HandelStatus.HANDEL_STATUS_MAPPING:
+                case HandelStatus.Mapping:
                     toolStripStatusLabelOpStatus.Text = "Mapping started";
                     ToggleDSPAvailability(false);
                     mnuFileSaveMcaAllChannels.Enabled = false;
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_BUSY);
                     break;
 
-                case HandelStatus.HANDEL_STATUS_RUN:
-                    // The run label and the DSP lock change only on a fresh start from IDLE. Other
+                case HandelStatus.Running:
+                    // The run label and the DSP lock change only on a fresh start from Ready. Other
                     // routes into RUN just keep the menu and LED updates below.
-                    if (oldStatus == HandelStatus.HANDEL_STATUS_IDLE)
+                    if (oldStatus == HandelStatus.Ready)
                     {
                         if (_PageMCA != null && _PageMCA.IsPresetRun)
                         {
@@ -1302,26 +1302,26 @@ namespace QUARONIX.ProSpect
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_BUSY);
                     break;
 
-                case HandelStatus.HANDEL_STATUS_SPECIALRUN:
+                case HandelStatus.SpecialRun:
                     toolStripStatusLabelOpStatus.Text = "Special Run";
                     mnuFileSaveMcaAllChannels.Enabled = false;
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_BUSY);
                     break;
 
-                case HandelStatus.HANDEL_STATUS_INITIALIZING:
+                case HandelStatus.Startingup:
                     toolStripStatusLabelOpStatus.Text = "Starting System";
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_BUSY);
                     Application.DoEvents();
                     break;
 
-                case HandelStatus.HANDEL_STATUS_ERROR:
+                case HandelStatus.Error:
                     toolStripStatusLabelOpStatus.Text = "Error";
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_WARN);
-                    if (oldStatus == HandelStatus.HANDEL_STATUS_RUN)
+                    if (oldStatus == HandelStatus.Running)
                         ToggleDSPAvailability(true);
                     break;
 
-                case HandelStatus.HANDEL_STATUS_SWITCHING_MODE:
+                case HandelStatus.Switching:
                     toolStripStatusLabelOpStatus.Text = "Switching Mode";
                     LED.SwitchOn(LedDisplay.QuaronixLedState.XLED_BUSY);
                     break;
@@ -1953,14 +1953,14 @@ namespace QUARONIX.ProSpect
             var graphPageToStop = new List<GraphPage>();
             switch (_Handel.CurrentStatus)
             {
-                case HandelStatus.HANDEL_STATUS_RUN:
+                case HandelStatus.Running:
                     graphPageToStop.Add(_PageMCA);
                     graphPageToStop.Add(_PageGainMatch);
                     break;
-                case HandelStatus.HANDEL_STATUS_MAPPING:
+                case HandelStatus.Mapping:
                     graphPageToStop.Add(_PageMapping);
                     break;
-                case HandelStatus.HANDEL_STATUS_SPECIALRUN:
+                case HandelStatus.SpecialRun:
                     graphPageToStop.Add(_PageBiasScan);
                     graphPageToStop.Add(_PageCharacterization);
                     break;
@@ -2148,7 +2148,7 @@ namespace QUARONIX.ProSpect
             }
                 else if (gotoMcaMode)
             {
-                    _Handel.SetMappingMode(MappingMode.MODE_0_NORMAL);
+                    _Handel.SetMappingMode(MappingMode.None);
                 }
             }
             finally
@@ -2160,16 +2160,16 @@ namespace QUARONIX.ProSpect
         private void ToggleMappingTabs(HandelStatus newStatus, HandelStatus oldStatus)
         {
             // Ignore change to and from busy.
-            if (oldStatus == HandelStatus.HANDEL_STATUS_BUSY ||
-                newStatus == HandelStatus.HANDEL_STATUS_BUSY) return;
+            if (oldStatus == HandelStatus.Busy ||
+                newStatus == HandelStatus.Busy) return;
 
             // A running MCA acquisition disables the mapping tab. Mapping disables the MCA and
             // gain-match tabs. Switching mode disables all three. Every other status enables them
             // again.
-            bool enableMappingTab = newStatus != HandelStatus.HANDEL_STATUS_RUN &&
-                newStatus != HandelStatus.HANDEL_STATUS_SWITCHING_MODE;
-            bool enableMCATab = newStatus != HandelStatus.HANDEL_STATUS_MAPPING &&
-                newStatus != HandelStatus.HANDEL_STATUS_SWITCHING_MODE;
+            bool enableMappingTab = newStatus != HandelStatus.Running &&
+                newStatus != HandelStatus.Switching;
+            bool enableMCATab = newStatus != HandelStatus.Mapping &&
+                newStatus != HandelStatus.Switching;
 
             if (_PageMapping != null)
             {
@@ -2230,46 +2230,46 @@ namespace QUARONIX.ProSpect
 
 
         /// <summary>
-        /// The SCA open and save items are in both lists. IDLE enables everything, while
-        /// INITIALIZING and SWITCHING_MODE leave the menus as they are.
+        /// The SCA open and save items are in both lists. Ready enables everything, while
+        /// Startingup and Switching leave the menus as they are.
         /// </summary>
         private void ToggleControls(HandelStatus currentStatus)
         {
             switch (currentStatus)
             {
-                case HandelStatus.HANDEL_STATUS_RUN:
-                case HandelStatus.HANDEL_STATUS_SPECIALRUN:
-                case HandelStatus.HANDEL_STATUS_MAPPING:
+                case HandelStatus.Running:
+                case HandelStatus.SpecialRun:
+                case HandelStatus.Mapping:
                     foreach (ToolStripMenuItem m in _MenuDisableOnRunning)
                         m.Enabled = false;
                     break;
 
-                case HandelStatus.HANDEL_STATUS_NOT_READY:
+                case HandelStatus.Stopped:
                     foreach (ToolStripMenuItem m in _MenuDisableOnDisconnect)
                         m.Enabled = false;
                     break;
 
-                case HandelStatus.HANDEL_STATUS_BUSY:
+                case HandelStatus.Busy:
                     foreach (ToolStripMenuItem m in _MenuDisableOnRunning)
                         m.Enabled = false;
                     break;
 
-                case HandelStatus.HANDEL_STATUS_IDLE:
+                case HandelStatus.Ready:
                     foreach (ToolStripMenuItem m in _MenuDisableOnRunning)
                         m.Enabled = true;
                     foreach (ToolStripMenuItem m in _MenuDisableOnDisconnect)
                         m.Enabled = true;
                     break;
 
-                case HandelStatus.HANDEL_STATUS_ERROR:
+                case HandelStatus.Error:
                     foreach (ToolStripMenuItem m in _MenuDisableOnRunning)
                         m.Enabled = false;
                     foreach (ToolStripMenuItem m in _MenuDisableOnDisconnect)
                         m.Enabled = false;
                     break;
 
-                case HandelStatus.HANDEL_STATUS_INITIALIZING:
-                case HandelStatus.HANDEL_STATUS_SWITCHING_MODE:
+                case HandelStatus.Startingup:
+                case HandelStatus.Switching:
                 default:
                     break;
             }

@@ -74,41 +74,40 @@ namespace QUARONIX.ProSpect
 		#region General member functions
 		protected void EnableControls()
 		{
-			ToggleControls(HandelStatus.HANDEL_STATUS_READY, HandelStatus.HANDEL_STATUS_READY);
+			ToggleControls(HandelStatus.Ready, HandelStatus.Ready);
 		}
 
 		private void ToggleControls(HandelStatus newStatus, HandelStatus oldStatus)
 		{
 			switch (newStatus)
 			{
-				case HandelStatus.HANDEL_STATUS_ACQUISITION:
-				case HandelStatus.HANDEL_STATUS_MCA_READ:
-				case HandelStatus.HANDEL_STATUS_MCA_READ_PARTIAL:
-				case HandelStatus.HANDEL_STATUS_SPECIAL_RUN_ACTIVE:
+				case HandelStatus.Running:
+				case HandelStatus.Busy:
+				case HandelStatus.SpecialRun:
 					foreach (Control control in _ControlsDisableOnRunning)
 					{
 						control.Enabled = false;
 					}
 					break;
 
-				case HandelStatus.HANDEL_STATUS_OFFLINE:
-				case HandelStatus.HANDEL_STATUS_ERROR:
+				case HandelStatus.Stopped:
+				case HandelStatus.Error:
 					foreach (Control control in _ControlsDisableOnDisconnect)
 					{
 						control.Enabled = false;
 					}
 					break;
 
-				case HandelStatus.HANDEL_STATUS_READY:
+				case HandelStatus.Ready:
 					foreach (Control control in _ControlsDisableOnRunning)
 					{
 						control.Enabled = true;
 					}
 
 					// Leaving acquisition or MCA read re-enables only the running list; the
-					// disconnect list is re-enabled only when READY follows some other status,
+					// disconnect list is re-enabled only when Ready follows some other status,
 					// such as connecting.
-					if (oldStatus != HandelStatus.HANDEL_STATUS_MCA_READ && oldStatus != HandelStatus.HANDEL_STATUS_ACQUISITION)
+					if (oldStatus != HandelStatus.Busy && oldStatus != HandelStatus.Running)
 					{
 						foreach (Control control in _ControlsDisableOnDisconnect)
 						{
@@ -117,8 +116,8 @@ namespace QUARONIX.ProSpect
 					}
 					break;
 
-				// INITIALIZED disables both lists, so nothing is usable until READY arrives.
-				case HandelStatus.HANDEL_STATUS_INITIALIZED:
+				// Startingup disables both lists, so nothing is usable until Ready arrives.
+				case HandelStatus.Startingup:
 					foreach (Control control in _ControlsDisableOnRunning)
 					{
 						control.Enabled = false;
@@ -153,27 +152,27 @@ namespace QUARONIX.ProSpect
 
 			if (!IsStatusChanged(newStatus, oldStatus)) return;
 
-			// An UNKNOWN status means the startup sequence must run again.
-			if (newStatus == HandelStatus.HANDEL_STATUS_UNKNOWN) StartupSequenceDone = false;
+			// A Stopped status means the startup sequence must run again.
+			if (newStatus == HandelStatus.Stopped) StartupSequenceDone = false;
 
 			// Enable/disable buttons accordingly
 			ToggleControls(newStatus, oldStatus);
 		}
 
 		/// <summary>
-		/// Returns true when the status differs, or always for OFFLINE, even OFFLINE to OFFLINE.
-		/// The MCA_READ to ACQUISITION step is never a change.
+		/// Returns true when the status differs, or always for Stopped, even Stopped to Stopped.
+		/// The Busy to Running step is never a change.
 		/// </summary>
 		protected static bool IsStatusChanged(HandelStatus newStatus, HandelStatus oldStatus)
 		{
-			// Conditions like: (newStatus != oldStatus || newStatus == HandelStatus.HANDEL_STATUS_OFFLINE)
+			// Conditions like: (newStatus != oldStatus || newStatus == HandelStatus.Stopped)
 			// were used to ensure that normal non-radioscan and radioscan runs would appear
 			// to be different; radioscan runs included a change into the offline state but
 			// this was not true outside the scan
-			return ((newStatus != oldStatus || newStatus == HandelStatus.HANDEL_STATUS_OFFLINE) &&
-				// Reading the MCA during an acquisition switches the status to MCA READ
+			return ((newStatus != oldStatus || newStatus == HandelStatus.Stopped) &&
+				// Reading the MCA during an acquisition switches the status to Busy
 				// and back; this is not treated as a status change
-				!(oldStatus == HandelStatus.HANDEL_STATUS_MCA_READ && newStatus == HandelStatus.HANDEL_STATUS_ACQUISITION));
+				!(oldStatus == HandelStatus.Busy && newStatus == HandelStatus.Running));
 		}
 		#endregion
 

@@ -26,14 +26,14 @@ namespace QUARONIX.ProSpect
         public ConfigPage AcquisitionPage(FProspectOptions options)
         {
             return _handel.Board.IsUdxp ? 
-                new PageUdxpAcquisition(_handel,options) :
+                (ConfigPage)new PageUdxpAcquisition(_handel,options) :
                 new PageAcquisition(_handel);
         }
 
         public PageDetectorBase DetectorPage(FProspectOptions options)
         {
-            return _handel.Board.Type == BoardType.Falcon ?
-                new PageFalconDetector(_handel) :
+            return _handel.Board.Type == BoardType.falconxn ?
+                (PageDetectorBase)new PageFalconDetector(_handel) :
                 new PageDetector(_handel);
         }
 
@@ -55,7 +55,7 @@ namespace QUARONIX.ProSpect
         /// </summary>
         public PageFalconCharacterization CharacterizationPage()
         {
-            if (_handel.Board.Type == BoardType.Falcon)
+            if (_handel.Board.Type == BoardType.falconxn)
                 return new PageFalconCharacterization(_handel);
             else
                 return null;

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 
 using QUARONIX.Components;
+using HandelConfiguration = QUARONIX.Components.HandelConfiguration;
 using QUARONIX.UI;
 
 namespace QUARONIX.QuickConfig
@@ -219,7 +220,7 @@ namespace QUARONIX.QuickConfig
         {
             var bw = (BackgroundWorker) sender;
             var searchOrder = new List<BoardType>
-                                  {BoardType.Udxp, BoardType.Mercury, BoardType.Xmap, BoardType.Saturn, BoardType.Falcon, BoardType.Handel};
+                                  {BoardType.udxp, BoardType.mercury, BoardType.xmap, BoardType.dxpx10p, BoardType.falconxn, BoardType.stj};
 
             foreach (var board in searchOrder)
             {
@@ -278,8 +279,8 @@ namespace QUARONIX.QuickConfig
 
         private void UpdateDeviceDependentPanels(BoardType type)
         {
-            groupBoxFirmware.Visible = type != BoardType.Falcon;
-            groupBoxDetector.Visible = type != BoardType.Falcon;
+            groupBoxFirmware.Visible = type != BoardType.falconxn;
+            groupBoxDetector.Visible = type != BoardType.falconxn;
             // Every new selection puts the board's default gain back, replacing any edited value.
             inputGridDetectorElement.SetTextMatrix(0, (int) DETECTOR_COL.Gain, Board.DefaultGain(type).ToString());
         }
@@ -301,27 +302,27 @@ namespace QUARONIX.QuickConfig
             var type = string.IsNullOrEmpty(device.ProductName) ? Board.ProductType(device.Type, device.Variant) : device.ProductName;
             inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Type, type);
             inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Interface, device.Interface.ToString());
-            if (device.Interface == Interface.Usb)
+            if (device.Interface == Interface.usb2)
             {
                 inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Id, device.Number.ToString());
                 inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Bus, device.UsbHub.ToString());
                 inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Slot, device.UsbPort.ToString());
             }
-            else if (device.Interface == Interface.Serial)
+            else if (device.Interface == Interface.serial)
             {
                 inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Id, device.Port.ToString());
             }
-            else if (device.Interface == Interface.Pci)
+            else if (device.Interface == Interface.pxi)
             {
                 inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Bus, device.PciBus.ToString());
                 inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Id, device.PciSlot.ToString());
                 if (device.PxiSlot.HasValue)
                     inputGridDevices.SetTextMatrix(rows - 1, (int) DEVICES_COL.Slot, device.PxiSlot.ToString());
             }
-            else if (device.Interface == Interface.Ethernet)
+            else if (device.Interface == Interface.inet)
             {
                 // Raw columns 3 and 4 are the Id and Bus headers. They apply to the whole grid
-                // once any Ethernet device is listed.
+                // once any inet device is listed.
                 inputGridDevices.SetHeaderText(3, "ID (Serial Number)");
                 inputGridDevices.SetHeaderText(4, "Bus (IP Address)");
                 inputGridDevices.FitGridCol();
@@ -414,7 +415,7 @@ namespace QUARONIX.QuickConfig
             conf.Detector.TypeValue = double.Parse(inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.TypeValue));
             conf.Detector.Gain = double.Parse(inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.Gain));
             // Any polarity text other than "+" is written as negative.
-            conf.Detector.Polarity = inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.Polarity) == "+" ? DetectorPolarity.Positive : DetectorPolarity.Negative;
+            conf.Detector.Polarity = inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.Polarity) == "+" ? DetectorPolarity.positive : DetectorPolarity.negative;
 
             foreach (var device in _devices)
             {
@@ -445,7 +446,7 @@ namespace QUARONIX.QuickConfig
             if (useDefaultFileName)
             {
                 string strFolder = SysUtilities.UserAppDataPathWithoutVersion;
-                // If ProductType gives P for a USB board, the file is P_Usb.ini in the user app
+                // If ProductType gives P for a USB board, the file is P_usb2.ini in the user app
                 // data folder. A later save for the same product and interface overwrites it.
                 string strName = Board.ProductType(devBoard.Type, devBoard.Variant) + "_" + interf + ".ini";
                 GeneratedFile = Path.Combine(strFolder, strName);
@@ -480,7 +481,7 @@ namespace QUARONIX.QuickConfig
         {
             var i = 0;
             BoardType? selectedType = null;
-            var selectedVariant = BoardVariant.Normal;
+            var selectedVariant = BoardVariant.none;
             foreach (var device in _devices)
             {
                 if (device.Selected)

@@ -90,6 +90,7 @@ namespace QUARONIX.Components
         usb2,
         pxi,
         serial,
+        inet,
     };
     
     public enum PresetType

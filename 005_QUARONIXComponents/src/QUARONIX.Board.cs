@@ -67,6 +67,25 @@ namespace QUARONIX.Components
             get { return Type == BoardType.udxp; }
         }
 
+        public bool SupportsDspParameters
+        {
+            get { return Type != BoardType.falconxn; }
+        }
+
+        /// <summary>
+        /// stj modules can run different firmware (see HandelStj.CodeVar), so the DSP parameter
+        /// names can differ from channel to channel.
+        /// </summary>
+        public bool SupportsMultiDspParameters
+        {
+            get { return Type == BoardType.stj; }
+        }
+
+        public bool NeedsHigherPrecisionStatistics
+        {
+            get { return Type == BoardType.falconxn; }
+        }
+
         public bool SupportsSCA
         {
             get { return (Type == BoardType.udxp || Type == BoardType.mercury || 

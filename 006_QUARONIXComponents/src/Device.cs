@@ -52,7 +52,7 @@ namespace QUARONIX.Components
         public Device(BoardType type, int deviceNumber)
         {
             // Initialize resets Number to zero, so the device number has to be assigned after it.
-            this.Initialize(type, Interface.USB);
+            this.Initialize(type, Interface.usb2);
             this.Number = deviceNumber;
         }
 
@@ -66,7 +66,7 @@ namespace QUARONIX.Components
         public Device(BoardType type, int device_number, int bus, int slot)
         {
             // device_number is not passed on, so Number stays zero for boards built this way.
-            this.Initialize(type, Interface.PCI, BoardVariant.NOT_USED, 0, bus, slot, 0, 0, 0, null, 0, 0);
+            this.Initialize(type, Interface.pxi, BoardVariant.none, 0, bus, slot, 0, 0, 0, null, 0, 0);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace QUARONIX.Components
         /// <param name="baud"></param>
         public Device(BoardType type, int port, int baud)
         {
-            this.Initialize(type, Interface.RS232, BoardVariant.NOT_USED, 0, 0, 0, port, baud, 0, null, 0, 0);
+            this.Initialize(type, Interface.serial, BoardVariant.none, 0, 0, 0, port, baud, 0, null, 0, 0);
             // Initialize has already stored port, so this assignment repeats that value.
             this.Port = port;
         }
@@ -101,7 +101,7 @@ namespace QUARONIX.Components
         {
             // Named arguments set only the network fields; numberChannels is not forwarded, so
             // Initialize leaves NumberChannels at zero and it is set on the next line.
-            this.Initialize(type, Interface.INET, 0, 0, 0, 0, 0, 0, 0, inet_address: inetAddress, inet_port: inetPort, inet_timeout: inetTimeout);
+            this.Initialize(type, Interface.inet, 0, 0, 0, 0, 0, 0, 0, inet_address: inetAddress, inet_port: inetPort, inet_timeout: inetTimeout);
 
             // This has to come after Initialize, which writes NumberChannels as well.
             this.NumberChannels = numberChannels;
@@ -204,13 +204,13 @@ namespace QUARONIX.Components
 
             switch (x.Interface)
             {
-                case Interface.USB:
+                case Interface.usb2:
                     return CompareDevicesUsbLocation(x, y);
-                case Interface.PCI:
+                case Interface.pxi:
                     return ComparePxiSlot(x, y);
-                case Interface.RS232:
+                case Interface.serial:
                     return x.Port.CompareTo(y.Port);
-                case Interface.INET:
+                case Interface.inet:
                     if (x.InetAddress.Equals(y.InetAddress))
                         return x.InetPort.CompareTo(y.InetPort);
 

@@ -1,11 +1,10 @@
 using System;
-using SetupAPI;
 using QUARONIX;
 
 namespace QUARONIX.Components
 {
     /// <summary>
-    /// Extensions to the SetupAPI.DeviceInfo class.
+    /// Extensions to the Device class.
     /// </summary>
     public static class DeviceInfoExtension
     {
@@ -13,7 +12,7 @@ namespace QUARONIX.Components
         /// Returns true if the hardware ID contains any of the given strings, compared
         /// case-insensitively by upper-casing both sides; an empty array gives false.
         /// </summary>
-        public static bool MatchVids(this DeviceInfo di, String[] vids)
+        public static bool MatchVids(this Device di, String[] vids)
         {
             foreach (String v in vids)
             {

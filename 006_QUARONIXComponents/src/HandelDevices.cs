@@ -35,11 +35,11 @@ namespace QUARONIX.Components
             if (interfaceClass.HasValue)
             {
                 Guid classGuid = interfaceClass.Value;
-                deviceInfoSet = SetupAPI.SetupDiGetClassDevs(ref classGuid, null, IntPtr.Zero, SetupAPI.DIGCF.PRESENT | SetupAPI.DIGCF.INTERFACEDEVICE);
+                deviceInfoSet = SetupAPI.SetupDiGetClassDevs(ref classGuid, null, IntPtr.Zero, SetupAPI.DIGCF.DIGCF_PRESENT | SetupAPI.DIGCF.DIGCF_DEVICEINTERFACE);
             }
             else
             {
-                deviceInfoSet = SetupAPI.SetupDiGetClassDevs(IntPtr.Zero, null, IntPtr.Zero, SetupAPI.DIGCF.PRESENT | SetupAPI.DIGCF.ALLCLASSES);
+                deviceInfoSet = SetupAPI.SetupDiGetClassDevs(IntPtr.Zero, null, IntPtr.Zero, SetupAPI.DIGCF.DIGCF_PRESENT | SetupAPI.DIGCF.DIGCF_ALLCLASSES);
             }
             SetupAPI.SP_DEVINFO_DATA deviceInfoData = new SetupAPI.SP_DEVINFO_DATA();
             // SetupAPI rejects the struct unless cbSize matches the marshalled size.
@@ -64,7 +64,7 @@ namespace QUARONIX.Components
                 if (deviceInfoData.ClassGuid == setupClass)
                 {
                     // Get the hardware ID
-                    ret = SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.HARDWAREID, ref obj);
+                    ret = SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.SPDRP_HARDWAREID, ref obj);
 
                     // A failed hardware ID read ends the whole enumeration rather than skipping
                     // this one device.
@@ -75,7 +75,7 @@ namespace QUARONIX.Components
 
                     // Get the location
                     string location = string.Empty;
-                    if (SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.LOCATION_INFORMATION, ref obj))
+                    if (SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.SPDRP_LOCATION_INFORMATION, ref obj))
                     {
                         location = (string)obj;
                     }
@@ -109,10 +109,10 @@ namespace QUARONIX.Components
                             // Reset before the numeric reads so Convert.ToInt32 never receives the
                             // earlier string value.
                             obj = 0;
-                            if (SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.BUS_NUMBER, ref obj))
+                            if (SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.SPDRP_BUSNUMBER, ref obj))
                                 new_dev.PciBus = Convert.ToInt32(obj);
 
-                            if (SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.ADDRESS, ref obj))
+                            if (SetupAPI.GetSetupRegSetting(deviceInfoSet, deviceInfoData, SetupAPI.SPDRP.SPDRP_ADDRESS, ref obj))
                                 new_dev.PciSlot = Convert.ToInt32(obj) / 65536;
                         }
 
@@ -147,24 +147,24 @@ namespace QUARONIX.Components
         {
             switch (type)
             {
-                case BoardType.BOARD_TYPE_PXI:
-                case BoardType.BOARD_TYPE_NUVISTA_PCI:
+                case BoardType.xmap:
+                case BoardType.stj:
                     return FindPxiBoards(type);
 
-                case BoardType.BOARD_TYPE_DGFREVB:
+                case BoardType.mercury:
                     List<Device> variantsB = FindUsb2Boards(type);
                     foreach (var device in variantsB)
                     {
                         // Each variant lookup enumerates the USB devices again and indexes them by
                         // Number, so the order must be the same as in FindUsb2Boards.
-                        device.Variant = GetUsb2Variant(device.Number, BoardType.BOARD_TYPE_DGFREVB);
+                        device.Variant = GetUsb2Variant(device.Number, BoardType.mercury);
                     }
                     return variantsB;
 
-                case BoardType.BOARD_TYPE_NUVISTA_USB2:
+                case BoardType.dxpx10p:
                     return FindUsb2Boards(type);
 
-                case BoardType.BOARD_TYPE_EPP:
+                case BoardType.udxp:
                     List<Device> variantsE = FindUsb2Boards(type);
 
                     List<Device> serialPorts;
@@ -179,13 +179,13 @@ namespace QUARONIX.Components
 
                     foreach (Device dev in variantsE)
                     {
-                        dev.Variant = GetUsb2Variant(dev.Number, BoardType.BOARD_TYPE_EPP);
+                        dev.Variant = GetUsb2Variant(dev.Number, BoardType.udxp);
                         serialPorts.Add(dev);
                     }
                     // Serial boards come first, followed by the USB boards.
                     return serialPorts;
 
-                case BoardType.BOARD_TYPE_FALCONX:
+                case BoardType.falconxn:
                     return FindInetDevices(type, udpTimeout);
 
                 default:
@@ -337,8 +337,8 @@ namespace QUARONIX.Components
             foreach (var discovery in discoveredList)
             {
                 // All discovered boards share the fixed port 8756 and a 1000 ms timeout; the type
-                // argument is ignored and FALCONX is used.
-                Device new_dev = new Device(BoardType.BOARD_TYPE_FALCONX, discovery.NumberChannels, discovery.IpAddress, 8756, 1000);
+                // argument is ignored and falconxn is used.
+                Device new_dev = new Device(BoardType.falconxn, discovery.NumberChannels, discovery.IpAddress, 8756, 1000);
                 new_dev.InstanceID = discovery.SerialNumber;
                 new_dev.ProductName = discovery.ProductName;
                 devices.Add(new_dev);
@@ -366,12 +366,12 @@ namespace QUARONIX.Components
         {
             switch (boardType)
             {
-                case BoardType.BOARD_TYPE_DGFREVB:
+                case BoardType.mercury:
                     return new string[] { "PID_0702", "PID_0780", "PID_0703", "PID_0781" };
-                case BoardType.BOARD_TYPE_EPP:
-                case BoardType.BOARD_TYPE_DXPRAD:
+                case BoardType.udxp:
+                case BoardType.udxps:
                     return new string[] { "PID_0B01", "PID_0A01", "PID_0020", "PID_0C01" };
-                case BoardType.BOARD_TYPE_NUVISTA_USB2:
+                case BoardType.dxpx10p:
                     return new string[] { "PID_0701" };
                 default:
                     return new string[] { };
@@ -420,7 +420,7 @@ namespace QUARONIX.Components
                 List<Device> deviceList = EnumDeviceInfo(null, DEV_CLASS_PLX_9054, vid, getPciInfo: true);
                 foreach (var dev in deviceList)
                 {
-                    dev.Interface = Interface.PCI;
+                    dev.Interface = Interface.pxi;
                     dev.Type = type;
                     dev.PxiSlot = GetPxiSlot(dev.PciBus, dev.PciSlot);
                     boardsFound.Add(dev);
@@ -486,16 +486,16 @@ namespace QUARONIX.Components
         {
             switch (boardType)
             {
-                case BoardType.BOARD_TYPE_DGFREVB:
+                case BoardType.mercury:
                     return new string[] { "VID_10E9" };
-                case BoardType.BOARD_TYPE_EPP:
-                case BoardType.BOARD_TYPE_DXPRAD:
+                case BoardType.udxp:
+                case BoardType.udxps:
                     return new string[] { "VID_10E9", "VID_20BD" };
-                case BoardType.BOARD_TYPE_NUVISTA_PCI:
+                case BoardType.stj:
                     return new string[] { "VEN_10B5" };
-                case BoardType.BOARD_TYPE_PXI:
+                case BoardType.xmap:
                     return new string[] { "VEN_1C40" };
-                case BoardType.BOARD_TYPE_NUVISTA_USB2:
+                case BoardType.dxpx10p:
                     return new string[] { "VID_10E9" };
                 default:
                     return new string[] { };
@@ -515,7 +515,7 @@ namespace QUARONIX.Components
 
 
         /// <summary>
-        /// Currently only DGF and EPP have any variants.
+        /// Currently only mercury and udxp have any variants.
         /// </summary>
         /// <param name="variant"></param>
         /// <returns></returns>
@@ -523,11 +523,11 @@ namespace QUARONIX.Components
         {
             switch (variant)
             {
-                case BoardVariant.UF_DGF_EPP:
+                case BoardVariant.galreria:
                     return new string[] { "PID_0020" };
-                case BoardVariant.UFXN_DGF_EPP:
+                case BoardVariant.pcpmb:
                     return new string[] { "PID_0C01" };
-                case BoardVariant.UF_DGF:
+                case BoardVariant.mercury4:
                     return new string[] { "PID_0703", "PID_0781" };
                 
                 default:
@@ -559,19 +559,19 @@ namespace QUARONIX.Components
         {
             switch (type)
             {
-                case BoardType.BOARD_TYPE_DGFREVB:
-                    // The only DGF variant recognised is UF_DGF; anything else is reported as
-                    // unknown.
-                    return IsVariant(deviceNumber, BoardType.BOARD_TYPE_DGFREVB, BoardVariant.UF_DGF) ? BoardVariant.UF_DGF : BoardVariant.BOARD_VARIANT_UNKNOWN;
-                case BoardType.BOARD_TYPE_EPP:
-                    // UF_DGF_EPP is tested before UFXN_DGF_EPP, so the first one matched wins.
-                    if (IsVariant(deviceNumber, BoardType.BOARD_TYPE_EPP, BoardVariant.UF_DGF_EPP))
-                        return BoardVariant.UF_DGF_EPP;
-                    if (IsVariant(deviceNumber, BoardType.BOARD_TYPE_EPP, BoardVariant.UFXN_DGF_EPP))
-                        return BoardVariant.UFXN_DGF_EPP;                  
-                    return BoardVariant.BOARD_VARIANT_UNKNOWN;                  
+                case BoardType.mercury:
+                    // The only mercury variant recognised is mercury4; anything else is reported as
+                    // none.
+                    return IsVariant(deviceNumber, BoardType.mercury, BoardVariant.mercury4) ? BoardVariant.mercury4 : BoardVariant.none;
+                case BoardType.udxp:
+                    // galreria is tested before pcpmb, so the first one matched wins.
+                    if (IsVariant(deviceNumber, BoardType.udxp, BoardVariant.galreria))
+                        return BoardVariant.galreria;
+                    if (IsVariant(deviceNumber, BoardType.udxp, BoardVariant.pcpmb))
+                        return BoardVariant.pcpmb;                  
+                    return BoardVariant.none;                  
             }
-            return BoardVariant.BOARD_VARIANT_UNKNOWN;
+            return BoardVariant.none;
         }
     }
 

@@ -59,7 +59,7 @@ namespace QUARONIX.Components
                     string device_number = iniFileHandler.GetIniString("module definitions", "device_number", String.Empty);
                     // int.Parse throws FormatException when device_number is empty or not a
                     // number, so a missing key stops the check before the connection test.
-                    if (!HandelDevices.FindUsb2Board(boardType, int.Parse(device_number)))
+                    if (!HandelDevices.IsUsb2Board(boardType, int.Parse(device_number)))
                     {
                         throw new HandelException(moduleType + " with specified interface, device number "
                                                           + interfaceType + ":" + device_number + " is not connected to the system.");
@@ -75,7 +75,7 @@ namespace QUARONIX.Components
                             // for example, number_of_channels=4 gives "mercury-4" and 1 gives
                             // "mercury".
                             string boardTypeInIni = (int.Parse(numberOfChannels) > 1) ? moduleType + "-4" : moduleType;
-                            string deviceBoardType = HandelDevices.IsVariant(int.Parse(device_number), BoardType.MERCURY, BoardVariant.MERCURY_4) ?
+                            string deviceBoardType = HandelDevices.IsVariant(int.Parse(device_number), BoardType.mercury, BoardVariant.mercury4) ?
                                 moduleType + "-4" : moduleType;
                             // Both sides use the same "mercury" or "mercury-4" text, so only the
                             // variant is compared and the message can show both names.
@@ -90,7 +90,7 @@ namespace QUARONIX.Components
                 }
 
                 // If this is a Saturn or Mercury board, verify that the fdd_tmp_path and firmware path are valid.
-                if (Board.BoardNeedsFdd(boardType))
+                if (new Board(boardType, BoardVariant.none).BoardNeedsFdd)
                 {
                     // Validate the firmware and fdd_tmp_paths.
                     string firmware_filename = iniFileHandler.GetIniString("firmware definitions", "filename", String.Empty);
@@ -139,13 +139,13 @@ namespace QUARONIX.Components
             // This needs the same module_type mapping as CheckIniFile, so calling it on a file
             // that has not been validated can fail at the Value access.
             BoardType boardType = Board.MapModuleTypeToBoardType(moduleType).Value;
-            BoardVariant boardVariant = BoardVariant.NONE;
+            BoardVariant boardVariant = BoardVariant.none;
 
             if (interfaceType == "usb2")
             {
                 string device_number = iniFileHandler.GetIniString("module definitions", "device_number", String.Empty);
                 // int.Parse throws when device_number is empty or not numeric; the variant is only
-                // looked up for usb2 boards and is NONE for any other interface.
+                // looked up for usb2 boards and is none for any other interface.
                 int device_number_int = int.Parse(device_number.ToString());
                 boardVariant = HandelDevices.GetUsb2Variant(device_number_int, boardType);
             }

@@ -41,6 +41,10 @@ namespace QUARONIX.Components
         /// <summary>
         /// Device has an error. See error log for more details.
         /// </summary>
-        Error = 8
+        Error = 8,
+        /// <summary>
+        /// Mapping is paused.
+        /// </summary>
+        Paused = 9
     }
 }

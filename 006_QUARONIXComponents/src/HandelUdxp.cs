@@ -127,7 +127,7 @@ namespace QUARONIX.Components
 
             // On USB2Spectrometer boards the ADC offset depends on the detector type rather than a
             // feature bit.
-            return handel.DetectorType == DetectorType.SiliconDrift;
+            return handel.DetectorType == DetectorType.reset;
         }
     }
 }

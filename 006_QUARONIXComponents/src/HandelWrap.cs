@@ -5,7 +5,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
-using QUARONIX.Components.Common;
 using QUARONIX.Components.HandelConfiguration;
 
 namespace QUARONIX.Components
@@ -1021,12 +1020,12 @@ namespace QUARONIX.Components
             var detectorName = new StringBuilder(QUARONIX_MAXSYMBOL_LEN);
 
 	        // Boards that can read the preamp type ask the hardware and skip the INI: 0 means
-	        // Reset, any other value RCFeedback.
+	        // reset, any other value rc_feedback.
 	        if (Board.SupportsPreampTypeReading)
 	        {
 		        UInt16 value = 0;
 		        BoardOperation("get_preamp_type", ref value);
-		        return (value == 0) ? DetectorType.Reset : DetectorType.RCFeedback;
+		        return (value == 0) ? DetectorType.reset : DetectorType.rc_feedback;
 			}
 
 
@@ -1038,17 +1037,17 @@ namespace QUARONIX.Components
             catch (HandelException ex)
             {
                 // Error 321 falls back to reset. Other Handel errors are caught as well and leave
-                // the name empty, which also ends as Reset.
+                // the name empty, which also ends as reset.
                 if (ex.ErrorCode == 321) //preamp_type
                 {
                     detectorName = new StringBuilder("reset"); //set to reset mode as default, for backward compatibility
                 }
             }
-            DetectorType detector = DetectorType.Reset;
-            // Any name other than rc_feedback maps to Reset.
+            DetectorType detector = DetectorType.reset;
+            // Any name other than rc_feedback maps to reset.
             if (detectorName.ToString() == "rc_feedback") //only found in QuadTZero when preamp_type seems missing from INI even into B0A.
             {
-                detector = DetectorType.RCFeedback;
+                detector = DetectorType.rc_feedback;
 			}
 
 			return detector;
@@ -1733,7 +1732,7 @@ namespace QUARONIX.Components
         /// <param name="scaleFactor">the scale factor</param>
         public void GainCalibrate(double scaleFactor)
         {
-			GainCalibrate(scaleFactor, _channels.ActiveIndex, GainCalibration.Calibrate);
+			GainCalibrate(scaleFactor, _channels.ActiveIndex, GainCalibration.AnalogGain);
 		}
 
 		/// <summary>
@@ -1792,13 +1791,13 @@ namespace QUARONIX.Components
 					// scaleFactor is passed by reference, so the library may rewrite it, and the
 					// log and error text show the value after the call. A calibration type not
 					// listed here skips the gain operation but still applies.
-					case GainCalibration.ScaleDigitalGain:
+					case GainCalibration.DigitalGain:
 						HandelError.Check(quaronixGainOperation(channel, "scale_digital_gain", ref scaleFactor), null);
 						break;
-					case GainCalibration.Calibrate:
+					case GainCalibration.AnalogGain:
 						HandelError.Check(quaronixGainOperation(channel, "calibrate", ref scaleFactor), null);
 						break;
-					case GainCalibration.CalibrateGainTrim:
+					case GainCalibration.GainTrim:
 						HandelError.Check(quaronixGainOperation(channel, "calibrate_gain_trim", ref scaleFactor), null);
 						break;
 					case GainCalibration.AdjustPercentRule:
@@ -3331,7 +3330,7 @@ namespace QUARONIX.Components
                 HandelError.Check(quaronixGetModules_VB(module, mapping), null);
                 HandelError.Check(quaronixGetModuleItem(mapping.ToString(), "interface", connection), null);
                 var info = connection.ToString();
-                // The interface name is compared case-sensitively. pxi, INET and serial each read
+                // The interface name is compared case-sensitively. pxi, inet and serial each read
                 // their own items; any other name reads device_number.
                 if (info == "pxi")
                 {
@@ -3344,7 +3343,7 @@ namespace QUARONIX.Components
 					portInfo = busvalue + ":" + slotValue;
 					pxislot = HandelDevices.GetPxiSlot(busvalue, slotValue);
                 }
-                else if (info == "INET")
+                else if (info == "inet")
                 {
                     uint port = 0;
                     var ipAddress = new StringBuilder(QUARONIX_MAXSYMBOL_LEN);

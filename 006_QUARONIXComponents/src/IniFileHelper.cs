@@ -67,7 +67,7 @@ namespace QUARONIX.Components
                 if (moduleType == "mercury")
                 {
                     var expVariantString = int.Parse(iniFileWrapper.GetIniString(MD, "number_of_channels")) > 1 ? moduleType + "-4" : moduleType;
-                    var actualVariantString = HandelDevices.IsVariant(id, BoardType.Mercury, BoardVariant.Mercury4) ? moduleType + "-4" : moduleType;
+                    var actualVariantString = HandelDevices.IsVariant(id, BoardType.mercury, BoardVariant.mercury4) ? moduleType + "-4" : moduleType;
                     if (expVariantString != actualVariantString)
                     {
                         throw new IniFileException("Board type " + expVariantString + " is specified, but a " + actualVariantString + " is connected to the system at " + inputType + ":" + idString + ".", moduleType);
@@ -142,10 +142,10 @@ namespace QUARONIX.Components
                 throw new IniFileException(string.Format("Found unexpected board type: '{0}'", moduleType));
             }
 
-            var variant = BoardVariant.Unset;
+            var variant = BoardVariant.none;
 
             // The variant is only queried for usb2 boards; other interfaces keep
-            // BoardVariant.Unset.
+            // BoardVariant.none.
             if (inputType == "usb2")
             {
                 variant = HandelDevices.GetUsb2Variant(int.Parse(iniFile.GetIniString(MD, "device_number").ToString()), mappedType.Value);

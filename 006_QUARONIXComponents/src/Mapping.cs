@@ -21,7 +21,7 @@ namespace QUARONIX.Components
 		public Mapping(HandelWrap handelWrapRef)
 		{
 			_buffer = new MappingBuffer();
-			_mappingChannels = handelWrapRef.Board.Type == BoardType.KX7
+			_mappingChannels = handelWrapRef.Board.Type == BoardType.falconxn
 				? (IMappingChannels) new FxnMappingChannels(handelWrapRef)
 				: new XmapMappingChannels(handelWrapRef);
 			_store = new Store();
@@ -358,7 +358,7 @@ namespace QUARONIX.Components
 			var dataId = _currentBufferIsA ? "buffer_a" : "buffer_b";
 
 			_handel.GetRunData(channelIndex, dataId, ref data);
-			if (_handel.Board.Type == BoardType.KX7)
+			if (_handel.Board.Type == BoardType.falconxn)
 			{
 				data = PadU32(data);
 				// PadU32 doubled the word count, so the size is doubled to match.

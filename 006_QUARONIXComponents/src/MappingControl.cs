@@ -1,5 +1,4 @@
 using QUARONIX.Components.HandelConfiguration;
-using QUARONIX.XerXes.Common;
 
 namespace QUARONIX.Components
 {

@@ -223,12 +223,19 @@ namespace QUARONIX.UI
             {
                 if (uiSpectrum.XAxisInc == value) return;
                 uiSpectrum.XAxisInc = value;
-
-                // All ROI limits must now change, update the metric data and spectrum marks
-                for (int n = 0; n < _RoiData.Count; n++) ROIUpdateBounds(_RoiData[n].LowerBound, _RoiData[n].UpperBound, n);
-                this.ROIUpdateStatistics();
-                this.ROIHighlightCurrentBounds();
+                RefreshRoiDisplay();
             }
+        }
+
+        /// <summary>
+        /// Update the ROIs after the X Axis energy increment changed
+        /// </summary>
+        public void RefreshRoiDisplay()
+        {
+            // All ROI limits must now change, update the metric data and spectrum marks
+            for (int n = 0; n < _RoiData.Count; n++) ROIUpdateBounds(_RoiData[n].LowerBound, _RoiData[n].UpperBound, n);
+            this.ROIUpdateStatistics();
+            this.ROIHighlightCurrentBounds();
         }
 
         /// <summary>
@@ -629,11 +636,10 @@ namespace QUARONIX.UI
             // Gaussian Fit
             try
             {
-                double gausMean, gausSigma;
-                // Here a true result is handled as a successful fit. A false result shows "-" in
-                // Mean and FWHM, and the ROI stays marked as failed.
-                bool gausFitFailure = CurveFitting.Gaussian.Fit(dSpectrum, (uint)roiItem.LowerBound, (uint)roiItem.UpperBound, out gausMean, out gausSigma);
-                if (!gausFitFailure)
+                // A fit without a result shows "-" in Mean and FWHM, and the ROI stays marked as
+                // failed.
+                CurveFitting.Description? gausFit = CurveFitting.Gaussian.Fit(dSpectrum, (uint)roiItem.LowerBound, (uint)roiItem.UpperBound);
+                if (!gausFit.HasValue)
                 {
                     SetRoiFitFailed(roiIndex);
                     return;
@@ -642,22 +648,16 @@ namespace QUARONIX.UI
                 // This converts Gaussian sigma to full width at half maximum (2.355 is about
                 // 2*sqrt(2 ln 2)). For example, sigma = 4 bins gives FWHM = 9.42 bins. It is still
                 // in bins here and is scaled by XAxisInc only when displayed.
-                roiItem.GaussianFwhm = gausSigma*2.355;
-                roiItem.GaussianMean = gausMean;
+                roiItem.GaussianFwhm = gausFit.Value.StdDev*2.355;
+                roiItem.GaussianMean = gausFit.Value.Mean;
 
 
-                // Compute Peak Values - Send the unscaled array back and fix afterwards
-                double fwhm, mean;
-                double[] peakValues, peakBins;
+                // Compute Peak Values on the background-subtracted spectrum, in unscaled bins
+                CurveFitting.Peak peak = _fitter.ComputeWithBackground(dSpectrum,
+                            (uint)roiItem.LowerBound, (uint)roiItem.UpperBound).SubtractedPeak;
 
-                _fitter.ComputeWithBackground(dSpectrum,
-                            (uint)roiItem.LowerBound, (uint)roiItem.UpperBound,
-                            out mean, out fwhm,
-                            out peakValues, out peakBins,
-                            true);
-
-                roiItem.FWHM = fwhm;
-                roiItem.Mean = mean;
+                roiItem.FWHM = peak.Resolution;
+                roiItem.Mean = peak.Position;
                 roiItem.FitFailed = false;
 
 

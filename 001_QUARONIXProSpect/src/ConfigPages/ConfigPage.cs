@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using QUARONIX.Components;
-using QUARONIX.Components.Options;
 using QUARONIX.ProSpect.Helpers;
 using QUARONIX.UI;
 

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using QUARONIX.Components;
 using QUARONIX.Components.HandelConfiguration;
 
-using QUARONIX.UI.Helpers;
-
 using QUARONIX.ProSpect.Helpers;
 
 namespace QUARONIX.ProSpect.ConfigPages

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Skybound.VisualStyles;
-using QuickConfig;
 using QUARONIX.UI;
 using QUARONIX.Components;
 namespace QUARONIX.ProSpect.ConfigPages
@@ -27,7 +26,7 @@ namespace QUARONIX.ProSpect.ConfigPages
         #region InitializeComponent
         private void InitializeComponent()
         {
-			this.groupBox1 = new QuickConfig.ConfigGroupBox();
+			this.groupBox1 = new ConfigGroupBox();
             this.lblPreampType = new QUARONIX.UI.AcquisitionInput();
             this.acqPreampValue = new QUARONIX.UI.AcquisitionInput();
             this.acqPolarity = new QUARONIX.UI.AcquisitionInput();

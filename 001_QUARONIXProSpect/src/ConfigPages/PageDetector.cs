@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using QuickConfig;
 using QUARONIX.UI;
 using QUARONIX.Components;
 
@@ -156,7 +155,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             // The label and the input tag both follow the detector type, so this runs on every
             // form refresh; a type change on the device switches the field between reset interval
             // and decay time.
-            acqPreampValue.AcquisitionName = _Handel.DetectorType == DetectorType.Reset ? "Reset Interval" : "Decay Time";
+            acqPreampValue.AcquisitionName = _Handel.DetectorType == DetectorType.reset ? "Reset Interval" : "Decay Time";
             // A board-specific parameter name takes precedence; the reset_delay / decay_time
             // fallback applies only when the board gives none.
             if (_Handel.Board.AcquisitionNamePreampValue != null)
@@ -165,7 +164,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             }
             else
             {
-                if (_Handel.DetectorType == DetectorType.Reset)
+                if (_Handel.DetectorType == DetectorType.reset)
                 {
                     acqPreampValue.AcquisitionTag = "reset_delay";
                 }

@@ -293,17 +293,17 @@ namespace QUARONIX.ProSpect.ConfigPages
 
         private void SetPanelVisibility()
         {
-            // The pulser and relay boxes show only for StjOr108Pixie500. The PMT boxes show for
-            // every other type, but the anode box takes input only for Straw.
-            bool stj = (_currentModuleType == HandelStj.CodeVar.StjOr108Pixie500);
+            // The pulser and relay boxes show only for STJ. The PMT boxes show for
+            // every other type, but the anode box takes input only for PMT256.
+            bool stj = (_currentModuleType == HandelStj.CodeVar.STJ);
             groupBoxStjPulser.Visible = stj;
             groupBoxStjRelay.Visible = stj;
 
-            bool straw = (_currentModuleType != HandelStj.CodeVar.StjOr108Pixie500);
+            bool straw = (_currentModuleType != HandelStj.CodeVar.STJ);
             groupBoxPmtAnodeTrigger.Visible = straw;
             groupBoxPmtDynodeMaster.Visible = straw;
 
-            bool strawMaster = (_currentModuleType == HandelStj.CodeVar.Straw);
+            bool strawMaster = (_currentModuleType == HandelStj.CodeVar.PMT256);
             groupBoxPmtAnodeTrigger.Enabled = strawMaster;
             // The dynode master box is shown and enabled only when a trigger module was found, for
             // any module type. This overrides the visibility set above.
@@ -345,7 +345,7 @@ namespace QUARONIX.ProSpect.ConfigPages
         {
             UpdateEnableButton(buttonEnableAnalog);
 
-            if (_currentModuleType == HandelStj.CodeVar.StjOr108Pixie500)
+            if (_currentModuleType == HandelStj.CodeVar.STJ)
             {
                 UpdateEnableButton(buttonEnablePulser);
                 UpdateEnableButton(buttonEnableRelay);
@@ -361,7 +361,7 @@ namespace QUARONIX.ProSpect.ConfigPages
                 UpdateAcqControl(_pmtTriggerModuleIndex.Value, _dynodeSetting);
             }
 
-            if (_currentModuleType == HandelStj.CodeVar.Straw)
+            if (_currentModuleType == HandelStj.CodeVar.PMT256)
             {
                 UpdateAcqControl(_Handel.Channels.ActiveModuleIndex, _anodeSettings);
             }

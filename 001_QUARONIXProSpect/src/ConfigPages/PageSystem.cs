@@ -638,16 +638,16 @@ namespace QUARONIX.ProSpect.ConfigPages
         {
             switch (status)
             {
-                case HandelStatus.Bad:  // Unknown state, no hardware, dead, tubes burning
+                case HandelStatus.Stopped:  // Unknown state, no hardware, dead, tubes burning
                     SetGridChannelStatus(string.Empty, Color.Red);
                     break;
                 case HandelStatus.Ready: // No runs active, accepted configuration, get data, send override files
                     SetGridChannelStatus("Ready", Color.Lime);
                     break;
-                case HandelStatus.MCARun: // MCA Run
+                case HandelStatus.Running: // MCA Run
                     SetGridChannelStatus("Running", Color.Yellow);
                     break;
-                case HandelStatus.Special:
+                case HandelStatus.SpecialRun:
                     SetGridChannelStatus("Special Run", Color.Yellow); 
                     break;
                 case HandelStatus.Mapping:
@@ -709,9 +709,9 @@ namespace QUARONIX.ProSpect.ConfigPages
             // helper use the base SystemChannels.
             switch (_Handel.Board.Type)
             {
-                case BoardType.Stj:
+                case BoardType.stj:
                     return new StjChannels(_Handel);
-                case BoardType.Falcon:
+                case BoardType.falconxn:
                     return new FalconChannels(_Handel);
                 default:
                     return new SystemChannels(_Handel);

@@ -8,7 +8,6 @@ using System.Text;
 using System.Windows.Forms;
 
 using QUARONIX.Components;
-using QUARONIX.Components.Pages;
 using QUARONIX.UI;
 
 using QUARONIX.ProSpect.Helpers;
@@ -699,12 +698,12 @@ namespace QUARONIX.ProSpect.ConfigPages
         {
             switch (e.CalibrateType)
             {
-                case GainCalibration.BaseGain:
+                case GainCalibration.AnalogGain:
                     UpdateAcqVal(acqBaseGain);
                     _acqControlGenset.Save.Enabled = true;
                     break;
 
-                case GainCalibration.ADCTrim:
+                case GainCalibration.GainTrim:
                     UpdateAcqVal(acqGainTrim);
                     _acqControlParset.Save.Enabled = true;
                     break;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using QUARONIX.Components;
-using QUARONIX.Components.Options;
 using QUARONIX.CurveFitting;
 using QUARONIX.UI;
 

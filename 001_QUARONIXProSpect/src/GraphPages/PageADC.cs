@@ -236,8 +236,8 @@ namespace QUARONIX.ProSpect.GraphPages
 
         private static TraceUnits PreferredTraceUnits(BoardType type)
         {
-            // Only DGFPixie4 plots normalized values. Every other board plots raw counts.
-            if (type == BoardType.DGFPixie4)
+            // Only falconxn plots normalized values. Every other board plots raw counts.
+            if (type == BoardType.falconxn)
                 return TraceUnits.Normalized;
 
             // Default to raw counts

@@ -214,11 +214,11 @@ namespace QUARONIX.ProSpect.GraphPages
         /// </summary>
         protected override void UpdateTimer_Tick(object sender, System.EventArgs e)
         {
-            if (_Handel.CurrentStatus == HandelStatus.HANDEL_STATUS_ACQUISITION)
+            if (_Handel.CurrentStatus == HandelStatus.Running)
                 return;
 
             // Stopped during the hardware queries so ticks do not overlap; it restarts only while
-            // the run continues and the status is not INITIALIZED.
+            // the run continues and the status is not Startingup.
             _UpdateTimer.Stop();
 
             if (!_Handel.CheckCharacterizationRunning())
@@ -229,7 +229,7 @@ namespace QUARONIX.ProSpect.GraphPages
             {
                 GetProgress();
 
-                if (_Handel.CurrentStatus != HandelStatus.HANDEL_STATUS_INITIALIZED)
+                if (_Handel.CurrentStatus != HandelStatus.Startingup)
                     _UpdateTimer.Start();
             }
         }

@@ -453,7 +453,7 @@ namespace QUARONIX.ProSpect.GraphPages
                         // fitted and plotted.
                         calSkipped[j] |= !yielded;
                     }
-                    isMatched = this.GainMatch(false, QUARONIX.Components.GainCalibration.AdjustDigitalGain, ref calSkipped);
+                    isMatched = this.GainMatch(false, QUARONIX.Components.GainCalibration.DigitalGain, ref calSkipped);
                 }
                 catch (QUARONIX.Components.HandelException hex)
                 {

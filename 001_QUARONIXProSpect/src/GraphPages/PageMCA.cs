@@ -53,10 +53,10 @@ namespace QUARONIX.ProSpect.GraphPages
             // without a control stay null.
             _StatisticsControls = new AcquisitionInput[Enum.GetValues(typeof(HandelStatistics)).Length];
             _StatisticsControls[(int)HandelStatistics.Events] = lblStatisticsEvents;
-            _StatisticsControls[(int)HandelStatistics.RealTime] = lblStatisticsRealTime;
-            _StatisticsControls[(int)HandelStatistics.LiveTimeEnergy] = lblStatisticsLiveTime;
-            _StatisticsControls[(int)HandelStatistics.InputCountRate] = lblStatisticsICR;
-            _StatisticsControls[(int)HandelStatistics.OutputCountRate] = lblStatisticsOCR;
+            _StatisticsControls[(int)HandelStatistics.Realtime] = lblStatisticsRealTime;
+            _StatisticsControls[(int)HandelStatistics.EnergyLivetime] = lblStatisticsLiveTime;
+            _StatisticsControls[(int)HandelStatistics.Icr] = lblStatisticsICR;
+            _StatisticsControls[(int)HandelStatistics.Ocr] = lblStatisticsOCR;
             lblStatisticsEvents.AcquisitionFormatString = "{0:0}";
         }
 
@@ -78,17 +78,16 @@ namespace QUARONIX.ProSpect.GraphPages
 
         private void spcMCA_ROIOptimizeGainNeeded(object sender, EventArgs e)
         {
-            // Boards without ROI calibration options use a fast optimize for gain; others adjust
-            // the gain trim.
-            var calType = _Handel.Board.RoiCalibrationOptions == RoiCalibrationOptions.None ? GainCalibration.OptimizeFast : GainCalibration.AdjustGainTrim;
+            // Boards without ROI calibration options optimize the analog gain; others adjust the
+            // gain trim.
+            var calType = _Handel.Board.RoiCalibrationOptions == RoiCalibrationOptions.None ? GainCalibration.AnalogGain : GainCalibration.GainTrim;
             DoCalibrationProcess(calType);
         }
 
         private void spcMCA_ROICalibrateNeeded(object sender, EventArgs e)
         {
-            // Boards without ROI calibration options run a full calibrate; others use the fast
-            // optimize.
-            var calType = _Handel.Board.RoiCalibrationOptions == RoiCalibrationOptions.None ? GainCalibration.Calibrate : GainCalibration.OptimizeFast;
+            // Every board calibrates the analog (base) gain from the ROI.
+            var calType = GainCalibration.AnalogGain;
             DoCalibrationProcess(calType);
         }
 
@@ -253,24 +252,24 @@ namespace QUARONIX.ProSpect.GraphPages
         protected void DisplayStatistics(double[] statVals, AcquisitionInput[] statControls,
             QUARONIX.UI.ProgressBar prog, bool setScaleFactor)
         {
-            double icr = statVals[(int)HandelStatistics.InputCountRate];
-            double ocr = statVals[(int)HandelStatistics.OutputCountRate];
-            var scaleFactor = (int)statControls[(int)HandelStatistics.InputCountRate].AcquisitionScaleFactor;
+            double icr = statVals[(int)HandelStatistics.Icr];
+            double ocr = statVals[(int)HandelStatistics.Ocr];
+            var scaleFactor = (int)statControls[(int)HandelStatistics.Icr].AcquisitionScaleFactor;
             // ICR and OCR share one scale: above 1000 cps both switch to a factor of 1000,
             // otherwise 1; the scale is taken from the ICR control only.
             var newScaleFactor = icr > 1000d ? 1000 : 1;
             if (setScaleFactor && scaleFactor != newScaleFactor)
             {
-                statControls[(int)HandelStatistics.InputCountRate].AcquisitionScaleFactor =
-                    statControls[(int)HandelStatistics.OutputCountRate].AcquisitionScaleFactor = newScaleFactor;
+                statControls[(int)HandelStatistics.Icr].AcquisitionScaleFactor =
+                    statControls[(int)HandelStatistics.Ocr].AcquisitionScaleFactor = newScaleFactor;
             }
-            statControls[(int)HandelStatistics.InputCountRate].AcquisitionValue = icr;
-            statControls[(int)HandelStatistics.OutputCountRate].AcquisitionValue = ocr;
+            statControls[(int)HandelStatistics.Icr].AcquisitionValue = icr;
+            statControls[(int)HandelStatistics.Ocr].AcquisitionValue = ocr;
             statControls[(int)HandelStatistics.Events].AcquisitionValue = statVals[(int)HandelStatistics.Events];
-            statControls[(int)HandelStatistics.RealTime].AcquisitionValue = statVals[(int)HandelStatistics.RealTime];
+            statControls[(int)HandelStatistics.Realtime].AcquisitionValue = statVals[(int)HandelStatistics.Realtime];
             // Live time comes from the index chosen per board in InitHandelDependentUI, energy or
             // fast live time, and is shown in the same control either way.
-            statControls[(int)HandelStatistics.LiveTimeEnergy].AcquisitionValue = statVals[(int)(_livetimeIndex)];
+            statControls[(int)HandelStatistics.EnergyLivetime].AcquisitionValue = statVals[(int)(_livetimeIndex)];
 
             // Dead time is 100 - 100*OCR/ICR, rounded to one decimal; e.g. ICR 20000 and OCR 15000
             // give 25.0%. A NaN or zero ICR, or OCR above ICR, shows 0 instead of a negative or
@@ -296,7 +295,7 @@ namespace QUARONIX.ProSpect.GraphPages
                 }
                 prog.Value = grossDeadTime;
             }
-            spcMCA.RealTime = statVals[(int)HandelStatistics.RealTime];
+            spcMCA.RealTime = statVals[(int)HandelStatistics.Realtime];
         }
 
         public string StatisticsData
@@ -305,10 +304,10 @@ namespace QUARONIX.ProSpect.GraphPages
             {
                 StringBuilder results = new StringBuilder();
                 results.AppendLine(_StatisticsControls[(int)HandelStatistics.Events].ToString());
-                results.AppendLine(_StatisticsControls[(int)HandelStatistics.InputCountRate].ToString());
-                results.AppendLine(_StatisticsControls[(int)HandelStatistics.OutputCountRate].ToString());
-                results.AppendLine(_StatisticsControls[(int)HandelStatistics.LiveTimeEnergy].ToString());
-                results.AppendLine(_StatisticsControls[(int)HandelStatistics.RealTime].ToString());
+                results.AppendLine(_StatisticsControls[(int)HandelStatistics.Icr].ToString());
+                results.AppendLine(_StatisticsControls[(int)HandelStatistics.Ocr].ToString());
+                results.AppendLine(_StatisticsControls[(int)HandelStatistics.EnergyLivetime].ToString());
+                results.AppendLine(_StatisticsControls[(int)HandelStatistics.Realtime].ToString());
                 return results.ToString();
             }
         }
@@ -323,7 +322,7 @@ namespace QUARONIX.ProSpect.GraphPages
             // While the hardware layer is inside a callback the tick is skipped entirely and the
             // timer is left running, so the next tick retries instead of reading from the board
             // mid-callback.
-            if (_Handel.CurrentStatus == HandelStatus.DoingCallback)
+            if (_Handel.CurrentStatus == HandelStatus.Busy)
             {
                 return;
             }
@@ -359,7 +358,7 @@ namespace QUARONIX.ProSpect.GraphPages
                 }
 
                 // if done but not asked handel to stop; ask handel to stop.
-                stop |= _Handel.CurrentStatus == HandelStatus.DoneNoData;
+                stop |= _Handel.CurrentStatus == HandelStatus.Ready;
 
                 if (!stop)
                 {
@@ -433,13 +432,13 @@ namespace QUARONIX.ProSpect.GraphPages
                 return;
             }
 
-            if (currentStatus == HandelStatus.Busy || currentStatus == HandelStatus.Preamp)
+            if (currentStatus == HandelStatus.Busy || currentStatus == HandelStatus.Switching)
             {
                 cmdStartRun.Enabled = cmdUpdateRun.Enabled = false;
             }
             // Leaving Busy or Preamp re-enables both buttons regardless of whether a run is
             // active.
-            if (oldStatus == HandelStatus.Busy || oldStatus == HandelStatus.Preamp)
+            if (oldStatus == HandelStatus.Busy || oldStatus == HandelStatus.Switching)
             {
                 cmdStartRun.Enabled = cmdUpdateRun.Enabled = true;
             }
@@ -543,7 +542,7 @@ namespace QUARONIX.ProSpect.GraphPages
             HandelHasData = false;
             chkResumeRun.Visible = _Handel.Board.SupportsMcaResume;
             _livetimeIndex = _Handel.Board.SupportsEnergyLivetime ? 
-                (int)HandelStatistics.LiveTimeEnergy : (int)HandelStatistics.LiveTimeFast;
+                (int)HandelStatistics.EnergyLivetime : (int)HandelStatistics.TriggerLivetime;
             prgDeadTime.FormatString = _Handel.Board.NeedsHigherPrecisionStatistics ? "{0:0.0}" : "{0:0}";
             lblStatisticsRealTime.AcquisitionFormatString =
                 lblStatisticsLiveTime.AcquisitionFormatString = _Handel.Board.NeedsHigherPrecisionStatistics ? "{0:0.0000}" : "{0:0.000}";
@@ -553,16 +552,16 @@ namespace QUARONIX.ProSpect.GraphPages
                     spcMCA.EnableOptimizeGain = true;
                     spcMCA.NameCalibrationButtons("Calibrate ROI", "Optimize Analog Gain");
                     break;
-                case RoiCalibrationOptions.AdjustGainTrim:
+                case RoiCalibrationOptions.BaseGain_GainTrim:
                     spcMCA.EnableOptimizeGain = true;
                     spcMCA.NameCalibrationButtons("Calibrate ROI", "Adjust Gain Trim");
                     break;
-                case RoiCalibrationOptions.MeasuredGain:
+                case RoiCalibrationOptions.Analog_Digital:
                     spcMCA.EnableOptimizeGain = false;
                     break;
             }
 
-            var runTypeDescriptions = _Handel.Board.SupportedPresetTypes.GetDescriptions();
+            var runTypeDescriptions = EnumExtension.GetDescriptions(_Handel.Board.SupportedPresetTypes);
             cboPresetRunType.Items.Clear();
             cboPresetRunType.Items.AddRange(runTypeDescriptions);
             // -1 marks the preset type as unknown until the board is read, so SetPresetRun reloads
@@ -632,7 +631,7 @@ namespace QUARONIX.ProSpect.GraphPages
             SysUtilities.RegStrWrite(formName, "chkContinuous.Checked", chkContinuous.Checked.ToString());
             SysUtilities.RegStrWrite(formName, "chkResumeRun.Checked", chkResumeRun.Checked.ToString());
             SysUtilities.RegStrWrite(formName, "spcMCA.GridWidth", spcMCA.GridWidth.ToString());
-            SysUtilities.RegStrWrite(formName, "spcMCA.RoiRegionHeight", spcMCA.RoiRegionHeight.ToString());
+            SysUtilities.RegStrWrite(formName, "spcMCA.RoiRegionHeight", spcMCA.SpectrumHeight.ToString());
             SysUtilities.RegStrWrite(formName, "spcMCA.ROISettings", spcMCA.ROISettings.ToString());
         }
 
@@ -662,7 +661,7 @@ namespace QUARONIX.ProSpect.GraphPages
             tmp = SysUtilities.RegStrRead(formName, "spcMCA.RoiRegionHeight");
             if (SysUtilities.IsNumeric(tmp))
             {
-                spcMCA.RoiRegionHeight = int.Parse(tmp);
+                spcMCA.SpectrumHeight = int.Parse(tmp);
             }
 
             tmp = SysUtilities.RegStrRead(formName, "spcMCA.ROISettings");
@@ -801,7 +800,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.spcMCA.Location = new Point(4, 100);
             this.spcMCA.Name = "spcMCA";
             this.spcMCA.RealTime = 0D;
-            this.spcMCA.RoiRegionHeight = 200;
+            this.spcMCA.SpectrumHeight = 200;
             this.spcMCA.ROISettings = "|ROI|Lock|Fill|Lower|Upper|Events|OCR (kcps)|Mean|FWHM|Calib. (keV)\r\n";
             this.spcMCA.Size = new Size(633, 530);
             this.spcMCA.TabIndex = 5;
@@ -1070,7 +1069,7 @@ namespace QUARONIX.ProSpect.GraphPages
         }
 
         private static readonly ILog log = Log.GetLogger(typeof(PageMCA));
-        private int _livetimeIndex = (int)HandelStatistics.LiveTimeEnergy;
+        private int _livetimeIndex = (int)HandelStatistics.EnergyLivetime;
         private int _TimerCount = 0;
         private DateTime _LastTimer;
         private DateTime _StartRunTime;

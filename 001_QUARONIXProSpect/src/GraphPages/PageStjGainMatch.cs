@@ -115,7 +115,7 @@ namespace QUARONIX.ProSpect.GraphPages
                     {
                         array[k] |= !flag;
                     }
-                    flag2 = GainMatch(doChannelDisable, flag5 ? GainCalibration.Analog : GainCalibration.Digital, ref array);
+                    flag2 = GainMatch(doChannelDisable, flag5 ? GainCalibration.AnalogGain : GainCalibration.DigitalGain, ref array);
                     // After an analog calibration the result is not taken as final and the channel
                     // marks are cleared, so the loop goes on to the digital pass.
                     if (flag5 && flag)

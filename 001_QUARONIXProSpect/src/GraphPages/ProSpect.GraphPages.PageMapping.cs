@@ -59,7 +59,7 @@ namespace QUARONIX.ProSpect.GraphPages
             spcMapping.YCaption = (e.Mode == MappingMode.List ? "Energy" : "Events (Counts)");
             spcMapping.XCaption = (e.Mode == MappingMode.List ? "Channel" : "Energy (keV)");
             spcMapping.XAxisInc = (e.Mode == MappingMode.List ? 1 : this.BinWidth);
-            buttonNextPixel.Visible = groupBoxStatistics.Visible = (e.Mode == MappingMode.Sca || e.Mode == MappingMode.Mca);
+            buttonNextPixel.Visible = groupBoxStatistics.Visible = (e.Mode == MappingMode.Sca || e.Mode == MappingMode.Spectrum);
         }
         #endregion Constructors
 
@@ -149,7 +149,7 @@ namespace QUARONIX.ProSpect.GraphPages
         {
             get
             {
-                var mode = MappingMode.Mca;
+                var mode = MappingMode.Spectrum;
                 if (radioButtonSca.Checked)
                 {
                     mode = MappingMode.Sca;
@@ -357,7 +357,7 @@ namespace QUARONIX.ProSpect.GraphPages
                 case MappingMode.List:
                     radioButtonList.Checked = true;
                     break;
-                case MappingMode.Mca:
+                case MappingMode.Spectrum:
                     radioButtonMca.Checked = true;
                     break;
                 case MappingMode.Sca:

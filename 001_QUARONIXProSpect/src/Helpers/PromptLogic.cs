@@ -22,9 +22,9 @@ namespace QUARONIX.ProSpect.Helpers
         /// <returns>True if command should be executed; false if not.</returns>
         public static bool PromptHandelReady(string actionText, HandelStatus status, DShowMessageBox showMessageBox)
         {
-            // Only the three idle states skip the prompt entirely; every other status either
+            // Only the two idle states skip the prompt entirely; every other status either
             // blocks the command or asks for confirmation.
-            HashSet<HandelStatus> readyStatus = new HashSet<HandelStatus> { HandelStatus.IDLENOSAVE, HandelStatus.IDLEOFFLINE, HandelStatus.IDLESAVE };
+            HashSet<HandelStatus> readyStatus = new HashSet<HandelStatus> { HandelStatus.Ready, HandelStatus.Stopped };
             if (readyStatus.Contains(status)) return true;
 
             #region Warning Messages
@@ -39,7 +39,7 @@ namespace QUARONIX.ProSpect.Helpers
 
             // These states refuse the command outright: the user only gets an OK button and the
             // method always returns false, whatever they press.
-            HashSet<HandelStatus> exclusiveStatus = new HashSet<HandelStatus> { HandelStatus.ERROR, HandelStatus.INITNEEDED, HandelStatus.PREAMPREQUEST };
+            HashSet<HandelStatus> exclusiveStatus = new HashSet<HandelStatus> { HandelStatus.Error, HandelStatus.Startingup, HandelStatus.Switching };
             if (exclusiveStatus.Contains(status))
             {
                 // The lambda reads warningMessage, text, buttons and icon when it runs, so these
@@ -54,11 +54,11 @@ namespace QUARONIX.ProSpect.Helpers
 
             // Statuses outside every set here leave warningMessage null, so the command proceeds
             // without any prompt.
-            if (status == HandelStatus.ACQUIRING)
+            if (status == HandelStatus.Running)
                 warningMessage = "An active run is in progress.";
-            else if (status == HandelStatus.SPECIALRUNACTIVE)
+            else if (status == HandelStatus.SpecialRun)
                 warningMessage = "An active special run is in progress.";
-            else if (status == HandelStatus.MAPPING)
+            else if (status == HandelStatus.Mapping)
                 warningMessage = "An active mapping is in progress.";
 
             #endregion

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Net;
 using System.Text;
 using System.Collections.Generic;
 
@@ -62,6 +63,12 @@ namespace QUARONIX.Components.HandelConfiguration
         public int Port { get; set; }
         [Category("module definitions"), Description("baud_rate")]
         public int BaudRate { get; set; }
+        [Category("module definitions"), Description("inet_address")]
+        public IPAddress InetAddress { get; set; }
+        [Category("module definitions"), Description("inet_port")]
+        public int InetPort { get; set; }
+        [Category("module definitions"), Description("inet_timeout")]
+        public int InetTimeout { get; set; }
         [Category("module definitions"), Description("number_of_channels")]
         public int NumberOfChannels { get; set; }
         
@@ -83,6 +90,11 @@ namespace QUARONIX.Components.HandelConfiguration
                 case Interface.serial:
                     builder.Append(string.Format("com_port = {0}\r\n", Port));
                     builder.Append(string.Format("baud_rate = {0}\r\n", BaudRate));
+                    break;
+                case Interface.inet:
+                    builder.Append(string.Format("inet_address = {0}\r\n", InetAddress));
+                    builder.Append(string.Format("inet_port = {0}\r\n", InetPort));
+                    builder.Append(string.Format("inet_timeout = {0}\r\n", InetTimeout));
                     break;
                 default:
                     builder.Append(string.Format("device_number = {0}\r\n", DeviceNumber));
