@@ -433,8 +433,8 @@ namespace QUARONIX.Components
         //----------------------------------------------------------------------------//
         public static int? GetPxiSlot(int pcibus, int pcidevice)
         {
-            // Reads the PXI system file from the Windows directory, which is the parent of the
-            // system directory.
+            // Reads the PXI system file from the Windows directory (empty under Mono, where the
+            // file is then looked for in the working directory).
             IniFile pxiFile = new IniFile(PxiIniPath);
             string sChassisStart = "PXI System";
             string sChassis = "ChassisList";
@@ -477,7 +477,7 @@ namespace QUARONIX.Components
         {
             get
             {
-                string path = Path.GetDirectoryName(Environment.SystemDirectory);
+                string path = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
                 return Path.Combine(path, "pxisys.ini");
             }
         }
