@@ -2,7 +2,8 @@
  * GetPrivateProfileStringW / WritePrivateProfileStringW on .ini files, and
  * QueryPerformanceCounter / QueryPerformanceFrequency on the monotonic clock.
  * Strings come from Mono as UTF-16 (16-bit units); files are read and written as bytes (UTF-8).
- * Sections and keys are case-insensitive; the file keeps its line endings (CRLF for a new file). */
+ * Sections and keys are case-insensitive; the file keeps its line endings (CRLF for a new file).
+ * The name lists that a null section or key asks for are left out: the program never asks. */
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
