@@ -2130,7 +2130,7 @@ namespace QUARONIX.ProSpect
             // mode. Any other tab leaves the mode unchanged.
             bool gotoMcaMode = _Handel.IsMappingMode &&
                 (tabPage == _PageMCA.Parent || (_PageGainMatch != null && tabPage == _PageGainMatch.Parent));
-            bool gotoMapping = !_Handel.IsMappingMode && tabPage == _PageMapping.Parent;
+            bool gotoMapping = !_Handel.IsMappingMode && _PageMapping != null && tabPage == _PageMapping.Parent;
 
             // A mode switch is only attempted while Handel is ready. Otherwise the tab opens
             // without changing mode.
