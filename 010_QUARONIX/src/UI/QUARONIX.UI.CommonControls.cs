@@ -416,7 +416,7 @@ namespace QUARONIX.UI
                 string indexColumnValue = _ShowIndexColumn ? r.ToString() : string.Empty;
                 lstGrid.Items.Add(indexColumnValue);
             }
-            if (rows > old_rows)
+            if (rows > old_rows && lstGrid.IsHandleCreated)
                 lstGrid.EnsureVisible(rows - 1); // this make the list view item may appear as blank when the there is so many listview item
 
             // Every row is padded or trimmed to the column count; column 0 is the item text,
