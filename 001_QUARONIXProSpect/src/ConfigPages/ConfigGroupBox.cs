@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace QUARONIX.ProSpect.ConfigPages
@@ -18,6 +19,16 @@ namespace QUARONIX.ProSpect.ConfigPages
         public FlowLayoutPanel Panel
         {
             get { return _panel; }
+        }
+
+        /// <summary>
+        /// The panel's own size with the caption and padding around it, so an auto-sized box
+        /// follows its contents (not the panel docked in it).
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size panel = _panel.GetPreferredSize(proposedSize);
+            return new Size(panel.Width + Padding.Horizontal, panel.Height + DisplayRectangle.Top + Padding.Bottom);
         }
     }
 }
