@@ -3,7 +3,9 @@
  * stj, dxpx10p, falconxn), keeps acquisition values and DSP parameters per channel, and computes
  * spectra, statistics, traces, baselines, mapping buffers, bias scans and characterization pulses
  * from its own state, wall-clock time and a seeded random source. */
+#define _DEFAULT_SOURCE
 #include <ctype.h>
+#include <limits.h>
 #include <math.h>
 #include <pthread.h>
 #include <stdarg.h>
@@ -433,6 +435,8 @@ static void derive(chan_t *c)
 	if (is_udxp() || board == B_DXPX10P) { strcpy(sam, "peaksam_offset"); strcpy(in, "peakint_offset"); }
 	else { sprintf(sam, "peak_sample_offset%d", dec); sprintf(in, "peak_interval_offset%d", dec); }
 	int samoff = (int)floor(acq(c, sam, 2 * tick) / tick + 0.5), intoff = (int)floor(acq(c, in, 0) / tick + 0.5);
+	acq_set(c, sam, samoff * tick);
+	acq_set(c, in, intoff * tick);
 	par_set(c, "DECIMATION", dec);
 	par_set(c, "SLOWLEN", slowlen);
 	par_set(c, "SLOWGAP", slowgap);
@@ -969,7 +973,7 @@ static int build_system(void)
 static void resolve(const char *name, char *out, size_t size)
 {
 	if (name[0] == '/' || ini_dir[0] == 0) snprintf(out, size, "%s", name);
-	else snprintf(out, size, "%s/%s", ini_dir, name);
+	else snprintf(out, size, "%.1000s/%.1000s", ini_dir, name);
 	for (char *p = out; *p; p++) if (*p == '\\') *p = '/';
 }
 
@@ -1064,7 +1068,9 @@ EXPORT int quaronixInit(const char *ini)
 	free_system();
 	if (ini == NULL) LEAVE(fail(__func__, E_NULL, "ini"));
 	lg(3, __func__, "loading %s", ini);
-	snprintf(ini_dir, sizeof ini_dir, "%s", ini);
+	/* Kept absolute, so firmware paths stay valid when the working folder changes later. */
+	char full[PATH_MAX];
+	snprintf(ini_dir, sizeof ini_dir, "%.1000s", realpath(ini, full) ? full : ini);
 	for (char *p = ini_dir; *p; p++) if (*p == '\\') *p = '/';
 	char *slash = strrchr(ini_dir, '/');
 	if (slash) *slash = 0; else ini_dir[0] = 0;
@@ -1090,7 +1096,7 @@ EXPORT int quaronixStartSystem(void)
 	if (board != B_UDXP && board != B_UDXPS && board != B_FALCONXN) {
 		for (int m = 0; m < nmods; m++)
 			for (int k = 0; k < mods[m].nch; k++) {
-				char key[64], path[1200];
+				char key[64], path[2048];
 				sprintf(key, "firmware_set_chan%d", k);
 				block_t *fw = find_block(S_FW, bget(mods[m].blk, key));
 				const char *fn = bget(fw, "filename");
@@ -1174,7 +1180,6 @@ EXPORT int quaronixGetModuleItem(const char *alias, const char *name, void *valu
 	if (v == NULL) LEAVE(fail(__func__, E_NOT_FOUND, name));
 	if (is_string_item(name)) snprintf(value, MAXSYM, "%s", v);
 	else *(int32_t *)value = (int32_t)strtol(v, NULL, 0);
-	lg(4, __func__, "%s %s = %s", alias, name, v);
 	LEAVE(OK);
 }
 
@@ -1238,7 +1243,6 @@ EXPORT int quaronixGetAcquisitionValues(int detChan, const char *name, double *v
 	int i = acq_find(c, name);
 	if (i < 0) { lg(4, __func__, "channel %d: %s not found", detChan, name); LEAVE(E_NOT_FOUND); }
 	*value = c->acq[i].v;
-	lg(4, __func__, "channel %d: %s = %f", detChan, name, *value);
 	LEAVE(OK);
 }
 
@@ -1276,6 +1280,8 @@ EXPORT int quaronixSetAcquisitionValues(int detChan, const char *name, void *val
 		GET_CHAN(c, detChan);
 		int rc = set_acq(c, name, v);
 		if (rc) LEAVE(fail(__func__, rc, name));
+		/* The value the board ended up with, e.g. a peaking time its FiPPI allows. */
+		*(double *)value = acq(c, name, v);
 	}
 	lg(3, __func__, "channel %d: %s = %f", detChan, name, v);
 	LEAVE(OK);
@@ -1290,6 +1296,8 @@ EXPORT int quaronixRemoveAcquisitionValues(int detChan, const char *name)
 	if (i < 0) LEAVE(E_NOT_FOUND);
 	free(c->acq[i].name);
 	c->acq[i] = c->acq[--c->nacq];
+	/* Values the board derives come back at their defaults. */
+	derive(c);
 	lg(3, __func__, "channel %d: removed %s", detChan, name);
 	LEAVE(OK);
 }
@@ -1439,7 +1447,6 @@ EXPORT int quaronixGetRunData(int detChan, const char *name, void *value)
 		if (falcon()) for (int i = 0; i < (words + 1) / 2; i++) d[i] = u->buf[b][2 * i] | ((uint32_t)(2 * i + 1 < words ? u->buf[b][2 * i + 1] : 0) << 16);
 		else for (int i = 0; i < words; i++) d[i] = u->buf[b][i];
 	} else LEAVE(fail(__func__, E_BAD_NAME, name));
-	lg(4, __func__, "channel %d: %s", detChan, name);
 	LEAVE(OK);
 }
 
@@ -1542,12 +1549,13 @@ EXPORT int quaronixDoSpecialRun(int detChan, const char *name, double *info)
 			n = is_udxp() || board == B_DXPX10P ? 4096 : 8192;
 		}
 		make_trace(c, name, n, us);
-		if (!strcmp(name, "baseline_history") && board == B_DXPX10P) {
-			free(c->hist);
-			c->hist_len = 1024;
-			c->hist = malloc(c->hist_len * sizeof(int32_t));
-			for (int i = 0; i < c->hist_len; i++) c->hist[i] = (int32_t)(8.0 * grand() + 30 * sin(i / 100.0));
-		}
+	} else if (!strcmp(name, "baseline_history")) {
+		/* Baseline samples around zero with a slow drift, one per baseline event. */
+		free(c->hist);
+		c->hist_len = 1024;
+		c->hist = malloc(c->hist_len * sizeof(int32_t));
+		double noise = 4.0 + 20.0 / sqrt(acq(c, "peaking_time", 1.0) > 0.05 ? acq(c, "peaking_time", 1.0) : 0.05);
+		for (int i = 0; i < c->hist_len; i++) c->hist[i] = (int32_t)floor(noise * grand() + 30 * sin(i / 100.0) + 0.5);
 	} else if (!strcmp(name, "calc_dc_offset")) {
 		c->dc_offset = -0.5 * acq(c, "analog_offset", 0) + 0.002 * grand();
 	} else if (!strcmp(name, "adjust_offsets")) {
@@ -1631,7 +1639,6 @@ EXPORT int quaronixGetSpecialRunData(int detChan, const char *name, void *value)
 			((uint32_t *)value)[i] = r < 0 ? 0 : r > 4095 ? 4095 : (uint32_t)r;
 		}
 	} else LEAVE(fail(__func__, E_BAD_NAME, name));
-	lg(4, __func__, "channel %d: %s", detChan, name);
 	LEAVE(OK);
 }
 
@@ -1758,7 +1765,6 @@ EXPORT int quaronixGetParameter(int detChan, const char *name, unsigned short *v
 	int i = par_find(c, name);
 	if (i < 0) LEAVE(fail(__func__, E_NOT_FOUND, name));
 	*value = c->par[i].v;
-	lg(4, __func__, "channel %d: %s = %u", detChan, name, *value);
 	LEAVE(OK);
 }
 
