@@ -320,7 +320,7 @@ typedef struct {
 	int32_t *hist; int hist_len;
 	double dc_offset;
 	int detc_state; double detc_start;   /* 0 idle, 1 running, 2 done, 3 stopped */
-	int scan_active; double scan_start;
+	int scan_active, scan_pts; double scan_start;
 } chan_t;
 
 typedef struct {
@@ -836,10 +836,11 @@ static void map_start(int m, int mode, double t)
 		memset(u, 0, sizeof *u);
 		u->module = m; u->first = f; u->nch = per; u->mode = mode;
 		u->pixel_start = u->last = t;
-		int ppb = (int)acq(&chans[f], "num_map_pixels_per_buffer", 16);
-		u->ppb = ppb <= 0 ? 16 : ppb;
 		u->pixel_words = mode == 2 ? 64 : 256;
 		for (int i = 0; i < per; i++) u->pixel_words += chan_words(u, &chans[f + i]);
+		/* Zero or less asks for as many pixels as a buffer of 512K words holds. */
+		int ppb = (int)acq(&chans[f], "num_map_pixels_per_buffer", 16), most = ((1 << 19) - 256) / u->pixel_words;
+		u->ppb = ppb <= 0 || ppb > most ? (most < 1 ? 1 : most) : ppb;
 		int cap = mode == 3 ? 256 + (board == B_STJ ? STJ_LIST_RECORDS * STJ_RECORD_WORDS : LIST_RECORDS * 3)
 		                    : 256 + u->ppb * u->pixel_words;
 		for (int b = 0; b < 2; b++) { u->buf[b] = calloc(cap, sizeof(uint16_t)); u->cap[b] = cap; }
@@ -1369,6 +1370,17 @@ EXPORT int quaronixStopRun(int detChan)
 	LEAVE(OK);
 }
 
+static int scan_steps(chan_t *c) { int n = (int)acq(c, "bias_scan_steps", 256); return n < 1 ? 1 : n > 4096 ? 4096 : n; }
+
+static int scan_done(chan_t *c)
+{
+	double wait = acq(c, "bias_scan_wait_time", 10) / 1000.0;
+	int n = scan_steps(c);
+	if (c->scan_active) c->scan_pts = (int)((now_s() - c->scan_start) / (wait > 0 ? wait : 0.001));
+	if (c->scan_pts >= n) { c->scan_pts = n; c->scan_active = 0; }
+	return c->scan_pts;
+}
+
 static double stat_value(chan_t *c, int k)
 {
 	switch (k) {
@@ -1404,7 +1416,13 @@ EXPORT int quaronixGetRunData(int detChan, const char *name, void *value)
 	unit_t *u = unit_of(c);
 	if (!strcmp(name, "mca_length")) { ensure_mca(c, !module_active(c->module)); *(uint32_t *)value = c->mca_len; }
 	else if (!strcmp(name, "mca")) { ensure_mca(c, 0); memcpy(value, c->mca, c->mca_len * sizeof(uint32_t)); }
-	else if (!strcmp(name, "run_active")) { *(uint32_t *)value = module_active(c->module) ? 1 : 0; }
+	else if (!strcmp(name, "run_active")) {
+		/* A bias scan counts as a run until its last step. */
+		int scanning = 0;
+		for (int i = mods[c->module].first; i < mods[c->module].first + mods[c->module].nch; i++)
+			if (chans[i].scan_active && scan_done(&chans[i]) < scan_steps(&chans[i])) scanning = 1;
+		*(uint32_t *)value = module_active(c->module) || scanning ? 1 : 0;
+	}
 	else if (!strcmp(name, "runtime") || !strcmp(name, "realtime")) { *(double *)value = c->realtime; }
 	else if (!strcmp(name, "livetime") || !strcmp(name, "trigger_livetime")) { *(double *)value = c->tlive; }
 	else if (!strcmp(name, "input_count_rate")) { *(double *)value = stat_value(c, 5); }
@@ -1572,8 +1590,10 @@ EXPORT int quaronixDoSpecialRun(int detChan, const char *name, double *info)
 		if (c->detc_state == 1) c->detc_state = 3;
 	} else if (!strcmp(name, "begin_bias_scan")) {
 		c->scan_active = 1;
+		c->scan_pts = 0;
 		c->scan_start = now_s();
 	} else if (!strcmp(name, "end_bias_scan")) {
+		scan_done(c);
 		c->scan_active = 0;
 	} else if (!strcmp(name, "set_bias_dac")) {
 		acq_set(c, "bias_dac_zero", acq(c, "bias_dac_set_zero", 0));
@@ -1581,16 +1601,6 @@ EXPORT int quaronixDoSpecialRun(int detChan, const char *name, double *info)
 	} else LEAVE(fail(__func__, E_BAD_NAME, name));
 	lg(3, __func__, "channel %d: %s", detChan, name);
 	LEAVE(OK);
-}
-
-static int scan_steps(chan_t *c) { int n = (int)acq(c, "bias_scan_steps", 256); return n < 1 ? 1 : n > 4096 ? 4096 : n; }
-
-static int scan_done(chan_t *c)
-{
-	double wait = acq(c, "bias_scan_wait_time", 10) / 1000.0;
-	int n = scan_steps(c), done = c->scan_active ? (int)((now_s() - c->scan_start) / (wait > 0 ? wait : 0.001)) : n;
-	if (done >= n) { done = n; c->scan_active = 0; }
-	return done;
 }
 
 EXPORT int quaronixGetSpecialRunData(int detChan, const char *name, void *value)
