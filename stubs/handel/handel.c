@@ -13,6 +13,7 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/stat.h>
 #include <time.h>
 
 #define EXPORT __attribute__((visibility("default")))
@@ -109,6 +110,18 @@ static double now_s(void)
 	return ts.tv_sec + ts.tv_nsec * 1e-9;
 }
 
+/* File names may come with Windows separators (the program runs with MONO_IOMAP=all, which maps
+ * them for managed code only). */
+static const char *native_path(const char *name)
+{
+	static char buf[4][2048];
+	static int next;
+	char *out = buf[next++ & 3];
+	snprintf(out, sizeof buf[0], "%s", name);
+	for (char *p = out; *p; p++) if (*p == '\\') *p = '/';
+	return out;
+}
+
 /* ---- the .ini: sections of START/END blocks of key = value ---------------------------------- */
 typedef struct { char *key, *val; } kv_t;
 typedef struct { kv_t *kv; int n; } block_t;
@@ -175,7 +188,7 @@ static void free_ini(void)
 
 static int read_ini(const char *file)
 {
-	FILE *f = fopen(file, "r");
+	FILE *f = fopen(native_path(file), "r");
 	if (f == NULL) return E_OPEN_FILE;
 	char line[2048];
 	int cur = -1;
@@ -980,7 +993,7 @@ static void resolve(const char *name, char *out, size_t size)
 
 static int save_ini(const char *file)
 {
-	FILE *f = fopen(file, "w");
+	FILE *f = fopen(native_path(file), "w");
 	if (f == NULL) return E_OPEN_FILE;
 	for (int s = 0; s < S_COUNT; s++) {
 		if (s == S_DEF) {
@@ -1027,7 +1040,12 @@ EXPORT int quaronixSetLogOutput(const char *file)
 {
 	ENTER;
 	if (file == NULL) LEAVE(E_NULL);
-	FILE *f = fopen(file, "a");
+	/* The log's folder is made first, as the program names one under its data folder. */
+	char dir[2048];
+	snprintf(dir, sizeof dir, "%s", native_path(file));
+	for (char *p = dir + 1; *p; p++)
+		if (*p == '/') { *p = 0; mkdir(dir, 0777); *p = '/'; }
+	FILE *f = fopen(native_path(file), "a");
 	if (f == NULL) LEAVE(E_OPEN_FILE);
 	if (log_file) fclose(log_file);
 	log_file = f;
@@ -1071,7 +1089,7 @@ EXPORT int quaronixInit(const char *ini)
 	lg(3, __func__, "loading %s", ini);
 	/* Kept absolute, so firmware paths stay valid when the working folder changes later. */
 	char full[PATH_MAX];
-	snprintf(ini_dir, sizeof ini_dir, "%.1000s", realpath(ini, full) ? full : ini);
+	snprintf(ini_dir, sizeof ini_dir, "%.1000s", realpath(native_path(ini), full) ? full : native_path(ini));
 	for (char *p = ini_dir; *p; p++) if (*p == '\\') *p = '/';
 	char *slash = strrchr(ini_dir, '/');
 	if (slash) *slash = 0; else ini_dir[0] = 0;

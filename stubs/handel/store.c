@@ -22,7 +22,11 @@ EXPORT void *quaronix_create_stream(const char *parser, const char *writer, cons
 {
 	(void)parser; (void)logger;
 	if (writer == NULL || strcmp(writer, "binary_file") != 0 || fileName == NULL) return NULL;
-	FILE *f = fopen(fileName, "wb");
+	/* Windows separators are mapped for managed code only (MONO_IOMAP=all), so map them here. */
+	char name[4096];
+	snprintf(name, sizeof name, "%s", fileName);
+	for (char *p = name; *p; p++) if (*p == '\\') *p = '/';
+	FILE *f = fopen(name, "wb");
 	if (f == NULL) return NULL;
 	stream_t *s = malloc(sizeof(stream_t));
 	s->file = f;
