@@ -780,7 +780,7 @@ static void list_events(unit_t *u, double t0, double dt)
 		put32(u->buf[b], 25, u->len[b]);
 		for (int i = 0; i < u->nch && 78 + 12 * i + 1 < 256; i++) {
 			chan_t *c = &chans[u->first + i];
-			double el = t0 + dt - u->pixel_start;
+			double el = t0 + dt;
 			put32(u->buf[b], 68 + 12 * i, (uint32_t)(u->records / u->nch));
 			put32(u->buf[b], 74 + 12 * i, (uint32_t)(c->rate * el * trig_live(c)));
 			put32(u->buf[b], 76 + 12 * i, (uint32_t)(el * trig_live(c) / TICK));
