@@ -326,6 +326,7 @@ typedef struct {
 	acq_t *acq; int nacq;
 	par_t *par; int npar;
 	double k, rate, det_gain;
+	int rc;   /* RC feedback preamp (else reset) */
 	uint32_t *mca; int mca_len;
 	double realtime, tlive, elive, triggers, events, underflows, overflows, base_events;
 	int active; double last;
@@ -906,13 +907,15 @@ static void detector_values(chan_t *c, const char *ref)
 	sprintf(key, "channel%d_polarity", n);
 	double pol = ((v = bget(d, key)) != NULL && strchr(v, '-')) ? 0 : 1;
 	const char *type = bget(d, "type");
-	int rc = type && strcmp(type, "rc_feedback") == 0;
+	int rc = c->rc = type && strcmp(type, "rc_feedback") == 0;
 	double tv = (v = bget(d, "type_value")) != NULL ? atof(v) : 10.0;
 	if (is_udxp()) { acq_set(c, "polarity", pol); acq_set(c, "preamp_value", tv); return; }
 	acq_set(c, "detector_polarity", pol);
 	if (board == B_FALCONXN) return;
 	acq_set(c, "preamp_gain", c->det_gain);
-	acq_set(c, rc ? "decay_time" : "reset_delay", tv);
+	/* Both preamp values exist, so switching the preamp type finds the other one. */
+	acq_set(c, "reset_delay", rc ? 10.0 : tv);
+	acq_set(c, "decay_time", rc ? tv : 50.0);
 	if (board == B_XMAP) acq_set(c, "preamp_type", rc);
 }
 
@@ -1512,7 +1515,7 @@ static void make_trace(chan_t *c, const char *type, int n, double interval_us)
 	c->trace = malloc(n * sizeof(uint32_t));
 	c->trace_len = n;
 	double *x = malloc(n * sizeof(double)), level = 4000 + 200 * grand(), f = gain_factor(c);
-	double decay = acq(c, "decay_time", 0) > 2 ? acq(c, "decay_time", 50) : 0, p_pulse = c->rate * interval_us * 1e-6;
+	double decay = c->rc && board != B_FALCONXN ? acq(c, is_udxp() ? "preamp_value" : "decay_time", 50) : 0, p_pulse = c->rate * interval_us * 1e-6;
 	for (int i = 0; i < n; i++) {
 		if (urand() < p_pulse) level += sample_energy(c) * f / 1000.0 * 8.0;
 		if (decay > 0) level = 4000 + (level - 4000) * exp(-interval_us / decay);
