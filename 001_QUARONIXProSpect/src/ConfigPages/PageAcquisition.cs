@@ -258,7 +258,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             {
                 acqDynamicRange.AcquisitionName = "Dynamic Range";
                 acqDynamicRange.AcquisitionTag = "dynamic_range";
-                acqDynamicRange.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.kEv;
+                acqDynamicRange.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.KeV;
                 acqDynamicRange.AcquisitionInputUI = QUARONIX.UI.AcquisitionInput.QuaronixInputUI.ComboBox;
             }
 
@@ -451,7 +451,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             this.acqPeakingTime.AcquisitionInputWidth = 60;
             this.acqPeakingTime.AcquisitionName = "Peaking Time";
             this.acqPeakingTime.AcquisitionTag = "peaking_time";
-            this.acqPeakingTime.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.uS;
+            this.acqPeakingTime.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.MicroSeconds;
             this.acqPeakingTime.AutoSize = true;
             this.acqPeakingTime.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.acqPeakingTime.BackColor = System.Drawing.Color.Transparent;
@@ -517,7 +517,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             this.acqTriggerThreshold.AcquisitionInputWidth = 60;
             this.acqTriggerThreshold.AcquisitionName = "Trigger";
             this.acqTriggerThreshold.AcquisitionTag = "trigger_threshold";
-            this.acqTriggerThreshold.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.kEv;
+            this.acqTriggerThreshold.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.KeV;
             this.acqTriggerThreshold.AutoSize = true;
             this.acqTriggerThreshold.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.acqTriggerThreshold.BackColor = System.Drawing.Color.Transparent;
@@ -538,7 +538,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             this.acqBaselineThreshold.AcquisitionInputWidth = 60;
             this.acqBaselineThreshold.AcquisitionName = "Baseline";
             this.acqBaselineThreshold.AcquisitionTag = "baseline_threshold";
-            this.acqBaselineThreshold.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.kEv;
+            this.acqBaselineThreshold.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.KeV;
             this.acqBaselineThreshold.AutoSize = true;
             this.acqBaselineThreshold.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.acqBaselineThreshold.BackColor = System.Drawing.Color.Transparent;
@@ -559,7 +559,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             this.acqEnergyThreshold.AcquisitionInputWidth = 60;
             this.acqEnergyThreshold.AcquisitionName = "Energy";
             this.acqEnergyThreshold.AcquisitionTag = "energy_threshold";
-            this.acqEnergyThreshold.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.kEv;
+            this.acqEnergyThreshold.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.KeV;
             this.acqEnergyThreshold.AutoSize = true;
             this.acqEnergyThreshold.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.acqEnergyThreshold.BackColor = System.Drawing.Color.Transparent;
@@ -703,7 +703,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             this.acqDynamicRange.AcquisitionInputWidth = 60;
             this.acqDynamicRange.AcquisitionName = "Dynamic Range";
             this.acqDynamicRange.AcquisitionTag = "dynamic_range";
-            this.acqDynamicRange.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.kEv;
+            this.acqDynamicRange.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.KeV;
             this.acqDynamicRange.AutoSize = true;
             this.acqDynamicRange.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.acqDynamicRange.BackColor = System.Drawing.Color.Transparent;

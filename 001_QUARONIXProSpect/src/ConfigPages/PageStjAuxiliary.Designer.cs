@@ -366,7 +366,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             this.acquisitionInputMultLen.AcquisitionInputWidth = 61;
             this.acquisitionInputMultLen.AcquisitionName = "Multiplicity Interval";
             this.acquisitionInputMultLen.AcquisitionTag = "pmt_multiplicity_length";
-            this.acquisitionInputMultLen.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.us;
+            this.acquisitionInputMultLen.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.MicroSeconds;
             this.acquisitionInputMultLen.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.acquisitionInputMultLen.BackColor = System.Drawing.Color.Transparent;
             this.acquisitionInputMultLen.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));

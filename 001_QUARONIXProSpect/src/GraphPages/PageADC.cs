@@ -468,7 +468,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.txtTraceWait.AcquisitionInputWidth = 60;
             this.txtTraceWait.AcquisitionName = "Sampling Interval";
             this.txtTraceWait.AcquisitionTag = null;
-            this.txtTraceWait.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.Microseconds;
+            this.txtTraceWait.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.MicroSeconds;
             this.txtTraceWait.Anchor = System.Windows.Forms.AnchorStyles.None;
             this.txtTraceWait.AutoSize = true;
             this.txtTraceWait.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;

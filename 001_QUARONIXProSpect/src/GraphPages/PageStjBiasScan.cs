@@ -675,7 +675,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.groupBoxOptions.Text = "Options";
             this.acquisitionInputBiasScanWaitTime.AcquisitionFormatString = "{0:g}";
             this.acquisitionInputBiasScanWaitTime.AcquisitionInputLeft = 100;
-            this.acquisitionInputBiasScanWaitTime.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.Textbox;
+            this.acquisitionInputBiasScanWaitTime.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.TextBox;
             this.acquisitionInputBiasScanWaitTime.AcquisitionInputWidth = 60;
             this.acquisitionInputBiasScanWaitTime.AcquisitionName = "Wait Time";
             this.acquisitionInputBiasScanWaitTime.AcquisitionTag = "bias_scan_wait_time";
@@ -691,7 +691,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.acquisitionInputBiasScanWaitTime.TextAlign = HorizontalAlignment.Center;
             this.acquisitionInputDacStepSize.AcquisitionFormatString = "{0:0.###}";
             this.acquisitionInputDacStepSize.AcquisitionInputLeft = 100;
-            this.acquisitionInputDacStepSize.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.Textbox;
+            this.acquisitionInputDacStepSize.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.TextBox;
             this.acquisitionInputDacStepSize.AcquisitionInputWidth = 60;
             this.acquisitionInputDacStepSize.AcquisitionName = "DAC Stepsize";
             this.acquisitionInputDacStepSize.AcquisitionTag = "bias_scan_step_size";
@@ -707,7 +707,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.acquisitionInputDacStepSize.TextAlign = HorizontalAlignment.Center;
             this.acquisitionInputNumberScanPoints.AcquisitionFormatString = "{0:g}";
             this.acquisitionInputNumberScanPoints.AcquisitionInputLeft = 100;
-            this.acquisitionInputNumberScanPoints.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.Textbox;
+            this.acquisitionInputNumberScanPoints.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.TextBox;
             this.acquisitionInputNumberScanPoints.AcquisitionInputWidth = 60;
             this.acquisitionInputNumberScanPoints.AcquisitionName = "Scan Points";
             this.acquisitionInputNumberScanPoints.AcquisitionTag = "bias_scan_steps";
@@ -723,7 +723,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.acquisitionInputNumberScanPoints.TextAlign = HorizontalAlignment.Center;
             this.acquisitionInputStartingOffset.AcquisitionFormatString = "{0:0.###}";
             this.acquisitionInputStartingOffset.AcquisitionInputLeft = 100;
-            this.acquisitionInputStartingOffset.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.Textbox;
+            this.acquisitionInputStartingOffset.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.TextBox;
             this.acquisitionInputStartingOffset.AcquisitionInputWidth = 60;
             this.acquisitionInputStartingOffset.AcquisitionName = "Starting Offset";
             this.acquisitionInputStartingOffset.AcquisitionTag = "bias_scan_start_offset";
@@ -808,7 +808,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.buttonSetStjZero.Click += new EventHandler(this.buttonSetStjZero_Click);
             this.acquisitionInputSetDac.AcquisitionFormatString = "{0:0.###}";
             this.acquisitionInputSetDac.AcquisitionInputLeft = 70;
-            this.acquisitionInputSetDac.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.Textbox;
+            this.acquisitionInputSetDac.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.TextBox;
             this.acquisitionInputSetDac.AcquisitionInputWidth = 60;
             this.acquisitionInputSetDac.AcquisitionName = "STJ Bias";
             this.acquisitionInputSetDac.AcquisitionTag = "bias_set_dac";
@@ -824,7 +824,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.acquisitionInputSetDac.TextAlign = HorizontalAlignment.Center;
             this.acquisitionInputStjSetZero.AcquisitionFormatString = "{0:0.###}";
             this.acquisitionInputStjSetZero.AcquisitionInputLeft = 70;
-            this.acquisitionInputStjSetZero.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.Textbox;
+            this.acquisitionInputStjSetZero.AcquisitionInputUI = AcquisitionInput.QuaronixInputUI.TextBox;
             this.acquisitionInputStjSetZero.AcquisitionInputWidth = 60;
             this.acquisitionInputStjSetZero.AcquisitionName = "Zero Adjust";
             this.acquisitionInputStjSetZero.AcquisitionTag = "bias_dac_set_zero";

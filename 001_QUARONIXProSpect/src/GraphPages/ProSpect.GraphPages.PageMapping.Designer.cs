@@ -185,7 +185,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.lblStatisticsRealTime.AcquisitionInputWidth = 60;
             this.lblStatisticsRealTime.AcquisitionName = "Real Time:";
             this.lblStatisticsRealTime.AcquisitionTag = null;
-            this.lblStatisticsRealTime.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.s;
+            this.lblStatisticsRealTime.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.Seconds;
             this.lblStatisticsRealTime.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.lblStatisticsRealTime.AutoSize = true;
@@ -207,7 +207,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.lblStatisticsLiveTime.AcquisitionInputWidth = 60;
             this.lblStatisticsLiveTime.AcquisitionName = "Live Time:";
             this.lblStatisticsLiveTime.AcquisitionTag = null;
-            this.lblStatisticsLiveTime.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.s;
+            this.lblStatisticsLiveTime.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.Seconds;
             this.lblStatisticsLiveTime.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.lblStatisticsLiveTime.AutoSize = true;
@@ -229,7 +229,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.lblStatisticsICR.AcquisitionInputWidth = 60;
             this.lblStatisticsICR.AcquisitionName = "ICR:";
             this.lblStatisticsICR.AcquisitionTag = null;
-            this.lblStatisticsICR.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.cps;
+            this.lblStatisticsICR.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.CountsPerSecond;
             this.lblStatisticsICR.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.lblStatisticsICR.AutoSize = true;
@@ -251,7 +251,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.lblStatisticsOCR.AcquisitionInputWidth = 60;
             this.lblStatisticsOCR.AcquisitionName = "OCR:";
             this.lblStatisticsOCR.AcquisitionTag = null;
-            this.lblStatisticsOCR.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.cps;
+            this.lblStatisticsOCR.AcquisitionUnit = QUARONIX.UI.AcquisitionInput.QuaronixUnit.CountsPerSecond;
             this.lblStatisticsOCR.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.lblStatisticsOCR.AutoSize = true;
