@@ -101,6 +101,7 @@ namespace QUARONIX.UI
         private decimal _UdInc = 1;
         private string[] _ComboBoxItems = new string[0];
         private bool _ComboBoxUseIndex;
+        private bool _ComboBoxDisableInsert;
         private bool _ReadOnly;
         private HorizontalAlignment _TextAlign = HorizontalAlignment.Left;
         private int _InputLeft = 100;
@@ -256,10 +257,17 @@ namespace QUARONIX.UI
         }
 
         /// <summary>
-        /// A value that is none of the numeric items is shown as typed text instead of being added
-        /// to the items.
+        /// The user can only pick one of the items, not type a value of his own.
         /// </summary>
-        public bool ComboBoxDisableInsert { get; set; }
+        public bool ComboBoxDisableInsert
+        {
+            get { return _ComboBoxDisableInsert; }
+            set
+            {
+                _ComboBoxDisableInsert = value;
+                FillComboBox();
+            }
+        }
 
         public decimal AcquisitionUdMin
         {
@@ -496,7 +504,7 @@ namespace QUARONIX.UI
             {
                 comboBox.Items.Clear();
                 comboBox.Items.AddRange(_ComboBoxItems);
-                comboBox.DropDownStyle = ComboBoxIndexed ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
+                comboBox.DropDownStyle = _ComboBoxDisableInsert || ComboBoxIndexed ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
             }
             finally
             {
@@ -522,15 +530,10 @@ namespace QUARONIX.UI
                 }
                 else if (comboBox != null)
                 {
+                    // The item of that number, else the number as text (no item is then selected).
                     double number;
-                    int index = Array.FindIndex(_ComboBoxItems, item => Double.TryParse(item, out number) && number == shown);
-                    string text = String.Format(_FormatString, shown);
-                    if (index < 0 && !ComboBoxDisableInsert)
-                        index = comboBox.Items.Add(text);
-                    if (index >= 0)
-                        comboBox.SelectedIndex = index;
-                    else
-                        comboBox.Text = text;
+                    string item = _ComboBoxItems.FirstOrDefault(i => Double.TryParse(i, out number) && number == shown);
+                    comboBox.Text = item ?? String.Format(_FormatString, shown);
                 }
                 else if (_Input is CheckBox)
                 {
