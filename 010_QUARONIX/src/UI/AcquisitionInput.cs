@@ -148,7 +148,7 @@ namespace QUARONIX.UI
             set
             {
                 _Unit = value;
-                lblUnit.Text = value.ToName();
+                ShowUnit();
             }
         }
 
@@ -194,6 +194,7 @@ namespace QUARONIX.UI
             set
             {
                 _ScaleFactor = value;
+                ShowUnit();
                 ShowValue();
             }
         }
@@ -511,6 +512,14 @@ namespace QUARONIX.UI
                 _Updating = false;
             }
             ShowValue();
+        }
+
+        /// <summary>
+        /// Count rates shown in thousands read kcps.
+        /// </summary>
+        private void ShowUnit()
+        {
+            lblUnit.Text = (_Unit == QuaronixUnit.CountsPerSecond && _ScaleFactor == 1000 ? "k" : "") + _Unit.ToName();
         }
 
         /// <summary>
