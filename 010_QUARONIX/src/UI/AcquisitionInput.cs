@@ -407,10 +407,8 @@ namespace QUARONIX.UI
         /// </summary>
         private void CreateInput()
         {
-            Color backColor = SystemColors.Window;
             if (_Input != null)
             {
-                backColor = _Input.BackColor;
                 Controls.Remove(_Input);
                 _Input.Dispose();
             }
@@ -428,7 +426,6 @@ namespace QUARONIX.UI
                     checkBox.Text = AcquisitionName;
                     checkBox.CheckedChanged += Input_Changed;
                     _Input = checkBox;
-                    backColor = Color.Transparent;
                     break;
                 case QuaronixInputUI.NumericUpDown:
                 case QuaronixInputUI.UpDown:
@@ -443,12 +440,10 @@ namespace QUARONIX.UI
                     break;
                 default:
                     TextBox textBox = new TextBox();
-                    textBox.ReadOnly = _InputUI == QuaronixInputUI.TextboxReadOnly;
                     textBox.TextChanged += Input_Changed;
                     _Input = textBox;
                     break;
             }
-            if (!(_Input is Label)) _Input.BackColor = backColor;
             _Input.KeyDown += Input_KeyDown;
             Controls.Add(_Input);
 
