@@ -250,7 +250,7 @@ namespace QUARONIX.Components {
       result.ReaderQuotas.MaxArrayLength = Int32.MaxValue;
       result.ReaderQuotas.MaxStringContentLength = Int32.MaxValue;
 
-      return new FogBugzClient(result, new EndpointAddress("http://support.example/webservices/fogbugz.svc"));
+      return new FogBugzClient(result, new EndpointAddress(System.Configuration.ConfigurationManager.AppSettings["FogBugzAddress"] ?? "http://support.example/webservices/fogbugz.svc"));
     }
   }
 }

@@ -10,3 +10,4 @@ using System.Runtime.InteropServices;
 [assembly: AssemblyVersion("1.0.0.0")]
 [assembly: AssemblyFileVersion("1.0.0.0")]
 [assembly: AssemblySupportInfo("support@localhost", "http://localhost/")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("QUARONIX.Tests")]
