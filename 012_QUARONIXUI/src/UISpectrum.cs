@@ -71,7 +71,7 @@ namespace QUARONIX.UI
             _graph.Dock = DockStyle.Fill;
             _graph.XAxes.Add((XAxis)_xAxis.Axis);
             _graph.YAxes.Add((YAxis)_yAxis.Axis);
-            _reference = new Spectrum(AddPlot(Color.Red));
+            _reference = new Spectrum(AddPlot(Color.Gray));
             _reference.Plot.YAxis = (YAxis)_yAxis.Axis;
             NumberChannels = 1;
             XAxisScaleMode = QuaronixAxisScaleMode.Auto;

@@ -222,7 +222,7 @@ namespace NationalInstruments.UI
         internal double ToShare(double value)
         {
             double share = IsLog
-                ? (Math.Log10(Math.Max(value, 1e-300)) - Math.Log10(_range.Minimum)) / (Math.Log10(_range.Maximum) - Math.Log10(_range.Minimum))
+                ? (Math.Log10(Math.Max(value, double.Epsilon)) - Math.Log10(_range.Minimum)) / (Math.Log10(_range.Maximum) - Math.Log10(_range.Minimum))
                 : (value - _range.Minimum) / _range.Interval;
             return Math.Max(-10, Math.Min(10, share));
         }
@@ -238,7 +238,9 @@ namespace NationalInstruments.UI
         {
             if (IsLog)
             {
-                for (double v = Math.Pow(10, Math.Ceiling(Math.Log10(_range.Minimum))); v <= _range.Maximum * 1.0001; v *= 10) yield return v;
+                // Every decade, or every few when the range spans many of them.
+                double factor = Math.Pow(10, Math.Max(1, Math.Ceiling(Math.Log10(_range.Maximum / _range.Minimum) / 8)));
+                for (double v = Math.Pow(10, Math.Ceiling(Math.Log10(_range.Minimum))); v <= _range.Maximum * 1.0001; v *= factor) yield return v;
                 yield break;
             }
             double step = !AutoSpacing && MajorDivisions.Interval > 0 ? MajorDivisions.Interval : Step(_range.Interval);
