@@ -72,7 +72,6 @@ namespace QUARONIX.UI
             _graph.XAxes.Add((XAxis)_xAxis.Axis);
             _graph.YAxes.Add((YAxis)_yAxis.Axis);
             _reference = new Spectrum(AddPlot(Color.Gray));
-            _reference.Plot.YAxis = (YAxis)_yAxis.Axis;
             NumberChannels = 1;
             XAxisScaleMode = QuaronixAxisScaleMode.Auto;
             YAxisScaleMode = QuaronixAxisScaleMode.Auto;
@@ -102,6 +101,12 @@ namespace QUARONIX.UI
             Controls.Add(_legend);
             Controls.Add(_toolbar);
             UpdateHelpText();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) _help.Dispose();
+            base.Dispose(disposing);
         }
 
         #region Channels, colours and legend
