@@ -68,6 +68,9 @@ namespace QUARONIX.ProSpect.ConfigPages
 
         private void InitializeComponent()
         {
+            // Sized first: the anchored controls keep their distances to this size's edges.
+            Size = new Size(240, 400);
+
             gridSca = new DataGridView
             {
                 Location = new Point(3, 3),
@@ -109,7 +112,6 @@ namespace QUARONIX.ProSpect.ConfigPages
             cmdApply.Click += delegate { Apply(); };
 
             Controls.Add(gridSca);
-            Size = new Size(240, 400);
         }
 
         private Button AddButton(string text, int left, int top)
