@@ -161,7 +161,7 @@ namespace QUARONIX.ProSpect
 
 		/// <summary>
 		/// Returns true when the status differs, or always for Stopped, even Stopped to Stopped.
-		/// The Busy to Running step is never a change.
+		/// The Running to Busy step and back is never a change.
 		/// </summary>
 		protected static bool IsStatusChanged(HandelStatus newStatus, HandelStatus oldStatus)
 		{
@@ -172,7 +172,8 @@ namespace QUARONIX.ProSpect
 			return ((newStatus != oldStatus || newStatus == HandelStatus.Stopped) &&
 				// Reading the MCA during an acquisition switches the status to Busy
 				// and back; this is not treated as a status change
-				!(oldStatus == HandelStatus.Busy && newStatus == HandelStatus.Running));
+				!(oldStatus == HandelStatus.Busy && newStatus == HandelStatus.Running) &&
+				!(oldStatus == HandelStatus.Running && newStatus == HandelStatus.Busy));
 		}
 		#endregion
 

@@ -436,7 +436,10 @@ namespace QUARONIX.UI
                     break;
                 case QuaronixInputUI.Label:
                 case QuaronixInputUI.Static:
-                    _Input = new Label();
+                    Label label = new Label();
+                    // One text line high, as the statistics rows are laid out.
+                    label.Height = label.PreferredHeight;
+                    _Input = label;
                     break;
                 default:
                     TextBox textBox = new TextBox();
