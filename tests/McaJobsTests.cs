@@ -88,5 +88,141 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
+        /// <summary>A full MCA run of about half a second.</summary>
+        private static void Run(PageMCA page)
+        {
+            Click(page, "cmdStartRun_Click");
+            ProgramHarness.Pump(600);
+            Click(page, "cmdStartRun_Click");
+            for (int i = 0; i < 30 && HandelWrap.GetHandel().CurrentStatus != HandelStatus.Ready; i++)
+                ProgramHarness.Pump(100);
+        }
+
+        private static string RoiValue(PageMCA page, string name)
+        {
+            return page.ExportRoiInformation().Split('\n').Single(l => l.StartsWith("ROI0 " + name + " =")).Split('=')[1].Trim();
+        }
+
+        [Fact]
+        public void CalibratingAnRoiToAnEnergyChangesTheGainAndTheNextRunPutsThePeakThere()
+        {
+            var form = ProgramHarness.Open("mercury.ini");
+            try
+            {
+                var page = Field<PageMCA>(form, "_PageMCA");
+                var roi = Field<UISpectrumROI>(page, "spcMCA");
+                var grid = Field<InputGrid>(roi, "grdROIData");
+                Run(page);
+                // An ROI around the 5.9 keV peak (10 eV bins), calibrated to 6.2 keV.
+                ProgramHarness.Call(roi, "uiSpectrum_NeedAddRoi", null, new RoiUpdateEventArgs(590, 570, 610));
+                Assert.Equal(5.96, double.Parse(RoiValue(page, "Mean")), 1);
+                grid.SetTextMatrix(0, 10, "6.2");
+                ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 10, "6.2"));
+                double gain = HandelWrap.GetHandel().GetAcquisitionValue("preamp_gain");
+                Click(roi, "cmdCalibrate_Click");
+                Assert.Equal(gain * 5.9 / 6.2, HandelWrap.GetHandel().GetAcquisitionValue("preamp_gain"), 1);
+                Run(page);
+                Assert.Equal(6.2, double.Parse(RoiValue(page, "Mean")), 1);
+
+                // Optimize the gain back to 5.9 keV.
+                grid.SetTextMatrix(0, 10, "5.9");
+                ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 10, "5.9"));
+                Click(roi, "cmdOptimizeGain_Click");
+                Run(page);
+                Assert.Equal(5.9, double.Parse(RoiValue(page, "Mean")), 1);
+
+                // Deleting an ROI with bounds asks first: Cancel keeps it, OK deletes it.
+                foreach (var answer in new[] { DialogResult.Cancel, DialogResult.OK })
+                    using (ProgramHarness.AnswerDialogs(dialog => { dialog.DialogResult = answer; return true; }))
+                        Click(roi, "deletROIMenu_Click");
+                Assert.Equal(0, page.NumberROIs());
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
+        /// <summary>Answers the next file dialog with OK on the given file.</summary>
+        private static IDisposable ChooseFile(FMain form, string file)
+        {
+            form.GetType().GetField("_DataSavePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Path.GetDirectoryName(file));
+            form.GetType().GetField("_DataSaveName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, file);
+            return ProgramHarness.AnswerDialogs(dialog => { dialog.DialogResult = DialogResult.OK; return true; });
+        }
+
+        [Fact]
+        public void SavedMcaDataHasItsHeaderAndOpensAgainAndAllChannelsGetAFileEach()
+        {
+            string dir = Temp();
+            var form = ProgramHarness.Open("mercury.ini");
+            try
+            {
+                var page = Field<PageMCA>(form, "_PageMCA");
+                string file = Path.Combine(dir, "run.mca");
+                Assert.Throws<ArgumentNullException>(() => page.SaveSpectrum(new StringBuilder(), file));
+
+                Run(page);
+                ProgramHarness.Call(Field<UISpectrumROI>(page, "spcMCA"), "uiSpectrum_NeedAddRoi", null, new RoiUpdateEventArgs(590, 570, 610));
+                using (ChooseFile(form, file))
+                    ProgramHarness.Call(form, "mnuFileSaveMCAData_Click", null, EventArgs.Empty);
+                string text = File.ReadAllText(file);
+                foreach (string line in new[] { "File Version = 2", "Bin Size = 0.01", "Channel = 0", "Number of Bins = 2048", "Events = ", "ROI0 Lower = 5.70" })
+                    Assert.Contains(line, text);
+                double[] saved = page.Spectrum.MainSpectrum.Data;
+
+                page.Spectrum.ClearSpectrum();
+                using (ChooseFile(form, file))
+                    ProgramHarness.Call(form, "mnuFileOpenMCAData_Click", null, EventArgs.Empty);
+                Assert.Equal(saved, page.Spectrum.MainSpectrum.Data);
+                Assert.Equal(0.01, page.Spectrum.XAxisInc);
+
+                File.WriteAllText(file, "Not a spectrum\r\n");
+                Assert.Equal("Inccorrect file format.", Assert.Throws<IOException>(() => page.OpenSpectrum(file)).Message);
+
+                HandelWrap.GetHandel().Channels.ActiveIndex = 2;
+                using (ChooseFile(form, Path.Combine(dir, "all.mca")))
+                    ProgramHarness.Call(form, "mnuFileSaveMcaAllChannels_Click", null, EventArgs.Empty);
+                Assert.Equal(new[] { "all_0.mca", "all_1.mca", "all_2.mca", "all_3.mca" },
+                    Directory.GetFiles(dir, "all_*").Select(Path.GetFileName).OrderBy(f => f));
+                Assert.Contains("Channel = 3", File.ReadAllText(Path.Combine(dir, "all_3.mca")));
+                Assert.Equal(2, HandelWrap.GetHandel().Channels.ActiveIndex);
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void ChannelSelectorWrapsAroundTakesATypedChannelAndSetsApplyToAll()
+        {
+            var form = ProgramHarness.Open("mercury.ini");
+            try
+            {
+                var selector = ProgramHarness.Find<ChannelSelector>(form, "channelSelector");
+                var channels = HandelWrap.GetHandel().Channels;
+                selector.Previous();
+                Assert.Equal(3, channels.ActiveIndex);
+                selector.Next();
+                Assert.Equal(0, channels.ActiveIndex);
+
+                var box = Field<ToolStripTextBox>(selector, "toolStripTextBoxChannelCurrent");
+                var letter = new KeyPressEventArgs('x');
+                ProgramHarness.Call(selector, "toolStripTextBoxChannelCurrent_KeyPress", null, letter);
+                Assert.True(letter.Handled);
+                box.Text = "9";
+                ProgramHarness.Call(selector, "toolStripTextBoxChannelCurrent_KeyPress", null, new KeyPressEventArgs('\r'));
+                Assert.Equal(3, channels.ActiveIndex);
+                Assert.Equal("3", box.Text);
+
+                Field<ToolStripCheckBox>(selector, "checkBoxApplyToAll").Checked = true;
+                Assert.True(HandelWrap.GetHandel().ApplyToAll);
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
     }
 }
