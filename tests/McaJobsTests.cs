@@ -147,7 +147,12 @@ namespace QUARONIX.Tests
         {
             form.GetType().GetField("_DataSavePath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, Path.GetDirectoryName(file));
             form.GetType().GetField("_DataSaveName", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, file);
-            return ProgramHarness.AnswerDialogs(dialog => { dialog.DialogResult = DialogResult.OK; return true; });
+            return ProgramHarness.AnswerDialogs(dialog =>
+            {
+                var ok = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Contains("Save") || b.Text.Contains("Open"));
+                if (ok != null) ok.PerformClick(); else dialog.DialogResult = DialogResult.OK;
+                return true;
+            });
         }
 
         [Fact]
@@ -166,7 +171,7 @@ namespace QUARONIX.Tests
                 using (ChooseFile(form, file))
                     ProgramHarness.Call(form, "mnuFileSaveMCAData_Click", null, EventArgs.Empty);
                 string text = File.ReadAllText(file);
-                foreach (string line in new[] { "File Version = 2", "Bin Size = 0.01", "Channel = 0", "Number of Bins = 2048", "Events = ", "ROI0 Lower = 5.70" })
+                foreach (string line in new[] { "File Version = 2", "Bin Size = 0.01", "Channel = 0", "Number of Bins = 2048", "Events: = ", "ROI0 Lower = 5.70" })
                     Assert.Contains(line, text);
                 double[] saved = page.Spectrum.MainSpectrum.Data;
 
