@@ -1,0 +1,254 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using QUARONIX.Components;
+using QUARONIX.ProSpect;
+using QUARONIX.QuickConfig;
+using QUARONIX.UI;
+using Xunit;
+
+namespace QUARONIX.Tests
+{
+    /// <summary>Start, load, restart, save and exit; the configuration wizard; status-bar shortcuts.</summary>
+    public class StartJobsTests
+    {
+        private static object Field(object target, string name)
+        {
+            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        private static HandelWrap Handel { get { return HandelWrap.GetHandel(); } }
+
+        private static string Status(FMain form, string label)
+        {
+            return ((ToolStripItem)Field(form, label)).Text;
+        }
+
+        private static void Click(Form dialog, string text)
+        {
+            dialog.Controls.OfType<Button>().First(b => b.Text == text).PerformClick();
+        }
+
+        private static readonly System.Collections.Generic.List<Form> Listed = new System.Collections.Generic.List<Form>();
+
+        /// <summary>
+        /// Answers a file dialog (Mono's: a file name box and an Open or Save button) with path, once
+        /// it has had a tick to list its folder (its listing thread fails on a dialog closed under it).
+        /// </summary>
+        private static bool AnswerFile(Form dialog, string path)
+        {
+            if (dialog.Text != "Open Configuration File" && dialog.Text != "Save Configuration File As...")
+                return false;
+            if (!Listed.Contains(dialog))
+            {
+                Listed.Add(dialog);
+                return true;
+            }
+            Listed.Remove(dialog);
+            dialog.Controls.OfType<ComboBox>().Where(c => c.GetType() == typeof(ComboBox)).ElementAt(1).Text = path;
+            dialog.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            return true;
+        }
+
+        private static void StartRun(FMain form)
+        {
+            ProgramHarness.Call(Field(form, "_PageMCA"), "cmdStartRun_Click", null, EventArgs.Empty);
+            Assert.Equal(HandelStatus.Running, Handel.CurrentStatus);
+        }
+
+        private static string CopySample(string dir, string name)
+        {
+            foreach (string file in Directory.GetFiles(Path.GetDirectoryName(ProgramHarness.Sample(name)), Path.GetFileNameWithoutExtension(name) + ".*"))
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
+            return Path.Combine(dir, name);
+        }
+
+        private static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void StartTakesTheLastConfigurationUsedOrAsksForAFileWhenThereIsNone()
+        {
+            FMain form = ProgramHarness.Open("udxp.ini");
+            string message = null;
+            var answers = ProgramHarness.AnswerDialogs(dialog =>
+            {
+                if (!(dialog is ReselectIniFile))
+                    return AnswerFile(dialog, ProgramHarness.Sample("xmap.ini"));
+                message = dialog.Controls.OfType<Label>().First().Text;
+                Click(dialog, "&Choose File...");
+                return true;
+            });
+            try
+            {
+                Assert.True((bool)ProgramHarness.Call(form, "StartSysemWithRetry", ""));
+                Assert.Equal(ProgramHarness.Sample("udxp.ini"), Handel.IniFile);
+                Assert.Null(message);
+
+                SysUtilities.RegStrWrite("Installation", "Ini_Path", "");
+                Assert.True((bool)ProgramHarness.Call(form, "StartSysemWithRetry", ""));
+                Assert.StartsWith("No configuration file specified", message);
+                Assert.Equal(ProgramHarness.Sample("xmap.ini"), Handel.IniFile);
+                Assert.Equal("Ready", Status(form, "toolStripStatusLabelOpStatus"));
+            }
+            finally
+            {
+                answers.Dispose();
+                ProgramHarness.Close(form);
+            }
+        }
+
+        [Fact]
+        public void LoadConfigurationAsksDuringARunThenChangesPagesAndStatusBarWithTheBoard()
+        {
+            FMain form = ProgramHarness.Open("xmap.ini");
+            DialogResult answer = DialogResult.Cancel;
+            var answers = ProgramHarness.AnswerDialogs(dialog =>
+            {
+                if (AnswerFile(dialog, ProgramHarness.Sample("udxp.ini")))
+                    return true;
+                dialog.DialogResult = answer;
+                return true;
+            });
+            try
+            {
+                StartRun(form);
+                ProgramHarness.Call(form, "mnuFileLoadConfiguration_Click", null, EventArgs.Empty);
+                Assert.Equal(ProgramHarness.Sample("xmap.ini"), Handel.IniFile);
+                Assert.Equal(HandelStatus.Running, Handel.CurrentStatus);
+
+                answer = DialogResult.OK;
+                ProgramHarness.Call(form, "mnuFileLoadConfiguration_Click", null, EventArgs.Empty);
+                ProgramHarness.Pump(300);
+                Assert.Equal(ProgramHarness.Sample("udxp.ini"), Handel.IniFile);
+                Assert.Equal(new[] { "MCA", "Trace", "Baseline" }, ProgramHarness.Tabs(form, "tabGraph"));
+                Assert.Equal("microDXP", Status(form, "toolStripStatusLabelBoardType"));
+                Assert.StartsWith(" UDXP", Status(form, "toolStripStatusLabelSerialNumber"));
+                Assert.Equal("Clock: 40 MHz", Status(form, "toolStripStatusLabelClockSpeed"));
+                Assert.False(((ToolStripItem)Field(form, "toolStripStatusLabelFddPath")).Available);
+
+                Assert.True((bool)ProgramHarness.Call(form, "StartSystem", ProgramHarness.Sample("mercury.ini")));
+                Assert.Equal("mercury.fdd", Status(form, "toolStripStatusLabelFddPath"));
+                Assert.True(((ToolStripItem)Field(form, "toolStripStatusLabelFddPath")).Available);
+                Assert.False(((ToolStripItem)Field(form, "toolStripStatusLabelSerialNumber")).Available);
+                Assert.False(((ToolStripItem)Field(form, "toolStripStatusLabelGenset")).Available);
+            }
+            finally
+            {
+                answers.Dispose();
+                ProgramHarness.Close(form);
+            }
+        }
+
+        [Fact]
+        public void RestartSystemReconnectsAndKeepsTheActiveChannel()
+        {
+            FMain form = ProgramHarness.Open("xmap.ini");
+            try
+            {
+                ((ChannelSelector)Field(form, "channelSelector")).ChangeChannel(2);
+                ProgramHarness.Call(form, "mnuFileRestartSystem_Click", null, EventArgs.Empty);
+                ProgramHarness.Pump(300);
+                Assert.Equal(2, Handel.Channels.ActiveIndex);
+                Assert.Equal("Ready", Status(form, "toolStripStatusLabelOpStatus"));
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
+
+        [Fact]
+        public void SavedConfigurationReloadsToTheSameSettings()
+        {
+            string dir = TempDir();
+            string saved = Path.Combine(dir, "saved.ini");
+            FMain form = new FMain();
+            var answers = ProgramHarness.AnswerDialogs(dialog => AnswerFile(dialog, saved));
+            try
+            {
+                Assert.True(ProgramHarness.Start(form, CopySample(dir, "mercury.ini")));
+                double peakingTime = 2.0;
+                Handel.SetAcquisitionValue("peaking_time", ref peakingTime, true);
+                ProgramHarness.Call(form, "page_AcquistionChangesApplied", null, EventArgs.Empty);
+                var needSave = (ToolStripItem)Field(form, "toolStripStatusLabelNeedSave");
+                Assert.True(needSave.Enabled);
+
+                ProgramHarness.Call(form, "toolStripStatusLabelNeedSave_Click", null, EventArgs.Empty);
+                Assert.False(needSave.Enabled);
+                ProgramHarness.Call(form, "mnuFileSaveConfigurationAs_Click", null, EventArgs.Empty);
+                Assert.Equal("saved.ini", Status(form, "toolStripStatusLabelIniPath"));
+
+                foreach (string iniFile in new[] { Path.Combine(dir, "mercury.ini"), saved })
+                {
+                    Assert.True((bool)ProgramHarness.Call(form, "StartSystem", iniFile));
+                    Assert.Equal(2.0, Handel.GetAcquisitionValue("peaking_time"), 3);
+                }
+            }
+            finally
+            {
+                answers.Dispose();
+                ProgramHarness.Close(form);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void ExitStopsARunUnlessCancelledAndOffersToSaveAppliedChanges()
+        {
+            string dir = TempDir();
+            string iniFile = CopySample(dir, "mercury.ini");
+            DialogResult answer = DialogResult.Cancel;
+            string question = null;
+            var answers = ProgramHarness.AnswerDialogs(dialog =>
+            {
+                question = dialog.Controls.OfType<Label>().Select(l => l.Text).FirstOrDefault();
+                dialog.DialogResult = answer;
+                return true;
+            });
+            FMain form = null;
+            try
+            {
+                foreach (bool running in new[] { true, false })
+                {
+                    form = new FMain();
+                    Assert.True(ProgramHarness.Start(form, iniFile));
+                    typeof(FMain).GetField("_IsLoading", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, false);
+                    ProgramHarness.Call(form, "OptionsGet");
+                    ProgramHarness.Call(form, "page_AcquistionChangesApplied", null, EventArgs.Empty);
+                    File.SetLastWriteTime(iniFile, DateTime.Now.AddDays(-1));
+                    if (running)
+                    {
+                        StartRun(form);
+                        answer = DialogResult.Cancel;
+                        form.Close();
+                        Assert.Equal(HandelStatus.Running, Handel.CurrentStatus);
+                        Assert.False(form.IsDisposed);
+                        answer = DialogResult.OK;
+                    }
+                    else
+                        answer = DialogResult.Yes;
+                    question = null;
+                    form.Close();
+                    Assert.NotEqual(HandelStatus.Running, Handel.CurrentStatus);
+                    // The save question comes only when the board is idle.
+                    Assert.Equal(!running, File.GetLastWriteTime(iniFile) > DateTime.Now.AddHours(-1));
+                    Assert.Equal(!running, question != null && question.StartsWith("Do you want to save"));
+                    ProgramHarness.Close(form);
+                }
+            }
+            finally
+            {
+                answers.Dispose();
+                ProgramHarness.Close(form);
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
