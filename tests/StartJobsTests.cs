@@ -250,5 +250,125 @@ namespace QUARONIX.Tests
                 Directory.Delete(dir, true);
             }
         }
+        /// <summary>
+        /// Once the wizard's search is done: checks Save stays disabled with nothing selected and with
+        /// no firmware for a mercury, then sets reset 25, polarity -, gain 7, the firmware, and saves.
+        /// Returns the two Save states seen before, or null while the search runs.
+        /// </summary>
+        private static bool[] AnswerWizard(GenerateConfig wizard)
+        {
+            var devices = (System.Collections.Generic.List<Device>)Field(wizard, "_devices");
+            if (!((Button)Field(wizard, "buttonSearch")).Enabled || devices.Count == 0)
+                return null;
+            var save = (ToolStripSplitButton)Field(wizard, "toolStripSplitButtonSave");
+            var firmware = (ComboBox)Field(wizard, "comboBoxFirmwareLocation");
+            var detector = (InputGrid)Field(wizard, "inputGridDetectorElement");
+            firmware.Text = string.Empty;
+            bool[] enabled = { save.Enabled, false };
+            ProgramHarness.Call(wizard, "inputGridDevices_CellClicked", null,
+                new UIInputGridCellEventArgs(devices.FindIndex(d => d.Type == BoardType.mercury), 1, null));
+            enabled[1] = save.Enabled;
+            firmware.Text = ProgramHarness.Sample("mercury.fdd");
+            ((RadioButton)Field(wizard, "radioButtonReset")).Checked = true;
+            detector.SetTextMatrix(0, 1, "25");
+            detector.SetTextMatrix(0, 3, "7");
+            ProgramHarness.Call(wizard, "inputGridDetectorElement_CellClicked", null, new UIInputGridCellEventArgs(0, 2, "+"));
+            ProgramHarness.Call(wizard, "SetSaveButton", Field(wizard, "saveToolStripMenuItem"));
+            save.PerformButtonClick();
+            return enabled;
+        }
+
+        [Fact]
+        public void WizardSavesTheSelectedBoardsWithTheirSettingsAndConnectsToThem()
+        {
+            FMain form = ProgramHarness.Open("xmap.ini");
+            bool[] saveEnabled = null;
+            var answers = ProgramHarness.AnswerDialogs(dialog =>
+                dialog is GenerateConfig && (saveEnabled = AnswerWizard((GenerateConfig)dialog)) != null);
+            try
+            {
+                ProgramHarness.Call(form, "configurationWizardToolStripMenuItem_Click", null, EventArgs.Empty);
+                ProgramHarness.Pump(300);
+                Assert.Equal(new[] { false, false }, saveEnabled);
+                Assert.Equal("Mercury_usb2.ini", Path.GetFileName(Handel.IniFile));
+                Assert.Equal(BoardType.mercury, Handel.Board.Type);
+                Assert.Equal("Ready", Status(form, "toolStripStatusLabelOpStatus"));
+                string ini = File.ReadAllText(Handel.IniFile);
+                foreach (string line in new[] { "type = reset", "type_value =  25.000", "channel0_gain = 7.00000", "channel0_polarity = -", "module_type = mercury" })
+                    Assert.Contains(line, ini);
+            }
+            finally
+            {
+                answers.Dispose();
+                ProgramHarness.Close(form);
+            }
+        }
+
+        [Fact]
+        public void ReselectDialogShowsTheLogRetriesAndTakesTheGeneratedFile()
+        {
+            string dir = TempDir();
+            string iniFile = Path.Combine(dir, "xmap.ini");
+            File.Copy(ProgramHarness.Sample("xmap.ini"), iniFile);
+            var form = new FMain();
+            int shown = 0;
+            bool logShown = false;
+            var answers = ProgramHarness.AnswerDialogs(dialog =>
+            {
+                if (dialog is GenerateConfig)
+                    return AnswerWizard((GenerateConfig)dialog) != null;
+                if (!(dialog is ReselectIniFile) || Application.OpenForms.OfType<GenerateConfig>().Any())
+                    return false;
+                if (shown++ == 0)
+                    Click(dialog, "&View Log");
+                else if (shown == 2)
+                {
+                    logShown = ((Form)Field(form, "_LogWindow")).Visible;
+                    Click(dialog, "&Retry");
+                }
+                else // the wizard's own modal loop must not run inside this timer's tick
+                    dialog.BeginInvoke((Action)(() => Click(dialog, "&Generate...")));
+                return true;
+            });
+            try
+            {
+                Assert.True(ProgramHarness.Start(form, iniFile));
+                Assert.True(logShown);
+                Assert.Equal(3, shown);
+                Assert.Equal("Mercury_usb2.ini", Path.GetFileName(Handel.IniFile));
+            }
+            finally
+            {
+                answers.Dispose();
+                ProgramHarness.Close(form);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void StatusBarShortcutsHoldTheFullPathsTheyOpen()
+        {
+            string dir = TempDir();
+            string iniFile = CopySample(dir, "mercury.ini");
+            var form = new FMain();
+            try
+            {
+                Assert.True(ProgramHarness.Start(form, iniFile));
+                ProgramHarness.Call(form, "SaveConfiguration", Path.Combine(dir, "saved.ini"));
+                Assert.Equal(iniFile, ((ToolStripItem)Field(form, "toolStripStatusLabelIniPath")).Tag);
+                Assert.Equal(Path.Combine(dir, "mercury.fdd"), ((ToolStripItem)Field(form, "toolStripStatusLabelFddPath")).Tag);
+                var notification = (ToolStripItem)Field(form, "toolStripStatusLabelNotification");
+                Assert.Equal(Path.Combine(dir, "saved.ini"), notification.Tag);
+
+                // A file gone since opens nothing.
+                File.Delete(Path.Combine(dir, "saved.ini"));
+                ProgramHarness.Call(form, "toolStripStatusLabelClick", notification, EventArgs.Empty);
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
