@@ -1875,8 +1875,8 @@ namespace QUARONIX.ProSpect
             if (!systemStarted)
             {
                 this.WindowState = FormWindowState.Minimized;
-                this.Close();
-                Application.Exit();
+                // Closed once shown: Mono would go on showing a form closed inside Load.
+                this.BeginInvoke(new MethodInvoker(this.Close));
                 return;
             }
 
