@@ -41,10 +41,14 @@ namespace QUARONIX.Tests
                 .Invoke(target, args);
         }
 
-        /// <summary>Connects a new main window to a configuration; false when the start failed.</summary>
+        /// <summary>
+        /// Shows a new main window (without FMain_Load, which reads the command line) and connects
+        /// it to a configuration; false when the start failed.
+        /// </summary>
         public static bool Start(FMain form, string iniFile)
         {
-            IntPtr handle = form.Handle;
+            form.Load -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), form, "FMain_Load");
+            form.Show();
             if (!(bool)Call(form, "InitHandel"))
                 throw new InvalidOperationException("No board library");
             return (bool)Call(form, "StartSysemWithRetry", iniFile);
