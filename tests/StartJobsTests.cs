@@ -343,6 +343,8 @@ namespace QUARONIX.Tests
             finally
             {
                 answers.Dispose();
+                // Shown once, the log window would otherwise be left to the finalizer.
+                ((Form)Field(form, "_LogWindow")).Dispose();
                 ProgramHarness.Close(form);
                 Directory.Delete(dir, true);
             }
