@@ -262,6 +262,7 @@ static const def_t defs_stj[] = {
 	{ "trace_trigger_enable", 0 }, { "trace_trigger_type", 0 }, { "trace_trigger_position", 1 },
 	{ "bias_scan_steps", 256 }, { "bias_scan_step_size", 8 }, { "bias_scan_start_offset", -1024 },
 	{ "bias_scan_wait_time", 10 }, { "bias_set_dac", 0 }, { "bias_dac_zero", 0 }, { "bias_dac_set_zero", 0 },
+	{ "bias_dac_enable", 1 },
 	{ "pmt_trigger_mode", 0 }, { "pmt_dynode_threshold", 100 }, { "pmt_dynode_sum_threshold", 200 },
 	{ "pmt_multiplicity_requirement", 1 }, { "pmt_multiplicity_length", 4 }, { "input_logic_polarity", 0 },
 	{ "gate_ignore", 0 }, { "pixel_advance_mode", 0 }, { "num_map_pixels", 0 },
