@@ -125,6 +125,8 @@ namespace QUARONIX.Components
 
         public void Parse(String file)
         {
+            // A file holds the 16-bit words ReadBuffer wrote: two per falconxn spectrum value.
+            _buffer.SpectrumWordSize = _handel.Board.Type == BoardType.falconxn ? 2 : 1;
             _buffer.Parse(file);
         }
 		public MappingBuffer Buffer { get { return _buffer; } }
