@@ -1288,9 +1288,9 @@ namespace QUARONIX.Components
         private string GetFirmwareVersion()
         {
             string fippiLine = string.Empty;
-            // Boards flagged NeedsFdd, or a wrapper that cannot talk to the hardware, return empty
-            // without opening the file.
-            if (Board.NeedsFdd || !CanTalk)
+            // Boards without a firmware file, or a wrapper that cannot talk to the hardware, return
+            // empty without opening the file.
+            if (!Board.NeedsFdd || !CanTalk)
             {
                 return string.Empty;
             }
