@@ -34,13 +34,14 @@ namespace QUARONIX.Tests
         [Fact]
         public void DspEditorShowsWritesAndExportsTheParameters()
         {
-            FMain form = ProgramHarness.Open("udxp.ini");
+            FMain form = ProgramHarness.Open("xmap.ini");
             try
             {
                 ProgramHarness.Call(form, "mnuToolsDSPParameters_Click", null, EventArgs.Empty);
                 var editor = Field<DSPParametersEditor>(form, "_DSPParameters");
                 var parameters = Field<HandelDSPParameters>(editor, "_DSPParameters");
                 var grid = Field<InputGrid>(editor, "GridDSP");
+                Field<RadioButton>(editor, "optHex").Checked = true;
                 editor.UpdateDSPParameters();
                 int row = Array.IndexOf(parameters.IndexArray, Array.IndexOf(parameters.NamesArray, "MAXWIDTH"));
                 Assert.Equal("MAXWIDTH", grid.TextMatrix(row, 1));
@@ -48,14 +49,17 @@ namespace QUARONIX.Tests
                 // Hex input writes the parameter; input that is no number is dropped.
                 ProgramHarness.Call(editor, "GridDSP_CellUpdateDone", grid, new UIInputGridCellEventArgs(row, 2, "1F"));
                 ProgramHarness.Call(editor, "GridDSP_CellUpdateDone", grid, new UIInputGridCellEventArgs(row, 2, "x"));
-                Assert.Equal(31, HandelWrap.GetHandel().GetParameter("MAXWIDTH"));
+                Assert.Equal(31, HandelWrap.GetHandel().GetParameter(0, "MAXWIDTH"));
                 Assert.Equal("1F", grid.TextMatrix(row, 2));
 
-                string file = TempFile("udxp.dsp");
+                // The next channel shows its own values and exports under its number.
+                ProgramHarness.Call(Field<ChannelSelector>(editor, "channelSelector"), "buttonNext_Click", null, EventArgs.Empty);
+                Assert.Equal("14", grid.TextMatrix(row, 2));
+                string file = TempFile("xmap.dsp");
                 parameters.SaveParameters(file, false, false);
                 string[] lines = File.ReadAllLines(file);
-                Assert.Equal("[Channel=0]", lines[0]);
-                Assert.Contains("MAXWIDTH" + new string(' ', 13) + "=     31", lines);
+                Assert.Equal("[Channel=1]", lines[0]);
+                Assert.Contains("MAXWIDTH" + new string(' ', 13) + "=     20", lines);
                 editor.Close();
             }
             finally
@@ -93,6 +97,8 @@ namespace QUARONIX.Tests
             }
             finally
             {
+                // The window is only hidden by its owner; left to the finalizer, Mono fails on it.
+                Field<LogWindow>(form, "_LogWindow").Dispose();
                 ProgramHarness.Close(form);
             }
         }
