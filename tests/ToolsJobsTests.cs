@@ -34,7 +34,7 @@ namespace QUARONIX.Tests
         [Fact]
         public void DspEditorShowsWritesAndExportsTheParameters()
         {
-            FMain form = ProgramHarness.Open("xmap.ini");
+            FMain form = ProgramHarness.Open("stj.ini");
             try
             {
                 ProgramHarness.Call(form, "mnuToolsDSPParameters_Click", null, EventArgs.Empty);
@@ -55,7 +55,7 @@ namespace QUARONIX.Tests
                 // The next channel shows its own values and exports under its number.
                 ProgramHarness.Call(Field<ChannelSelector>(editor, "channelSelector"), "buttonNext_Click", null, EventArgs.Empty);
                 Assert.Equal("14", grid.TextMatrix(row, 2));
-                string file = TempFile("xmap.dsp");
+                string file = TempFile("stj.dsp");
                 parameters.SaveParameters(file, false, false);
                 string[] lines = File.ReadAllLines(file);
                 Assert.Equal("[Channel=1]", lines[0]);
@@ -185,7 +185,7 @@ namespace QUARONIX.Tests
         [Fact]
         public void AboutShowsTheBoardAndItsVersions()
         {
-            FMain form = ProgramHarness.Open("xmap.ini");
+            FMain form = ProgramHarness.Open("mercury.ini");
             string shown = null;
             var answers = ProgramHarness.AnswerDialogs(dialog =>
             {
@@ -196,9 +196,10 @@ namespace QUARONIX.Tests
             try
             {
                 ProgramHarness.Call(form, "mnuHelpAbout_Click", null, EventArgs.Empty);
-                Assert.Contains("Board:\t\t\tXMAP", shown);
+                Assert.Contains("Board:\t\t\tMercury4", shown);
                 Assert.Contains("Handel Version:\t\t" + HandelWrap.GetHandel().GetVersion(), shown);
-                Assert.Contains("Firmware Version:\t\txmap.fdd 1.0", shown);
+                Assert.Contains("Firmware Version:\t\tmercury.fdd 1.0", shown);
+                Assert.Contains("USB Version:\t\t2.1.4", shown);
                 Assert.Contains("CPLD Version:", shown);
             }
             finally

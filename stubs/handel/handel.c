@@ -262,6 +262,7 @@ static const def_t defs_stj[] = {
 	{ "trace_trigger_enable", 0 }, { "trace_trigger_type", 0 }, { "trace_trigger_position", 1 },
 	{ "bias_scan_steps", 256 }, { "bias_scan_step_size", 8 }, { "bias_scan_start_offset", -1024 },
 	{ "bias_scan_wait_time", 10 }, { "bias_set_dac", 0 }, { "bias_dac_zero", 0 }, { "bias_dac_set_zero", 0 },
+	{ "bias_dac_enable", 1 },
 	{ "pmt_trigger_mode", 0 }, { "pmt_dynode_threshold", 100 }, { "pmt_dynode_sum_threshold", 200 },
 	{ "pmt_multiplicity_requirement", 1 }, { "pmt_multiplicity_length", 4 }, { "input_logic_polarity", 0 },
 	{ "gate_ignore", 0 }, { "pixel_advance_mode", 0 }, { "num_map_pixels", 0 },
@@ -1712,7 +1713,8 @@ EXPORT int quaronixBoardOperation(int detChan, const char *name, void *value)
 			LEAVE(fail(__func__, E_BAD_NAME, name));
 		*(uint32_t *)value = !strcmp(name, "get_cvr") ? 0x0102 : !strcmp(name, "get_svr") ? 0x0203001A
 		                   : (par(c, "AMCTRL", 0) ? 0x40000000u : 0) | 1u;
-	} else if (!udxp) LEAVE(fail(__func__, E_BAD_NAME, name));
+	} else if (board == B_MERCURY && !strcmp(name, "get_usb_version")) *(uint32_t *)value = 0x02010004;
+	else if (!udxp) LEAVE(fail(__func__, E_BAD_NAME, name));
 	else if (!strcmp(name, "get_preamp_type")) {
 		block_t *d = sec[S_DET].n ? &sec[S_DET].b[0] : NULL;
 		const char *t = bget(d, "type");
