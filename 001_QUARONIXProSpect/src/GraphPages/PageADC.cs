@@ -413,7 +413,6 @@ namespace QUARONIX.ProSpect.GraphPages
             // 
             // groupBoxTraceWait
             // 
-            this.groupBoxTraceWait.AutoSize = true;
             this.groupBoxTraceWait.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
             this.groupBoxTraceWait.Controls.Add(this.flowLayoutPanel1);
             this.groupBoxTraceWait.Location = new System.Drawing.Point(150, 10);

@@ -50,6 +50,9 @@ namespace QUARONIX.ProSpect.GraphPages
             textBoxUpper.KeyPress += textBoxRange_KeyPress;
             textBoxLower.KeyPress += textBoxRange_KeyPress;
             textBoxCalEnergy.TextChanged += textBoxCalEnergy_TextChanged;
+            // The designer's texts were set before the handlers: the target and band take them.
+            textBoxCalEnergy_TextChanged(this, EventArgs.Empty);
+            UpdateDeltaPercent();
         }
         #endregion
         #region Dispose
