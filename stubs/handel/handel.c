@@ -1336,6 +1336,7 @@ EXPORT int quaronixGainOperation(int detChan, const char *name, double *value)
 		else if (acq_has(c, "gain")) acq_set(c, "gain", acq(c, "gain", 5.0) * s);
 		else acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	} else if (!strcmp(name, "calibrate_gain_trim")) acq_set(c, "gain_trim", acq(c, "gain_trim", 1.0) * s);
+	else if (!strcmp(name, "scale_digital_gain") && board == B_FALCONXN) acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	else if (!strcmp(name, "scale_digital_gain")) acq_set(c, "digital_gain", acq(c, "digital_gain", 1.0) * s);
 	else if (!strcmp(name, "adjust_percent_rule") && acq_has(c, "adc_percent_rule"))
 		acq_set(c, "adc_percent_rule", acq(c, "adc_percent_rule", 5.0) * s);
