@@ -262,6 +262,7 @@ static const def_t defs_stj[] = {
 	{ "trace_trigger_enable", 0 }, { "trace_trigger_type", 0 }, { "trace_trigger_position", 1 },
 	{ "bias_scan_steps", 256 }, { "bias_scan_step_size", 8 }, { "bias_scan_start_offset", -1024 },
 	{ "bias_scan_wait_time", 10 }, { "bias_set_dac", 0 }, { "bias_dac_zero", 0 }, { "bias_dac_set_zero", 0 },
+	{ "bias_dac_enable", 1 },
 	{ "pmt_trigger_mode", 0 }, { "pmt_dynode_threshold", 100 }, { "pmt_dynode_sum_threshold", 200 },
 	{ "pmt_multiplicity_requirement", 1 }, { "pmt_multiplicity_length", 4 }, { "input_logic_polarity", 0 },
 	{ "gate_ignore", 0 }, { "pixel_advance_mode", 0 }, { "num_map_pixels", 0 },
@@ -1517,11 +1518,13 @@ static void make_trace(chan_t *c, const char *type, int n, double interval_us)
 	c->trace_len = n;
 	double *x = malloc(n * sizeof(double)), level = 4000 + 200 * grand(), f = gain_factor(c);
 	double decay = c->rc && board != B_FALCONXN ? acq(c, is_udxp() ? "preamp_value" : "decay_time", 50) : 0, p_pulse = c->rate * interval_us * 1e-6;
+	/* With a trace trigger the trace starts that many samples before a pulse. */
+	int trig = acq(c, "trace_trigger_type", 0) > 0 ? (int)acq(c, "trace_trigger_position", 1) : -1;
 	for (int i = 0; i < n; i++) {
-		if (urand() < p_pulse) level += sample_energy(c) * f / 1000.0 * 8.0;
+		if (urand() < p_pulse || i == trig) level += sample_energy(c) * f / 1000.0 * 8.0;
 		if (decay > 0) level = 4000 + (level - 4000) * exp(-interval_us / decay);
 		else if (level > 15000) level = 1000;
-		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100;
+		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100 + par(c, "SETOFFADC", 2048) - 2048;
 	}
 	int L = (int)(acq(c, "peaking_time", 1.0) / (interval_us > 0 ? interval_us : 0.02));
 	if (L < 2) L = 2;
