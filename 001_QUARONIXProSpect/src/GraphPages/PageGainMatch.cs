@@ -1019,7 +1019,6 @@ namespace QUARONIX.ProSpect.GraphPages
             // 
             // buttonGetTestSpectra
             // 
-            this.buttonGetTestSpectra.Enabled = false;
             this.buttonGetTestSpectra.FlatStyle = System.Windows.Forms.FlatStyle.System;
             this.buttonGetTestSpectra.Location = new System.Drawing.Point(87, 13);
             this.buttonGetTestSpectra.Name = "buttonGetTestSpectra";
