@@ -6,10 +6,12 @@ export MONO_IOMAP=all
 dotnet build tests/QUARONIX.Tests.csproj -nologo -v quiet
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 log=$(mktemp)
+# A home of their own: the tests start from no saved options (Mono keeps the registry under ~/.mono) and no logs.
+home=$(mktemp -d)
 status=0
-timeout 1800 xvfb-run -a mono "$runner" tests/bin/Debug/net48/QUARONIX.Tests.dll -parallel none -noshadow "$@" | tee "$log" || status=$?
+HOME="$home" timeout 1800 xvfb-run -a mono "$runner" tests/bin/Debug/net48/QUARONIX.Tests.dll -parallel none -noshadow "$@" | tee "$log" || status=$?
 # The plain closing line: N passed, N failed
 sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$log" \
   | awk '{ print "tests: " ($1 - $2 - $3 - $4) " passed, " ($2 + $3) " failed, " $4 " skipped" }'
-rm -f "$log"
+rm -rf "$log" "$home"
 exit $status
