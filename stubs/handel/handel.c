@@ -1337,6 +1337,7 @@ EXPORT int quaronixGainOperation(int detChan, const char *name, double *value)
 		else if (acq_has(c, "gain")) acq_set(c, "gain", acq(c, "gain", 5.0) * s);
 		else acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	} else if (!strcmp(name, "calibrate_gain_trim")) acq_set(c, "gain_trim", acq(c, "gain_trim", 1.0) * s);
+	else if (!strcmp(name, "scale_digital_gain") && board == B_FALCONXN) acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	else if (!strcmp(name, "scale_digital_gain")) acq_set(c, "digital_gain", acq(c, "digital_gain", 1.0) * s);
 	else if (!strcmp(name, "adjust_percent_rule") && acq_has(c, "adc_percent_rule"))
 		acq_set(c, "adc_percent_rule", acq(c, "adc_percent_rule", 5.0) * s);
@@ -1517,11 +1518,13 @@ static void make_trace(chan_t *c, const char *type, int n, double interval_us)
 	c->trace_len = n;
 	double *x = malloc(n * sizeof(double)), level = 4000 + 200 * grand(), f = gain_factor(c);
 	double decay = c->rc && board != B_FALCONXN ? acq(c, is_udxp() ? "preamp_value" : "decay_time", 50) : 0, p_pulse = c->rate * interval_us * 1e-6;
+	/* With a trace trigger the trace starts that many samples before a pulse. */
+	int trig = acq(c, "trace_trigger_type", 0) > 0 ? (int)acq(c, "trace_trigger_position", 1) : -1;
 	for (int i = 0; i < n; i++) {
-		if (urand() < p_pulse) level += sample_energy(c) * f / 1000.0 * 8.0;
+		if (urand() < p_pulse || i == trig) level += sample_energy(c) * f / 1000.0 * 8.0;
 		if (decay > 0) level = 4000 + (level - 4000) * exp(-interval_us / decay);
 		else if (level > 15000) level = 1000;
-		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100;
+		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100 + par(c, "SETOFFADC", 2048) - 2048;
 	}
 	int L = (int)(acq(c, "peaking_time", 1.0) / (interval_us > 0 ? interval_us : 0.02));
 	if (L < 2) L = 2;
