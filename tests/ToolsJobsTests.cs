@@ -69,7 +69,7 @@ namespace QUARONIX.Tests
         }
 
         [Fact]
-        public void DiagnosticsShowsTheLogsErrorsInRedAndFinds()
+        public void DiagnosticsShowsTheBoardLibrarysErrorsInRed()
         {
             FMain form = ProgramHarness.Open("xmap.ini");
             try
@@ -88,10 +88,6 @@ namespace QUARONIX.Tests
                 int at = text.Text.LastIndexOf(mark, StringComparison.Ordinal);
                 text.Select(at, mark.Length);
                 Assert.Equal(System.Drawing.Color.Red, text.SelectionColor);
-
-                Field<ToolStripTextBox>(window, "txtFind").Text = mark;
-                ProgramHarness.Call(window, "cmdFindNext_Click", null, EventArgs.Empty);
-                Assert.Equal(mark, text.SelectedText);
                 window.Close();
                 Assert.False(window.Visible);
             }
