@@ -262,6 +262,7 @@ static const def_t defs_stj[] = {
 	{ "trace_trigger_enable", 0 }, { "trace_trigger_type", 0 }, { "trace_trigger_position", 1 },
 	{ "bias_scan_steps", 256 }, { "bias_scan_step_size", 8 }, { "bias_scan_start_offset", -1024 },
 	{ "bias_scan_wait_time", 10 }, { "bias_set_dac", 0 }, { "bias_dac_zero", 0 }, { "bias_dac_set_zero", 0 },
+	{ "bias_dac_enable", 1 },
 	{ "pmt_trigger_mode", 0 }, { "pmt_dynode_threshold", 100 }, { "pmt_dynode_sum_threshold", 200 },
 	{ "pmt_multiplicity_requirement", 1 }, { "pmt_multiplicity_length", 4 }, { "input_logic_polarity", 0 },
 	{ "gate_ignore", 0 }, { "pixel_advance_mode", 0 }, { "num_map_pixels", 0 },
@@ -1336,6 +1337,7 @@ EXPORT int quaronixGainOperation(int detChan, const char *name, double *value)
 		else if (acq_has(c, "gain")) acq_set(c, "gain", acq(c, "gain", 5.0) * s);
 		else acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	} else if (!strcmp(name, "calibrate_gain_trim")) acq_set(c, "gain_trim", acq(c, "gain_trim", 1.0) * s);
+	else if (!strcmp(name, "scale_digital_gain") && board == B_FALCONXN) acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	else if (!strcmp(name, "scale_digital_gain")) acq_set(c, "digital_gain", acq(c, "digital_gain", 1.0) * s);
 	else if (!strcmp(name, "adjust_percent_rule") && acq_has(c, "adc_percent_rule"))
 		acq_set(c, "adc_percent_rule", acq(c, "adc_percent_rule", 5.0) * s);
@@ -1516,11 +1518,13 @@ static void make_trace(chan_t *c, const char *type, int n, double interval_us)
 	c->trace_len = n;
 	double *x = malloc(n * sizeof(double)), level = 4000 + 200 * grand(), f = gain_factor(c);
 	double decay = c->rc && board != B_FALCONXN ? acq(c, is_udxp() ? "preamp_value" : "decay_time", 50) : 0, p_pulse = c->rate * interval_us * 1e-6;
+	/* With a trace trigger the trace starts that many samples before a pulse. */
+	int trig = acq(c, "trace_trigger_type", 0) > 0 ? (int)acq(c, "trace_trigger_position", 1) : -1;
 	for (int i = 0; i < n; i++) {
-		if (urand() < p_pulse) level += sample_energy(c) * f / 1000.0 * 8.0;
+		if (urand() < p_pulse || i == trig) level += sample_energy(c) * f / 1000.0 * 8.0;
 		if (decay > 0) level = 4000 + (level - 4000) * exp(-interval_us / decay);
 		else if (level > 15000) level = 1000;
-		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100;
+		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100 + par(c, "SETOFFADC", 2048) - 2048;
 	}
 	int L = (int)(acq(c, "peaking_time", 1.0) / (interval_us > 0 ? interval_us : 0.02));
 	if (L < 2) L = 2;
@@ -1712,7 +1716,8 @@ EXPORT int quaronixBoardOperation(int detChan, const char *name, void *value)
 			LEAVE(fail(__func__, E_BAD_NAME, name));
 		*(uint32_t *)value = !strcmp(name, "get_cvr") ? 0x0102 : !strcmp(name, "get_svr") ? 0x0203001A
 		                   : (par(c, "AMCTRL", 0) ? 0x40000000u : 0) | 1u;
-	} else if (!udxp) LEAVE(fail(__func__, E_BAD_NAME, name));
+	} else if (board == B_MERCURY && !strcmp(name, "get_usb_version")) *(uint32_t *)value = 0x02010004;
+	else if (!udxp) LEAVE(fail(__func__, E_BAD_NAME, name));
 	else if (!strcmp(name, "get_preamp_type")) {
 		block_t *d = sec[S_DET].n ? &sec[S_DET].b[0] : NULL;
 		const char *t = bget(d, "type");
