@@ -101,8 +101,10 @@ namespace QUARONIX.Components
                     return boardinfos;
                 }
 
-                // The trailing space is part of the discovery text and is sent as is.
-                soc.SendTo(Encoding.ASCII.GetBytes("SiToro discovery v1 "), new IPEndPoint(IPAddress.Broadcast, DISCOVER_PORT));
+                // The trailing space is part of the discovery text and is sent as is. The address is
+                // the broadcast address unless the .config names another (FalconxDiscoveryAddress).
+                var discoveryAddress = System.Configuration.ConfigurationManager.AppSettings["FalconxDiscoveryAddress"];
+                soc.SendTo(Encoding.ASCII.GetBytes("SiToro discovery v1 "), new IPEndPoint(discoveryAddress == null ? IPAddress.Broadcast : IPAddress.Parse(discoveryAddress), DISCOVER_PORT));
 
                 IPAddress receivedip = null;
 
