@@ -449,8 +449,9 @@ static void derive(chan_t *c)
 	if (is_udxp() || board == B_DXPX10P) { strcpy(sam, "peaksam_offset"); strcpy(in, "peakint_offset"); }
 	else { sprintf(sam, "peak_sample_offset%d", dec); sprintf(in, "peak_interval_offset%d", dec); }
 	int samoff = (int)floor(acq(c, sam, 2 * tick) / tick + 0.5), intoff = (int)floor(acq(c, in, 0) / tick + 0.5);
-	acq_set(c, sam, samoff * tick);
-	acq_set(c, in, intoff * tick);
+	/* An offset the user has not set (or removed) stays unset: the default is used. */
+	if (acq_has(c, sam)) acq_set(c, sam, samoff * tick);
+	if (acq_has(c, in)) acq_set(c, in, intoff * tick);
 	par_set(c, "DECIMATION", dec);
 	par_set(c, "SLOWLEN", slowlen);
 	par_set(c, "SLOWGAP", slowgap);

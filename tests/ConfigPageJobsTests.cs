@@ -1,0 +1,130 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using QUARONIX.Components;
+using QUARONIX.ProSpect;
+using QUARONIX.ProSpect.ConfigPages;
+using QUARONIX.ProSpect.GraphPages;
+using QUARONIX.UI;
+using Xunit;
+
+namespace QUARONIX.Tests
+{
+    public class ConfigPageJobsTests
+    {
+        private static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
+        /// <summary>Types into an acquisition input as a user does.</summary>
+        private static void Type(AcquisitionInput input, string text)
+        {
+            Control box = input.Controls.OfType<Control>().Last();
+            box.Select();
+            box.Text = text;
+        }
+
+        [Theory]
+        [InlineData("xmap.ini", "groupBoxThreshold", "trigger_threshold", "acqTriggerThreshold", "groupBoxFalconPulseControl")]
+        [InlineData("mercury.ini", "groupBox7", "baseline_cut", "acqBaselineCut", "groupBoxResetBlanking")]
+        [InlineData("dxpx10p.ini", "groupBoxMCA", "adc_percent_rule", "acqDynamicRange", "groupBoxGate")]
+        [InlineData("stj.ini", "groupBoxThreshold", "energy_threshold", "acqEnergyThreshold", "groupBoxFalconPulseControl")]
+        [InlineData("falconxn.ini", "groupBoxFalconPulseControl", "min_pulse_pair_separation", "acqMinPulsePairSeparation", "groupBoxThreshold")]
+        public void AcquisitionPageShowsTheBoardsValuesAndAppliesChanges(string sample, string shown, string tag, string inputName, string hidden)
+        {
+            FMain form = ProgramHarness.Open(sample);
+            try
+            {
+                form.Show();
+                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                Assert.True(ProgramHarness.Find<GroupBox>(page, shown).Visible);
+                Assert.False(ProgramHarness.Find<GroupBox>(page, hidden).Visible);
+
+                var input = ProgramHarness.Find<AcquisitionInput>(page, inputName);
+                double before = input.AcquisitionValue;
+                Type(input, (before / input.AcquisitionScaleFactor + 1).ToString());
+                Assert.True(page.NeedApply);
+                ProgramHarness.Call(page, "cmdAcquisitionApply_Click", null, EventArgs.Empty);
+
+                Assert.False(page.NeedApply);
+                Assert.NotEqual(before, input.AcquisitionValue);
+                Assert.Equal(input.AcquisitionValue, HandelWrap.GetHandel().GetAcquisitionValue(tag));
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
+    
+        [Fact]
+        public void EnterDuringARunAsksToApplyAndRestartsTheRun()
+        {
+            FMain form = ProgramHarness.Open("xmap.ini");
+            string asked = null;
+            var answers = ProgramHarness.AnswerDialogs(dialog =>
+            {
+                asked = dialog.Controls.OfType<Label>().First().Text;
+                dialog.DialogResult = DialogResult.Yes;
+                return true;
+            });
+            try
+            {
+                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                var input = ProgramHarness.Find<AcquisitionInput>(page, "acqEnergyThreshold");
+                Field<GraphPage>(form, "_PageMCA").Start();
+                Assert.Equal(HandelStatus.Running, HandelWrap.GetHandel().CurrentStatus);
+
+                Type(input, "0.5");
+                ProgramHarness.Call(input, "Input_KeyDown", null, new KeyEventArgs(Keys.Enter));
+                ProgramHarness.Pump(1500);
+
+                Assert.Contains("Energy", asked);
+                Assert.Equal(0.5, HandelWrap.GetHandel().GetAcquisitionValue("energy_threshold"));
+                Assert.Equal(HandelStatus.Running, HandelWrap.GetHandel().CurrentStatus);
+            }
+            finally
+            {
+                answers.Dispose();
+                ProgramHarness.Close(form);
+            }
+        }
+    
+        [Fact]
+        public void FilterDialogAppliesValuesAndRemovesAnOffsetLeftToTheDefault()
+        {
+            FMain form = ProgramHarness.Open("xmap.ini");
+            try
+            {
+                var handel = HandelWrap.GetHandel();
+                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                ProgramHarness.Call(page, "btnFiltersEditParameters_Click", null, EventArgs.Empty);
+                var dialog = Field<FEditFilterParam>(page, "_FEditFilterParam");
+                ProgramHarness.Pump(200);
+                var useDefault = ProgramHarness.Find<CheckBox>(dialog, "chkUseDefaultPeakSamp");
+                Assert.Equal(handel.GetAcquisitionValue("peaking_time"), ProgramHarness.Find<AcquisitionInput>(dialog, "acqEnergyPeaking").AcquisitionValue);
+                Assert.True(useDefault.Checked);
+
+                Type(ProgramHarness.Find<AcquisitionInput>(dialog, "acqTriggerPeaking"), "0.4");
+                useDefault.Checked = false;
+                var offset = ProgramHarness.Find<AcquisitionInput>(dialog, "acqPeakSampleOffset");
+                Type(offset, "0.32");
+                ProgramHarness.Call(dialog, "cmdApply_Click", null, EventArgs.Empty);
+                Assert.Equal(0.4, handel.GetAcquisitionValue("trigger_peaking_time"));
+                Assert.Equal(0.32, handel.GetAcquisitionValue(offset.AcquisitionTag), 6);
+
+                useDefault.Checked = true;
+                ProgramHarness.Call(dialog, "cmdOK_Click", null, EventArgs.Empty);
+                bool notFound = false;
+                handel.GetAcquisitionValue(offset.AcquisitionTag, ref notFound);
+                Assert.True(notFound);
+                Assert.True(dialog.IsDisposed);
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
+    }
+}
