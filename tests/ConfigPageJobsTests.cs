@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -123,6 +124,69 @@ namespace QUARONIX.Tests
             }
             finally
             {
+                ProgramHarness.Close(form);
+            }
+        }
+    
+        private static string HandelLog()
+        {
+            using (var file = new FileStream(LogFileHelper.HandelLogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                return new StreamReader(file).ReadToEnd();
+        }
+
+        [Fact]
+        public void UdxpPageAppliesUndoesAndSavesItsSets()
+        {
+            FMain form = ProgramHarness.Open("udxp.ini");
+            string asked = null;
+            var answers = ProgramHarness.AnswerDialogs(dialog =>
+            {
+                asked = dialog.Controls.OfType<Label>().First().Text;
+                dialog.DialogResult = DialogResult.Yes;
+                return true;
+            });
+            try
+            {
+                var handel = HandelWrap.GetHandel();
+                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                Func<string, AcquisitionInput> input = name => ProgramHarness.Find<AcquisitionInput>(page, name);
+                Func<string, Button> button = name => ProgramHarness.Find<Button>(page, name);
+                Func<string, ComboBox> combo = name => input(name).Controls.OfType<ComboBox>().Single();
+                Assert.True(ProgramHarness.Find<GroupBox>(page, "groupBoxFippi").Visible);
+                Assert.Equal(3, combo("acqFippi").Items.Count);
+                Assert.Equal(5, combo("acqParset").Items.Count);
+
+                // A parset chosen is set at once, with its peaking time.
+                combo("acqParset").SelectedIndex = 3;
+                Assert.Equal(3, handel.GetAcquisitionValue("parset"));
+                Assert.Equal(double.Parse(combo("acqParset").Text), handel.GetAcquisitionValue("peaking_time"), 6);
+
+                // General set: apply, undo, save; the eV per bin reaches the spectra.
+                Type(input("acqMCABinWidth"), "20");
+                button("cmdGensetApply").PerformClick();
+                Assert.Equal(20, handel.GetAcquisitionValue("mca_bin_width"));
+                Assert.Equal(input("acqMCABinWidth").AcquisitionValue * input("acqDynamicRange").AcquisitionValue / 8000, input("acqEvPerBin").AcquisitionValue);
+                Assert.Equal(input("acqEvPerBin").AcquisitionValue / 1000, ProgramHarness.Call(Field<GraphPage>(form, "_PageMCA"), "get_BinWidth"));
+                Assert.Equal("Undo (1)", button("cmdGensetUndo").Text);
+                button("cmdGensetUndo").PerformClick();
+                Assert.Equal(10, handel.GetAcquisitionValue("mca_bin_width"));
+                Assert.Equal("Undo", button("cmdGensetUndo").Text);
+                button("cmdGensetSave").PerformClick();
+                Assert.False(button("cmdGensetSave").Enabled);
+                Assert.Contains("save_genset 0 saved", HandelLog());
+
+                // Parameter set values applied but not saved: leaving the set asks to save them.
+                Type(input("acqTriggerThreshold"), "50");
+                button("cmdParsetApply").PerformClick();
+                Assert.Equal(50, handel.GetAcquisitionValue("trigger_threshold"));
+                combo("acqParset").SelectedIndex = 1;
+                Assert.Contains("parset values have not been saved", asked);
+                Assert.Contains("save_parset 3 saved", HandelLog());
+                Assert.Equal(1, handel.GetAcquisitionValue("parset"));
+            }
+            finally
+            {
+                answers.Dispose();
                 ProgramHarness.Close(form);
             }
         }

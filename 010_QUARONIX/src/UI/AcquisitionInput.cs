@@ -562,6 +562,9 @@ namespace QUARONIX.UI
         private void Input_Changed(object sender, EventArgs e)
         {
             if (_Updating) return;
+            // A pick from a drop-down list is reported by its index change (Mono raises no
+            // TextChanged for it).
+            if (sender is ComboBox && ((ComboBox)sender).DropDownStyle == ComboBoxStyle.DropDownList) return;
             if (AcqInputUpdated != null)
                 AcqInputUpdated(this, EventArgs.Empty);
         }
@@ -569,6 +572,8 @@ namespace QUARONIX.UI
         private void ComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (_Updating) return;
+            if (((ComboBox)sender).DropDownStyle == ComboBoxStyle.DropDownList && AcqInputUpdated != null)
+                AcqInputUpdated(this, EventArgs.Empty);
             if (AcqInputComboboxIndexUpdated != null)
                 AcqInputComboboxIndexUpdated(this, EventArgs.Empty);
         }
