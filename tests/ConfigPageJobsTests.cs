@@ -190,5 +190,42 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
+    
+        [Theory]
+        [InlineData("xmap.ini", "detector_polarity", "Apply")]
+        [InlineData("mercury.ini", "detector_polarity", "Apply")]
+        [InlineData("dxpx10p.ini", "detector_polarity", "Apply")]
+        [InlineData("stj.ini", "detector_polarity", "Apply")]
+        [InlineData("udxp.ini", "polarity", "Apply / Save")]
+        public void DetectorPageAppliesPreampValuesAndPolarity(string sample, string polarityTag, string applyText)
+        {
+            FMain form = ProgramHarness.Open(sample);
+            try
+            {
+                var handel = HandelWrap.GetHandel();
+                var page = Field<ConfigPage>(form, "_PageDetector");
+                ProgramHarness.Find<TabControl>(form, "tabSS").SelectedTab = (TabPage)page.Parent;
+                Func<string, AcquisitionInput> input = name => ProgramHarness.Find<AcquisitionInput>(page, name);
+                var apply = ProgramHarness.Find<Button>(page, "cmdDetectorApply");
+                Assert.Equal("reset", input("lblPreampType").Text);
+                Assert.Equal("Reset Interval", input("acqPreampValue").AcquisitionName);
+                Assert.Equal(applyText, apply.Text);
+
+                var value = input("acqPreampValue");
+                double changed = value.AcquisitionValue + 2;
+                Type(value, changed.ToString());
+                input("acqPolarity").Controls.OfType<ComboBox>().Single().SelectedIndex = 0;
+                Assert.True(apply.Enabled);
+                apply.PerformClick();
+
+                Assert.Equal(changed, handel.GetAcquisitionValue(value.AcquisitionTag));
+                Assert.Equal(0, handel.GetAcquisitionValue(polarityTag));
+                Assert.False(page.NeedApply);
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
     }
 }
