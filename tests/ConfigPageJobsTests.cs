@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using QUARONIX.Components;
@@ -221,6 +222,65 @@ namespace QUARONIX.Tests
                 Assert.Equal(changed, handel.GetAcquisitionValue(value.AcquisitionTag));
                 Assert.Equal(0, handel.GetAcquisitionValue(polarityTag));
                 Assert.False(page.NeedApply);
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
+    
+        /// <summary>Clicks a grid cell as the mouse does.</summary>
+        private static void Click(InputGrid grid, int row, int col)
+        {
+            ProgramHarness.Call(grid, "OnCellClicked", row, col, grid.TextMatrix(row, col));
+        }
+
+        [Fact]
+        public void SystemPageSetsMasterActiveAndSkippedChannels()
+        {
+            FMain form = ProgramHarness.Open("xmap.ini");
+            try
+            {
+                var handel = HandelWrap.GetHandel();
+                var page = Field<ConfigPage>(form, "_PageSystem");
+                ProgramHarness.Find<TabControl>(form, "tabSS").SelectedTab = (TabPage)page.Parent;
+                var modules = ProgramHarness.Find<InputGrid>(page, "inputGridModules");
+                var channels = ProgramHarness.Find<InputGrid>(page, "inputGridChannels");
+                FrontPanelControl control;
+                Assert.Equal(PageSystem.IMAGEKEY_YES, modules.TextMatrix(0, 2));
+                Assert.Equal("5:13", modules.TextMatrix(0, 3));
+
+                // Master: a click sets it, a second clears it; a front panel connection makes the
+                // first module master with that connection.
+                Click(modules, 0, 5);
+                Assert.Equal(0, handel.FindMasterModule(out control));
+                Assert.Equal(PageSystem.IMAGEKEY_YES, modules.TextMatrix(0, 5));
+                Click(modules, 0, 5);
+                Assert.Null(handel.FindMasterModule(out control));
+                ProgramHarness.Find<AcquisitionInput>(page, "acqFrontPanelInput").Controls.OfType<ComboBox>().Single().SelectedIndex = (int)FrontPanelControl.Gate;
+                Assert.Equal(0, handel.FindMasterModule(out control));
+                Assert.Equal(FrontPanelControl.Gate, control);
+
+                Click(channels, 2, 3);
+                Assert.Equal(2, handel.Channels.ActiveIndex);
+                Assert.Equal(PageSystem.IMAGEKEY_YES, channels.TextMatrix(2, 3));
+                Assert.NotEqual(PageSystem.IMAGEKEY_YES, channels.TextMatrix(0, 3));
+
+                Click(channels, 1, 4);
+                Assert.True(handel.Channels.IsSkipped(1));
+                Assert.Equal("Skipped", channels.TextMatrix(1, 4));
+                Assert.Equal(Color.Red, channels.GetCellBackColor(1, 5));
+                Field<GraphPage>(form, "_PageMCA").Start();
+                Assert.Equal("Running", channels.TextMatrix(0, 5));
+                Assert.Equal(Color.Yellow, channels.GetCellBackColor(0, 5));
+                Assert.Equal(Color.Red, channels.GetCellBackColor(1, 5));
+                Field<GraphPage>(form, "_PageMCA").StopRun();
+                ProgramHarness.Pump(800);
+
+                ProgramHarness.Find<Button>(page, "cmdSkipNone").PerformClick();
+                Assert.False(handel.Channels.IsSkipped(1));
+                Assert.Equal("Ready", channels.TextMatrix(1, 5));
+                Assert.Equal(Color.Lime, channels.GetCellBackColor(1, 5));
             }
             finally
             {
