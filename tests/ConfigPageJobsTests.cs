@@ -287,5 +287,50 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
+    
+        [Fact]
+        public void StjAuxiliaryPageSwitchesTheAnalogModuleAndWritesPulserAndPmtSettings()
+        {
+            FMain form = ProgramHarness.Open("stj.ini");
+            try
+            {
+                var handel = HandelWrap.GetHandel();
+                var page = Field<ConfigPage>(form, "_PageStjAuxiliary");
+                ProgramHarness.Find<TabControl>(form, "tabSS").SelectedTab = (TabPage)page.Parent;
+                Func<string, Control> find = name => ProgramHarness.Find<Control>(page, name);
+                Assert.Equal("Revision: 0x21", find("labelAnalogModuleRevision").Text);
+                Assert.Equal(1, ((AcquisitionInput)find("acqAnalogModule")).AcquisitionValue);
+                Assert.True(find("groupBoxStjPulser").Visible);
+                Assert.False(find("groupBoxPmtDynodeMaster").Visible);
+
+                Assert.Equal("Disable", find("buttonEnableAnalog").Text);
+                ((Button)find("buttonEnableAnalog")).PerformClick();
+                Assert.Equal(0, handel.GetParameter("AMCTRL"));
+                Assert.Equal("Enable", find("buttonEnableAnalog").Text);
+                ((Button)find("buttonEnableRelay")).PerformClick();
+                Assert.Equal(1, handel.GetParameter("AMRELAY"));
+
+                Type((AcquisitionInput)find("acqPulseRate"), "250");
+                ((Button)find("cmdApplyPulserSettings")).PerformClick();
+                Assert.Equal(250, handel.GetParameter("PULSERATE"));
+
+                // A PMT trigger module shows its dynode master settings, written to the module.
+                // (The firmware's code variant holds for the whole module.)
+                handel.ApplyToAll = handel.ApplyToModule = true;
+                handel.SetParameter("CODEVAR", (long)HandelStj.CodeVar.PMTTrigger);
+                handel.ApplyToAll = handel.ApplyToModule = false;
+                page.InitializeAfterConnection();
+                Assert.False(find("groupBoxStjPulser").Visible);
+                Assert.True(find("groupBoxPmtDynodeMaster").Visible);
+                Assert.False(find("groupBoxPmtAnodeTrigger").Enabled);
+                Type((AcquisitionInput)find("acquisitionInputMultLen"), "0.4");
+                ((Button)find("buttonDynodeMasterApply")).PerformClick();
+                Assert.Equal(20, handel.GetAcquisitionValue("pmt_multiplicity_length"));
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
     }
 }

@@ -26,10 +26,12 @@ namespace QUARONIX.ProSpect
 		public Page(HandelWrap handelWrapRef)
 		{
 			// The disable lists are filled on Load rather than here, so derived fields such as
-			// designer controls exist by the time InitControlDisableList runs.
+			// designer controls exist by the time InitControlDisableList runs. A page on a tab
+			// first shown later missed the status changes before it: the current one is applied.
 			Load += delegate
 				{
 					InitControlDisableList();
+					ToggleControls(_Handel.CurrentStatus, HandelStatus.Stopped);
 				};
 
 			_Handel = handelWrapRef;
