@@ -107,6 +107,7 @@ namespace QUARONIX.Tests
                 var useDefault = ProgramHarness.Find<CheckBox>(dialog, "chkUseDefaultPeakSamp");
                 Assert.Equal(handel.GetAcquisitionValue("peaking_time"), ProgramHarness.Find<AcquisitionInput>(dialog, "acqEnergyPeaking").AcquisitionValue);
                 Assert.True(useDefault.Checked);
+                Assert.InRange(dialog.Height, 400, 700); // its group boxes don't grow at each layout
 
                 Type(ProgramHarness.Find<AcquisitionInput>(dialog, "acqTriggerPeaking"), "0.4");
                 useDefault.Checked = false;

@@ -418,7 +418,6 @@ namespace QUARONIX.ProSpect
             this.flowLayoutPanelEnergyFilter.Controls.Add(this.acqEnergyPeaking);
             this.flowLayoutPanelEnergyFilter.Controls.Add(this.acqEnergyGapMin);
             this.flowLayoutPanelEnergyFilter.Controls.Add(this.acqEnergyGap);
-            this.flowLayoutPanelEnergyFilter.Dock = System.Windows.Forms.DockStyle.Fill;
             this.flowLayoutPanelEnergyFilter.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
             this.flowLayoutPanelEnergyFilter.Location = new System.Drawing.Point(3, 16);
             this.flowLayoutPanelEnergyFilter.Name = "flowLayoutPanelEnergyFilter";
@@ -469,7 +468,6 @@ namespace QUARONIX.ProSpect
             // 
             // lblDecimationPileUp
             // 
-            this.lblDecimationPileUp.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.lblDecimationPileUp.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblDecimationPileUp.Location = new System.Drawing.Point(3, 79);
             this.lblDecimationPileUp.Name = "lblDecimationPileUp";
@@ -535,7 +533,6 @@ namespace QUARONIX.ProSpect
             // 
             // lblDecimationPeakSamp
             // 
-            this.lblDecimationPeakSamp.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.lblDecimationPeakSamp.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.lblDecimationPeakSamp.Location = new System.Drawing.Point(3, 127);
             this.lblDecimationPeakSamp.Margin = new System.Windows.Forms.Padding(13, 0, 3, 0);
