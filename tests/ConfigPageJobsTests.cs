@@ -39,7 +39,6 @@ namespace QUARONIX.Tests
             FMain form = ProgramHarness.Open(sample);
             try
             {
-                form.Show();
                 var page = Field<ConfigPage>(form, "_PageAcquisition");
                 Assert.True(ProgramHarness.Find<GroupBox>(page, shown).Visible);
                 Assert.False(ProgramHarness.Find<GroupBox>(page, hidden).Visible);
@@ -59,7 +58,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
-    
+
         [Fact]
         public void EnterDuringARunAsksToApplyAndRestartsTheRun()
         {
@@ -92,7 +91,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
-    
+
         [Fact]
         public void FilterDialogAppliesValuesAndRemovesAnOffsetLeftToTheDefault()
         {
@@ -129,7 +128,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
-    
+
         private static string HandelLog()
         {
             using (var file = new FileStream(LogFileHelper.HandelLogFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
@@ -192,7 +191,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
-    
+
         [Theory]
         [InlineData("xmap.ini", "detector_polarity", "Apply")]
         [InlineData("mercury.ini", "detector_polarity", "Apply")]
@@ -229,7 +228,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
-    
+
         /// <summary>Clicks a grid cell as the mouse does.</summary>
         private static void Click(InputGrid grid, int row, int col)
         {
@@ -288,7 +287,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
-    
+
         [Fact]
         public void StjAuxiliaryPageSwitchesTheAnalogModuleAndWritesPulserAndPmtSettings()
         {
