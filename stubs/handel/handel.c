@@ -1548,7 +1548,7 @@ static void make_trace(chan_t *c, const char *type, int n, double interval_us)
 	free(x);
 }
 
-#define DETC_DURATION 8.0
+#define DETC_DURATION 3.0
 static const char *detc_steps[] = { "Measuring the baseline", "Collecting pulses", "Fitting the pulse model",
 	"Optimizing the rise time", "Characterization finished" };
 
@@ -1556,7 +1556,7 @@ static void detc_update(chan_t *c)
 {
 	if (c->detc_state != 1 || now_s() - c->detc_start < DETC_DURATION) return;
 	c->detc_state = 2;
-	acq_set(c, "dc_offset", -0.5 * acq(c, "analog_offset", 0) + 0.002 * grand());
+	acq_set(c, "dc_offset", -acq(c, "analog_offset", 0) / 4096.0 + 0.002 * grand());
 	acq_set(c, "detection_threshold", 0.3 + 0.05 * urand());
 	acq_set(c, "risetime_optimization", 4.0 * floor(20 + 10 * urand()));
 	lg(3, "characterization", "channel %d characterized", c->alias);
@@ -1601,7 +1601,7 @@ EXPORT int quaronixDoSpecialRun(int detChan, const char *name, double *info)
 		double noise = 4.0 + 20.0 / sqrt(acq(c, "peaking_time", 1.0) > 0.05 ? acq(c, "peaking_time", 1.0) : 0.05);
 		for (int i = 0; i < c->hist_len; i++) c->hist[i] = (int32_t)floor(noise * grand() + 30 * sin(i / 100.0) + 0.5);
 	} else if (!strcmp(name, "calc_dc_offset")) {
-		c->dc_offset = -0.5 * acq(c, "analog_offset", 0) + 0.002 * grand();
+		c->dc_offset = -acq(c, "analog_offset", 0) / 4096.0 + 0.002 * grand();
 	} else if (!strcmp(name, "adjust_offsets")) {
 		if (info == NULL) LEAVE(fail(__func__, E_NULL, name));
 		double target = floor(info[0] + 0.5);
