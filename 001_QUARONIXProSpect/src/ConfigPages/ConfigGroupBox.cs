@@ -23,11 +23,12 @@ namespace QUARONIX.ProSpect.ConfigPages
 
         /// <summary>
         /// The panel's own size with the caption and padding around it, so an auto-sized box
-        /// follows its contents (not the panel docked in it).
+        /// follows its contents (not the panel docked in it). The panel is asked without bounds:
+        /// Mono wraps a top-down panel into a column per input when offered no height.
         /// </summary>
         public override Size GetPreferredSize(Size proposedSize)
         {
-            Size panel = _panel.GetPreferredSize(proposedSize);
+            Size panel = _panel.GetPreferredSize(new Size(int.MaxValue, int.MaxValue));
             return new Size(panel.Width + Padding.Horizontal, panel.Height + DisplayRectangle.Top + Padding.Bottom);
         }
     }
