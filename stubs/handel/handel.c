@@ -391,6 +391,13 @@ static void acq_set(chan_t *c, const char *name, double v)
 	c->nacq++;
 }
 
+/* The digital offset that cancels the analog offset, as calc_dc_offset finds it; the board applies it. */
+static void calc_dc_offset(chan_t *c)
+{
+	c->dc_offset = -acq(c, "analog_offset", 0) / 4096.0 + 0.002 * grand();
+	acq_set(c, "dc_offset", c->dc_offset);
+}
+
 static int par_find(chan_t *c, const char *name)
 {
 	for (int i = 0; i < c->npar; i++)
@@ -1131,6 +1138,10 @@ EXPORT int quaronixStartSystem(void)
 				fclose(f);
 			}
 	}
+	/* Auto Offset on Startup */
+	if (board == B_FALCONXN)
+		for (int i = 0; i < nchans; i++)
+			if (acq(&chans[i], "auto_dc_offset", 1)) calc_dc_offset(&chans[i]);
 	started = 1;
 	lg(3, __func__, "started %d modules of type %s", nmods, board_names[board]);
 	LEAVE(OK);
@@ -1556,7 +1567,7 @@ static void detc_update(chan_t *c)
 {
 	if (c->detc_state != 1 || now_s() - c->detc_start < DETC_DURATION) return;
 	c->detc_state = 2;
-	acq_set(c, "dc_offset", -acq(c, "analog_offset", 0) / 4096.0 + 0.002 * grand());
+	calc_dc_offset(c);
 	acq_set(c, "detection_threshold", 0.3 + 0.05 * urand());
 	acq_set(c, "risetime_optimization", 4.0 * floor(20 + 10 * urand()));
 	lg(3, "characterization", "channel %d characterized", c->alias);
@@ -1601,7 +1612,7 @@ EXPORT int quaronixDoSpecialRun(int detChan, const char *name, double *info)
 		double noise = 4.0 + 20.0 / sqrt(acq(c, "peaking_time", 1.0) > 0.05 ? acq(c, "peaking_time", 1.0) : 0.05);
 		for (int i = 0; i < c->hist_len; i++) c->hist[i] = (int32_t)floor(noise * grand() + 30 * sin(i / 100.0) + 0.5);
 	} else if (!strcmp(name, "calc_dc_offset")) {
-		c->dc_offset = -acq(c, "analog_offset", 0) / 4096.0 + 0.002 * grand();
+		calc_dc_offset(c);
 	} else if (!strcmp(name, "adjust_offsets")) {
 		if (info == NULL) LEAVE(fail(__func__, E_NULL, name));
 		double target = floor(info[0] + 0.5);
