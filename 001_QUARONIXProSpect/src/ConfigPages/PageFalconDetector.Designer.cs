@@ -232,6 +232,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             this.flowLayoutPanel1.Name = "flowLayoutPanel1";
             this.flowLayoutPanel1.Size = new System.Drawing.Size(222, 31);
             this.flowLayoutPanel1.TabIndex = 5;
+            this.flowLayoutPanel1.WrapContents = false;
             // 
             // lblAnalogGainTip
             // 
