@@ -382,11 +382,12 @@ namespace QUARONIX.UI
         #region Public Methods
 
         /// <summary>
-        /// "name = text", the line written for the value into data file headers.
+        /// "name = text", the line written for the value into data file headers; a check box
+        /// writes its state (its text is its name).
         /// </summary>
         public override string ToString()
         {
-            return AcquisitionName + " = " + Text;
+            return AcquisitionName + " = " + (_Input is CheckBox ? ((CheckBox)_Input).Checked.ToString() : Text);
         }
 
         #endregion
