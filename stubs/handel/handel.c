@@ -262,6 +262,7 @@ static const def_t defs_stj[] = {
 	{ "trace_trigger_enable", 0 }, { "trace_trigger_type", 0 }, { "trace_trigger_position", 1 },
 	{ "bias_scan_steps", 256 }, { "bias_scan_step_size", 8 }, { "bias_scan_start_offset", -1024 },
 	{ "bias_scan_wait_time", 10 }, { "bias_set_dac", 0 }, { "bias_dac_zero", 0 }, { "bias_dac_set_zero", 0 },
+	{ "bias_dac_enable", 1 },
 	{ "pmt_trigger_mode", 0 }, { "pmt_dynode_threshold", 100 }, { "pmt_dynode_sum_threshold", 200 },
 	{ "pmt_multiplicity_requirement", 1 }, { "pmt_multiplicity_length", 4 }, { "input_logic_polarity", 0 },
 	{ "gate_ignore", 0 }, { "pixel_advance_mode", 0 }, { "num_map_pixels", 0 },
@@ -390,6 +391,13 @@ static void acq_set(chan_t *c, const char *name, double v)
 	c->nacq++;
 }
 
+/* The digital offset that cancels the analog offset, as calc_dc_offset finds it; the board applies it. */
+static void calc_dc_offset(chan_t *c)
+{
+	c->dc_offset = -acq(c, "analog_offset", 0) / 4096.0 + 0.002 * grand();
+	acq_set(c, "dc_offset", c->dc_offset);
+}
+
 static int par_find(chan_t *c, const char *name)
 {
 	for (int i = 0; i < c->npar; i++)
@@ -449,8 +457,9 @@ static void derive(chan_t *c)
 	if (is_udxp() || board == B_DXPX10P) { strcpy(sam, "peaksam_offset"); strcpy(in, "peakint_offset"); }
 	else { sprintf(sam, "peak_sample_offset%d", dec); sprintf(in, "peak_interval_offset%d", dec); }
 	int samoff = (int)floor(acq(c, sam, 2 * tick) / tick + 0.5), intoff = (int)floor(acq(c, in, 0) / tick + 0.5);
-	acq_set(c, sam, samoff * tick);
-	acq_set(c, in, intoff * tick);
+	/* An offset the user has not set (or removed) stays unset: the default is used. */
+	if (acq_has(c, sam)) acq_set(c, sam, samoff * tick);
+	if (acq_has(c, in)) acq_set(c, in, intoff * tick);
 	par_set(c, "DECIMATION", dec);
 	par_set(c, "SLOWLEN", slowlen);
 	par_set(c, "SLOWGAP", slowgap);
@@ -1129,6 +1138,10 @@ EXPORT int quaronixStartSystem(void)
 				fclose(f);
 			}
 	}
+	/* Auto Offset on Startup */
+	if (board == B_FALCONXN)
+		for (int i = 0; i < nchans; i++)
+			if (acq(&chans[i], "auto_dc_offset", 1)) calc_dc_offset(&chans[i]);
 	started = 1;
 	lg(3, __func__, "started %d modules of type %s", nmods, board_names[board]);
 	LEAVE(OK);
@@ -1336,6 +1349,7 @@ EXPORT int quaronixGainOperation(int detChan, const char *name, double *value)
 		else if (acq_has(c, "gain")) acq_set(c, "gain", acq(c, "gain", 5.0) * s);
 		else acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	} else if (!strcmp(name, "calibrate_gain_trim")) acq_set(c, "gain_trim", acq(c, "gain_trim", 1.0) * s);
+	else if (!strcmp(name, "scale_digital_gain") && board == B_FALCONXN) acq_set(c, "scale_factor", acq(c, "scale_factor", 2.0) * s);
 	else if (!strcmp(name, "scale_digital_gain")) acq_set(c, "digital_gain", acq(c, "digital_gain", 1.0) * s);
 	else if (!strcmp(name, "adjust_percent_rule") && acq_has(c, "adc_percent_rule"))
 		acq_set(c, "adc_percent_rule", acq(c, "adc_percent_rule", 5.0) * s);
@@ -1516,11 +1530,13 @@ static void make_trace(chan_t *c, const char *type, int n, double interval_us)
 	c->trace_len = n;
 	double *x = malloc(n * sizeof(double)), level = 4000 + 200 * grand(), f = gain_factor(c);
 	double decay = c->rc && board != B_FALCONXN ? acq(c, is_udxp() ? "preamp_value" : "decay_time", 50) : 0, p_pulse = c->rate * interval_us * 1e-6;
+	/* With a trace trigger the trace starts that many samples before a pulse. */
+	int trig = acq(c, "trace_trigger_type", 0) > 0 ? (int)acq(c, "trace_trigger_position", 1) : -1;
 	for (int i = 0; i < n; i++) {
-		if (urand() < p_pulse) level += sample_energy(c) * f / 1000.0 * 8.0;
+		if (urand() < p_pulse || i == trig) level += sample_energy(c) * f / 1000.0 * 8.0;
 		if (decay > 0) level = 4000 + (level - 4000) * exp(-interval_us / decay);
 		else if (level > 15000) level = 1000;
-		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100;
+		x[i] = level + 3.0 * grand() + acq(c, "analog_offset", 0) * 100 + par(c, "SETOFFADC", 2048) - 2048;
 	}
 	int L = (int)(acq(c, "peaking_time", 1.0) / (interval_us > 0 ? interval_us : 0.02));
 	if (L < 2) L = 2;
@@ -1543,7 +1559,7 @@ static void make_trace(chan_t *c, const char *type, int n, double interval_us)
 	free(x);
 }
 
-#define DETC_DURATION 8.0
+#define DETC_DURATION 3.0
 static const char *detc_steps[] = { "Measuring the baseline", "Collecting pulses", "Fitting the pulse model",
 	"Optimizing the rise time", "Characterization finished" };
 
@@ -1551,7 +1567,7 @@ static void detc_update(chan_t *c)
 {
 	if (c->detc_state != 1 || now_s() - c->detc_start < DETC_DURATION) return;
 	c->detc_state = 2;
-	acq_set(c, "dc_offset", -0.5 * acq(c, "analog_offset", 0) + 0.002 * grand());
+	calc_dc_offset(c);
 	acq_set(c, "detection_threshold", 0.3 + 0.05 * urand());
 	acq_set(c, "risetime_optimization", 4.0 * floor(20 + 10 * urand()));
 	lg(3, "characterization", "channel %d characterized", c->alias);
@@ -1596,7 +1612,7 @@ EXPORT int quaronixDoSpecialRun(int detChan, const char *name, double *info)
 		double noise = 4.0 + 20.0 / sqrt(acq(c, "peaking_time", 1.0) > 0.05 ? acq(c, "peaking_time", 1.0) : 0.05);
 		for (int i = 0; i < c->hist_len; i++) c->hist[i] = (int32_t)floor(noise * grand() + 30 * sin(i / 100.0) + 0.5);
 	} else if (!strcmp(name, "calc_dc_offset")) {
-		c->dc_offset = -0.5 * acq(c, "analog_offset", 0) + 0.002 * grand();
+		calc_dc_offset(c);
 	} else if (!strcmp(name, "adjust_offsets")) {
 		if (info == NULL) LEAVE(fail(__func__, E_NULL, name));
 		double target = floor(info[0] + 0.5);
@@ -1712,7 +1728,8 @@ EXPORT int quaronixBoardOperation(int detChan, const char *name, void *value)
 			LEAVE(fail(__func__, E_BAD_NAME, name));
 		*(uint32_t *)value = !strcmp(name, "get_cvr") ? 0x0102 : !strcmp(name, "get_svr") ? 0x0203001A
 		                   : (par(c, "AMCTRL", 0) ? 0x40000000u : 0) | 1u;
-	} else if (!udxp) LEAVE(fail(__func__, E_BAD_NAME, name));
+	} else if (board == B_MERCURY && !strcmp(name, "get_usb_version")) *(uint32_t *)value = 0x02010004;
+	else if (!udxp) LEAVE(fail(__func__, E_BAD_NAME, name));
 	else if (!strcmp(name, "get_preamp_type")) {
 		block_t *d = sec[S_DET].n ? &sec[S_DET].b[0] : NULL;
 		const char *t = bget(d, "type");

@@ -382,11 +382,12 @@ namespace QUARONIX.UI
         #region Public Methods
 
         /// <summary>
-        /// "name = text", the line written for the value into data file headers.
+        /// "name = text", the line written for the value into data file headers; a check box
+        /// writes its state (its text is its name).
         /// </summary>
         public override string ToString()
         {
-            return AcquisitionName + " = " + Text;
+            return AcquisitionName + " = " + (_Input is CheckBox ? ((CheckBox)_Input).Checked.ToString() : Text);
         }
 
         #endregion
@@ -565,6 +566,9 @@ namespace QUARONIX.UI
         private void Input_Changed(object sender, EventArgs e)
         {
             if (_Updating) return;
+            // A pick from a drop-down list is reported by its index change (Mono raises no
+            // TextChanged for it).
+            if (sender is ComboBox && ((ComboBox)sender).DropDownStyle == ComboBoxStyle.DropDownList) return;
             if (AcqInputUpdated != null)
                 AcqInputUpdated(this, EventArgs.Empty);
         }
@@ -572,6 +576,8 @@ namespace QUARONIX.UI
         private void ComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (_Updating) return;
+            if (((ComboBox)sender).DropDownStyle == ComboBoxStyle.DropDownList && AcqInputUpdated != null)
+                AcqInputUpdated(this, EventArgs.Empty);
             if (AcqInputComboboxIndexUpdated != null)
                 AcqInputComboboxIndexUpdated(this, EventArgs.Empty);
         }
