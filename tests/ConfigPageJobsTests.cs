@@ -15,11 +15,6 @@ namespace QUARONIX.Tests
 {
     public class ConfigPageJobsTests
     {
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         /// <summary>Types into an acquisition input as a user does.</summary>
         private static void Type(AcquisitionInput input, string text)
         {
@@ -39,7 +34,7 @@ namespace QUARONIX.Tests
             FMain form = ProgramHarness.Open(sample);
             try
             {
-                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                var page = ProgramHarness.Field<ConfigPage>(form, "_PageAcquisition");
                 Assert.True(ProgramHarness.Find<GroupBox>(page, shown).Visible);
                 Assert.False(ProgramHarness.Find<GroupBox>(page, hidden).Visible);
 
@@ -72,9 +67,9 @@ namespace QUARONIX.Tests
             });
             try
             {
-                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                var page = ProgramHarness.Field<ConfigPage>(form, "_PageAcquisition");
                 var input = ProgramHarness.Find<AcquisitionInput>(page, "acqEnergyThreshold");
-                Field<GraphPage>(form, "_PageMCA").Start();
+                ProgramHarness.Field<GraphPage>(form, "_PageMCA").Start();
                 Assert.Equal(HandelStatus.Running, HandelWrap.GetHandel().CurrentStatus);
 
                 Type(input, "0.5");
@@ -99,9 +94,9 @@ namespace QUARONIX.Tests
             try
             {
                 var handel = HandelWrap.GetHandel();
-                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                var page = ProgramHarness.Field<ConfigPage>(form, "_PageAcquisition");
                 ProgramHarness.Call(page, "btnFiltersEditParameters_Click", null, EventArgs.Empty);
-                var dialog = Field<FEditFilterParam>(page, "_FEditFilterParam");
+                var dialog = ProgramHarness.Field<FEditFilterParam>(page, "_FEditFilterParam");
                 ProgramHarness.Pump(200);
                 var useDefault = ProgramHarness.Find<CheckBox>(dialog, "chkUseDefaultPeakSamp");
                 Assert.Equal(handel.GetAcquisitionValue("peaking_time"), ProgramHarness.Find<AcquisitionInput>(dialog, "acqEnergyPeaking").AcquisitionValue);
@@ -149,7 +144,7 @@ namespace QUARONIX.Tests
             try
             {
                 var handel = HandelWrap.GetHandel();
-                var page = Field<ConfigPage>(form, "_PageAcquisition");
+                var page = ProgramHarness.Field<ConfigPage>(form, "_PageAcquisition");
                 Func<string, AcquisitionInput> input = name => ProgramHarness.Find<AcquisitionInput>(page, name);
                 Func<string, Button> button = name => ProgramHarness.Find<Button>(page, name);
                 Func<string, ComboBox> combo = name => input(name).Controls.OfType<ComboBox>().Single();
@@ -167,7 +162,7 @@ namespace QUARONIX.Tests
                 button("cmdGensetApply").PerformClick();
                 Assert.Equal(20, handel.GetAcquisitionValue("mca_bin_width"));
                 Assert.Equal(input("acqMCABinWidth").AcquisitionValue * input("acqDynamicRange").AcquisitionValue / 8000, input("acqEvPerBin").AcquisitionValue);
-                Assert.Equal(input("acqEvPerBin").AcquisitionValue / 1000, ProgramHarness.Call(Field<GraphPage>(form, "_PageMCA"), "get_BinWidth"));
+                Assert.Equal(input("acqEvPerBin").AcquisitionValue / 1000, ProgramHarness.Call(ProgramHarness.Field<GraphPage>(form, "_PageMCA"), "get_BinWidth"));
                 Assert.Equal("Undo (1)", button("cmdGensetUndo").Text);
                 button("cmdGensetUndo").PerformClick();
                 Assert.Equal(10, handel.GetAcquisitionValue("mca_bin_width"));
@@ -204,7 +199,7 @@ namespace QUARONIX.Tests
             try
             {
                 var handel = HandelWrap.GetHandel();
-                var page = Field<ConfigPage>(form, "_PageDetector");
+                var page = ProgramHarness.Field<ConfigPage>(form, "_PageDetector");
                 ProgramHarness.Find<TabControl>(form, "tabSS").SelectedTab = (TabPage)page.Parent;
                 Func<string, AcquisitionInput> input = name => ProgramHarness.Find<AcquisitionInput>(page, name);
                 var apply = ProgramHarness.Find<Button>(page, "cmdDetectorApply");
@@ -242,7 +237,7 @@ namespace QUARONIX.Tests
             try
             {
                 var handel = HandelWrap.GetHandel();
-                var page = Field<ConfigPage>(form, "_PageSystem");
+                var page = ProgramHarness.Field<ConfigPage>(form, "_PageSystem");
                 ProgramHarness.Find<TabControl>(form, "tabSS").SelectedTab = (TabPage)page.Parent;
                 var modules = ProgramHarness.Find<InputGrid>(page, "inputGridModules");
                 var channels = ProgramHarness.Find<InputGrid>(page, "inputGridChannels");
@@ -270,11 +265,11 @@ namespace QUARONIX.Tests
                 Assert.True(handel.Channels.IsSkipped(1));
                 Assert.Equal("Skipped", channels.TextMatrix(1, 4));
                 Assert.Equal(Color.Red, channels.GetCellBackColor(1, 5));
-                Field<GraphPage>(form, "_PageMCA").Start();
+                ProgramHarness.Field<GraphPage>(form, "_PageMCA").Start();
                 Assert.Equal("Running", channels.TextMatrix(0, 5));
                 Assert.Equal(Color.Yellow, channels.GetCellBackColor(0, 5));
                 Assert.Equal(Color.Red, channels.GetCellBackColor(1, 5));
-                Field<GraphPage>(form, "_PageMCA").StopRun();
+                ProgramHarness.Field<GraphPage>(form, "_PageMCA").StopRun();
                 ProgramHarness.Pump(800);
 
                 ProgramHarness.Find<Button>(page, "cmdSkipNone").PerformClick();
@@ -295,7 +290,7 @@ namespace QUARONIX.Tests
             try
             {
                 var handel = HandelWrap.GetHandel();
-                var page = Field<ConfigPage>(form, "_PageStjAuxiliary");
+                var page = ProgramHarness.Field<ConfigPage>(form, "_PageStjAuxiliary");
                 ProgramHarness.Find<TabControl>(form, "tabSS").SelectedTab = (TabPage)page.Parent;
                 Func<string, Control> find = name => ProgramHarness.Find<Control>(page, name);
                 Assert.Equal("Revision: 0x21", find("labelAnalogModuleRevision").Text);

@@ -16,11 +16,6 @@ namespace QUARONIX.Tests
     /// <summary>The Mapping tab, its data files and the SCA page, run from the main window.</summary>
     public class MappingJobsTests
     {
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         /// <summary>Answers the program's file dialog with the given file, as a user typing its name would.</summary>
         private static IDisposable AnswerFileDialog(string file)
         {
@@ -45,7 +40,7 @@ namespace QUARONIX.Tests
         /// </summary>
         private static PageMapping RunMapping(FMain form, int pixels)
         {
-            var page = Field<PageMapping>(form, "_PageMapping");
+            var page = ProgramHarness.Field<PageMapping>(form, "_PageMapping");
             ProgramHarness.Find<TabControl>(form, "tabGraph").SelectedTab = (TabPage)page.Parent;
             ProgramHarness.Find<CheckBox>(page, "checkBoxIndefiniteRun").Checked = false;
             ProgramHarness.Find<AcquisitionInput>(page, "acquisitionInputNumMapPixels").AcquisitionValue = pixels;
@@ -54,7 +49,7 @@ namespace QUARONIX.Tests
             var next = ProgramHarness.Find<Button>(page, "buttonNextPixel");
             start.PerformClick();
             Assert.Equal(HandelStatus.Mapping, HandelWrap.GetHandel().CurrentStatus);
-            Assert.False(Field<PageMCA>(form, "_PageMCA").Parent.Enabled);
+            Assert.False(ProgramHarness.Field<PageMCA>(form, "_PageMCA").Parent.Enabled);
             double[] data = null;
             for (int i = 0; i < 4 * pixels && start.Text.Contains("Stop"); i++)
             {
@@ -81,7 +76,7 @@ namespace QUARONIX.Tests
                 var page = RunMapping(form, 4);
 
                 Assert.True(handel.IsMappingMode);
-                Assert.True(Field<PageMCA>(form, "_PageMCA").Parent.Enabled);
+                Assert.True(ProgramHarness.Field<PageMCA>(form, "_PageMCA").Parent.Enabled);
                 double[] spectrum = null;
                 Assert.True(page.GetMappingData(ref spectrum));
                 // List mode (stj) shows the first event's energies; the other modes a pixel's spectrum.
@@ -117,7 +112,7 @@ namespace QUARONIX.Tests
             });
             try
             {
-                tabs.SelectedTab = (TabPage)Field<PageMapping>(form, "_PageMapping").Parent;
+                tabs.SelectedTab = (TabPage)ProgramHarness.Field<PageMapping>(form, "_PageMapping").Parent;
 
                 Assert.Equal(0, tabs.SelectedIndex);
                 Assert.True(reported);
@@ -135,7 +130,7 @@ namespace QUARONIX.Tests
         public void SavedRunGoesToADatedFileInTheOptionsFolderAndOpensAgain()
         {
             var form = ProgramHarness.Open("falconxn.ini");
-            var options = Field<FProspectOptions>(form, "_OptionsForm");
+            var options = ProgramHarness.Field<FProspectOptions>(form, "_OptionsForm");
             string folder = options.GetOption("OPT_MappingDataFolder"), prefix = options.GetOption("OPT_MappingDataFilePrefix");
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             try
@@ -143,7 +138,7 @@ namespace QUARONIX.Tests
                 options.SetOption("OPT_MappingDataFolder", Path.Combine(dir, "data"));
                 ProgramHarness.Call(form, "SetMappingPageOption");
                 Assert.True(Directory.Exists(Path.Combine(dir, "data")));
-                var page = Field<PageMapping>(form, "_PageMapping");
+                var page = ProgramHarness.Field<PageMapping>(form, "_PageMapping");
                 ProgramHarness.Find<TextBox>(page, "textBoxFilePrefix").Text = "scan";
                 ProgramHarness.Find<CheckBox>(page, "checkBoxSaveData").Checked = true;
 
@@ -158,7 +153,7 @@ namespace QUARONIX.Tests
                 // A new session opens the file through File › Open Mapping Buffer….
                 ProgramHarness.Close(form);
                 form = ProgramHarness.Open("falconxn.ini");
-                page = Field<PageMapping>(form, "_PageMapping");
+                page = ProgramHarness.Field<PageMapping>(form, "_PageMapping");
                 ProgramHarness.Find<TabControl>(form, "tabGraph").SelectedTab = (TabPage)page.Parent;
                 using (AnswerFileDialog(file))
                     ProgramHarness.Call(form, "mnuFileOpenMappingBuffer_Click", null, EventArgs.Empty);
@@ -184,7 +179,7 @@ namespace QUARONIX.Tests
             try
             {
                 File.WriteAllBytes(file, new byte[2048]);
-                var page = Field<PageMapping>(form, "_PageMapping");
+                var page = ProgramHarness.Field<PageMapping>(form, "_PageMapping");
 
                 var ex = Assert.Throws<HandelException>(() => page.OpenSpectrum(file));
                 Assert.StartsWith("Mapping buffer header 00000000 doesn't match", ex.Message);
@@ -204,16 +199,16 @@ namespace QUARONIX.Tests
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".sca");
             try
             {
-                var mca = Field<PageMCA>(form, "_PageMCA");
-                var rois = Field<UISpectrumROI>(mca, "spcMCA");
+                var mca = ProgramHarness.Field<PageMCA>(form, "_PageMCA");
+                var rois = ProgramHarness.Field<UISpectrumROI>(mca, "spcMCA");
                 rois.ROISettings = rois.ROISettings.Split('\r')[0] + "\r\n-\tFalse\tFalse\t590\t610\t0\r\n-\tFalse\tFalse\t790\t830\t0\r\n";
-                var sca = Field<PageSCA>(form, "_PageSCA");
+                var sca = ProgramHarness.Field<PageSCA>(form, "_PageSCA");
                 ProgramHarness.Find<TabControl>(form, "tabSS").SelectedTab = (TabPage)sca.Parent;
-                var grid = Field<DataGridView>(sca, "gridSca");
-                Field<Button>(sca, "cmdInsertRoi").PerformClick();
+                var grid = ProgramHarness.Field<DataGridView>(sca, "gridSca");
+                ProgramHarness.Field<Button>(sca, "cmdInsertRoi").PerformClick();
                 Assert.Equal(1, grid.Rows.Count - 1);
-                Field<Button>(sca, "cmdSyncAllRois").PerformClick();
-                Field<Button>(sca, "cmdApply").PerformClick();
+                ProgramHarness.Field<Button>(sca, "cmdSyncAllRois").PerformClick();
+                ProgramHarness.Field<Button>(sca, "cmdApply").PerformClick();
                 Assert.Equal(2, handel.GetAcquisitionValue("number_of_scas"));
                 Assert.Equal(830, handel.GetAcquisitionValue("sca1_hi"));
 
@@ -245,10 +240,10 @@ namespace QUARONIX.Tests
             var form = ProgramHarness.Open("xmap.ini");
             try
             {
-                var sca = Field<PageSCA>(form, "_PageSCA");
+                var sca = ProgramHarness.Field<PageSCA>(form, "_PageSCA");
                 sca.InsertScas(new[] { 590, 790 }, new[] { 610, 830 }, true);
                 sca.Apply();
-                var page = Field<PageMapping>(form, "_PageMapping");
+                var page = ProgramHarness.Field<PageMapping>(form, "_PageMapping");
                 ProgramHarness.Find<TabControl>(form, "tabGraph").SelectedTab = (TabPage)page.Parent;
                 ProgramHarness.Find<RadioButton>(page, "radioButtonSca").Checked = true;
 
@@ -257,7 +252,7 @@ namespace QUARONIX.Tests
                 double[] counts = null;
                 Assert.True(page.GetMappingData(ref counts));
                 Assert.Equal(2, counts.Length);
-                var grid = Field<DataGridView>(sca, "gridSca");
+                var grid = ProgramHarness.Field<DataGridView>(sca, "gridSca");
                 Assert.Equal(counts, new[] { (double)grid.Rows[0].Cells[5].Value, (double)grid.Rows[1].Cells[5].Value });
             }
             finally

@@ -54,6 +54,12 @@ namespace QUARONIX.Tests
             return (bool)Call(form, "StartSysemWithRetry", iniFile);
         }
 
+        /// <summary>A private field of the target, as the code behind a window keeps its controls.</summary>
+        public static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+        }
+
         /// <summary>A main window connected to the sample configuration of that name.</summary>
         public static FMain Open(string sample)
         {

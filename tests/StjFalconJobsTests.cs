@@ -16,11 +16,6 @@ namespace QUARONIX.Tests
     /// <summary>The stj bias scan tab, the falconxn characterization tab and the falconxn Setup page.</summary>
     public class StjFalconJobsTests
     {
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         private static void Click(object page, string handler)
         {
             ProgramHarness.Call(page, handler, null, EventArgs.Empty);
@@ -48,7 +43,7 @@ namespace QUARONIX.Tests
             {
                 Assert.DoesNotContain("Characterization", ProgramHarness.Tabs(form, "tabGraph"));
                 var handel = HandelWrap.GetHandel();
-                var page = Field<PageStjBiasScan>(form, "_PageBiasScan");
+                var page = ProgramHarness.Field<PageStjBiasScan>(form, "_PageBiasScan");
                 Type(page, "acquisitionInputNumberScanPoints", "40");
                 Type(page, "acquisitionInputBiasScanWaitTime", "5");
                 var start = ProgramHarness.Find<Button>(page, "buttonStartScan");
@@ -87,12 +82,12 @@ namespace QUARONIX.Tests
             try
             {
                 Assert.Contains("Characterization", ProgramHarness.Tabs(form, "tabGraph"));
-                var page = Field<PageFalconCharacterization>(form, "_PageCharacterization");
+                var page = ProgramHarness.Field<PageFalconCharacterization>(form, "_PageCharacterization");
                 var start = ProgramHarness.Find<Button>(page, "cmdStart");
                 var progress = ProgramHarness.Find<QUARONIX.UI.ProgressBar>(page, "prgChar");
                 Assert.Equal("No Characterization Data", progress.Caption);
 
-                Click(Field<PageDetectorBase>(form, "_PageDetector"), "cmdCharacterize_Click");
+                Click(ProgramHarness.Field<PageDetectorBase>(form, "_PageDetector"), "cmdCharacterize_Click");
                 Assert.Same(page.Parent, ProgramHarness.Find<TabControl>(form, "tabGraph").SelectedTab);
                 Assert.Equal("Cancel", start.Text);
                 Assert.True(PumpUntil(() => progress.Value > 0, 2000));
@@ -118,7 +113,7 @@ namespace QUARONIX.Tests
             try
             {
                 var handel = HandelWrap.GetHandel();
-                var page = Field<PageFalconDetector>(form, "_PageDetector");
+                var page = ProgramHarness.Field<PageFalconDetector>(form, "_PageDetector");
                 Func<string, ComboBox> combo = name => ProgramHarness.Find<AcquisitionInput>(page, name).Controls.OfType<ComboBox>().First();
                 combo("acqTermination").SelectedIndex = 0;
                 combo("acqAttenuation").SelectedIndex = 2;

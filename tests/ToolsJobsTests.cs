@@ -14,11 +14,6 @@ namespace QUARONIX.Tests
     /// <summary>The Tools and Help menus and the error report, run from the main window.</summary>
     public class ToolsJobsTests
     {
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         private static System.Collections.Generic.IEnumerable<Control> All(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
@@ -38,10 +33,10 @@ namespace QUARONIX.Tests
             try
             {
                 ProgramHarness.Call(form, "mnuToolsDSPParameters_Click", null, EventArgs.Empty);
-                var editor = Field<DSPParametersEditor>(form, "_DSPParameters");
-                var parameters = Field<HandelDSPParameters>(editor, "_DSPParameters");
-                var grid = Field<InputGrid>(editor, "GridDSP");
-                Field<RadioButton>(editor, "optHex").Checked = true;
+                var editor = ProgramHarness.Field<DSPParametersEditor>(form, "_DSPParameters");
+                var parameters = ProgramHarness.Field<HandelDSPParameters>(editor, "_DSPParameters");
+                var grid = ProgramHarness.Field<InputGrid>(editor, "GridDSP");
+                ProgramHarness.Field<RadioButton>(editor, "optHex").Checked = true;
                 editor.UpdateDSPParameters();
                 int row = Array.IndexOf(parameters.IndexArray, Array.IndexOf(parameters.NamesArray, "MAXWIDTH"));
                 Assert.Equal("MAXWIDTH", grid.TextMatrix(row, 1));
@@ -53,7 +48,7 @@ namespace QUARONIX.Tests
                 Assert.Equal("1F", grid.TextMatrix(row, 2));
 
                 // The next channel shows its own values and exports under its number.
-                ProgramHarness.Call(Field<ChannelSelector>(editor, "channelSelector"), "buttonNext_Click", null, EventArgs.Empty);
+                ProgramHarness.Call(ProgramHarness.Field<ChannelSelector>(editor, "channelSelector"), "buttonNext_Click", null, EventArgs.Empty);
                 Assert.Equal("14", grid.TextMatrix(row, 2));
                 string file = TempFile("stj.dsp");
                 parameters.SaveParameters(file, false, false);
@@ -75,8 +70,8 @@ namespace QUARONIX.Tests
             try
             {
                 ProgramHarness.Call(form, "mnuToolsDiagnostics_Click", null, EventArgs.Empty);
-                var window = Field<LogWindow>(form, "_LogWindow");
-                var tabs = Field<TabControl>(window, "tabLog");
+                var window = ProgramHarness.Field<LogWindow>(form, "_LogWindow");
+                var tabs = ProgramHarness.Field<TabControl>(window, "tabLog");
                 Assert.Equal(new[] { "ProSpect", "Handel" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
                 tabs.SelectedIndex = 1;
 
@@ -84,7 +79,7 @@ namespace QUARONIX.Tests
                 string mark = "NO_" + Guid.NewGuid().ToString("N");
                 Assert.Throws<HandelException>(() => HandelWrap.GetHandel().GetParameter(mark));
                 window.RefreshLog();
-                var text = Field<RichTextBox>(window, "richTextBoxLog");
+                var text = ProgramHarness.Field<RichTextBox>(window, "richTextBoxLog");
                 int at = text.Text.LastIndexOf(mark, StringComparison.Ordinal);
                 text.Select(at, mark.Length);
                 Assert.Equal(System.Drawing.Color.Red, text.SelectionColor);
@@ -94,7 +89,7 @@ namespace QUARONIX.Tests
             finally
             {
                 // The window is only hidden by its owner; left to the finalizer, Mono fails on it.
-                Field<LogWindow>(form, "_LogWindow").Dispose();
+                ProgramHarness.Field<LogWindow>(form, "_LogWindow").Dispose();
                 ProgramHarness.Close(form);
             }
         }
@@ -115,8 +110,8 @@ namespace QUARONIX.Tests
             try
             {
                 ProgramHarness.Call(form, "mnuToolsBoardInfo_Click", null, EventArgs.Empty);
-                var info = Field<FBoardInfo>(form, "_BoardInfo");
-                var tabs = Field<TabControl>(info, "tabsDiagnostics");
+                var info = ProgramHarness.Field<FBoardInfo>(form, "_BoardInfo");
+                var tabs = ProgramHarness.Field<TabControl>(info, "tabsDiagnostics");
                 tabs.SelectedIndex = 1;
                 Assert.Contains("UDXP", tabs.SelectedTab.Controls.Cast<Control>().Select(c => c.Text).ToArray()[1]);
 
@@ -159,8 +154,8 @@ namespace QUARONIX.Tests
             try
             {
                 ProgramHarness.Call(form, "mnuToolsOptions_Click", null, EventArgs.Empty);
-                Assert.Equal(250, Field<GraphPage>(form, "_PageMCA").TimerInterval);
-                Assert.Equal("scan", Field<PageMapping>(form, "_PageMapping").DataFilePrefix);
+                Assert.Equal(250, ProgramHarness.Field<GraphPage>(form, "_PageMCA").TimerInterval);
+                Assert.Equal("scan", ProgramHarness.Field<PageMapping>(form, "_PageMapping").DataFilePrefix);
                 Assert.Equal("250", options.GetOption("OPT_UpdateTimerInterval"));
 
                 // "Don't ask me again" keeps the answer: the question is not asked the second time.

@@ -11,11 +11,6 @@ namespace QUARONIX.Tests
 {
     public class UiControlTests
     {
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
-        }
-
         private static void PressEnter(Control control)
         {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic)
@@ -85,10 +80,10 @@ namespace QUARONIX.Tests
                 {
                     window.AddTab(path, "Program");
                     window.RefreshLog();
-                    Field<ToolStripTextBox>(window, "txtFind").Text = "NEEDLE";
-                    Field<ToolStripButton>(window, "cmdFindNext").PerformClick();
+                    ProgramHarness.Field<ToolStripTextBox>(window, "txtFind").Text = "NEEDLE";
+                    ProgramHarness.Field<ToolStripButton>(window, "cmdFindNext").PerformClick();
 
-                    var log = Field<RichTextBox>(window, "richTextBoxLog");
+                    var log = ProgramHarness.Field<RichTextBox>(window, "richTextBoxLog");
                     Assert.Equal(text.IndexOf("needle", StringComparison.Ordinal), log.SelectionStart);
                     Assert.Equal("needle", log.SelectedText);
                 }
