@@ -8,6 +8,8 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 log=$(mktemp)
 # A home of their own: the tests start from no saved options (Mono keeps the registry under ~/.mono) and no logs.
 home=$(mktemp -d)
+# Mono's file dialogs fall back to ~/Desktop when their last folder is gone, and show an error box where it is missing.
+mkdir "$home/Desktop"
 status=0
 HOME="$home" timeout 1800 xvfb-run -a mono "$runner" tests/bin/Debug/net48/QUARONIX.Tests.dll -parallel none -noshadow "$@" | tee "$log" || status=$?
 # The plain closing line: N passed, N failed

@@ -218,7 +218,7 @@ namespace QUARONIX.Tests
                 using (AnswerFileDialog(file))
                     ProgramHarness.Call(form, "mnuFileSaveSCA_Click", null, EventArgs.Empty);
                 string saved = File.ReadAllText(file);
-                Assert.Contains("Live Time:", saved);
+                Assert.Contains("Live Time = ", saved);
                 Assert.Matches(@"\[SCA\]\r?\n0\t590\t610\t[1-9]\d*\r\n1\t790\t830\t[1-9]\d*\r\n$", saved);
 
                 File.WriteAllText(file, saved.Replace("790\t830", "700\t720"));

@@ -15,11 +15,6 @@ namespace QUARONIX.Tests
     /// <summary>MCA runs, ROIs and gain calibration, spectrum files and the channel selector.</summary>
     public class McaJobsTests
     {
-        private static T Field<T>(object target, string name)
-        {
-            return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-        }
-
         private static void Click(Control control, string handler)
         {
             ProgramHarness.Call(control, handler, control, EventArgs.Empty);
@@ -38,11 +33,11 @@ namespace QUARONIX.Tests
             var form = ProgramHarness.Open("mercury.ini");
             try
             {
-                var page = Field<PageMCA>(form, "_PageMCA");
+                var page = ProgramHarness.Field<PageMCA>(form, "_PageMCA");
                 var start = ProgramHarness.Find<Button>(page, "cmdStartRun");
 
                 // A change not yet applied is offered before the run; Yes applies it.
-                var peakingTime = ProgramHarness.Find<AcquisitionInput>(Field<Control>(form, "_PageAcquisition"), "acqPeakingTime");
+                var peakingTime = ProgramHarness.Find<AcquisitionInput>(ProgramHarness.Field<Control>(form, "_PageAcquisition"), "acqPeakingTime");
                 peakingTime.Controls.OfType<TextBox>().Single().Text = "2";
                 string asked = null;
                 using (ProgramHarness.AnswerDialogs(dialog =>
@@ -109,9 +104,9 @@ namespace QUARONIX.Tests
             var form = ProgramHarness.Open("mercury.ini");
             try
             {
-                var page = Field<PageMCA>(form, "_PageMCA");
-                var roi = Field<UISpectrumROI>(page, "spcMCA");
-                var grid = Field<InputGrid>(roi, "grdROIData");
+                var page = ProgramHarness.Field<PageMCA>(form, "_PageMCA");
+                var roi = ProgramHarness.Field<UISpectrumROI>(page, "spcMCA");
+                var grid = ProgramHarness.Field<InputGrid>(roi, "grdROIData");
                 Run(page);
                 // An ROI around the 5.9 keV peak (10 eV bins), calibrated to 6.2 keV.
                 ProgramHarness.Call(roi, "uiSpectrum_NeedAddRoi", null, new RoiUpdateEventArgs(590, 570, 610));
@@ -162,16 +157,16 @@ namespace QUARONIX.Tests
             var form = ProgramHarness.Open("mercury.ini");
             try
             {
-                var page = Field<PageMCA>(form, "_PageMCA");
+                var page = ProgramHarness.Field<PageMCA>(form, "_PageMCA");
                 string file = Path.Combine(dir, "run.mca");
                 Assert.Throws<ArgumentNullException>(() => page.SaveSpectrum(new StringBuilder(), file));
 
                 Run(page);
-                ProgramHarness.Call(Field<UISpectrumROI>(page, "spcMCA"), "uiSpectrum_NeedAddRoi", null, new RoiUpdateEventArgs(590, 570, 610));
+                ProgramHarness.Call(ProgramHarness.Field<UISpectrumROI>(page, "spcMCA"), "uiSpectrum_NeedAddRoi", null, new RoiUpdateEventArgs(590, 570, 610));
                 using (ChooseFile(form, file))
                     ProgramHarness.Call(form, "mnuFileSaveMCAData_Click", null, EventArgs.Empty);
                 string text = File.ReadAllText(file);
-                foreach (string line in new[] { "File Version = 2", "Bin Size = 0.01", "Channel = 0", "Number of Bins = 2048", "Events: = ", "ROI0 Lower = 5.70" })
+                foreach (string line in new[] { "File Version = 2", "Bin Size = 0.01", "Channel = 0", "Number of Bins = 2048", "Events = ", "temp_correction = No corrections", "ROI0 Lower = 5.70" })
                     Assert.Contains(line, text);
                 double[] saved = page.Spectrum.MainSpectrum.Data;
 
@@ -212,7 +207,7 @@ namespace QUARONIX.Tests
                 selector.Next();
                 Assert.Equal(0, channels.ActiveIndex);
 
-                var box = Field<ToolStripTextBox>(selector, "toolStripTextBoxChannelCurrent");
+                var box = ProgramHarness.Field<ToolStripTextBox>(selector, "toolStripTextBoxChannelCurrent");
                 var letter = new KeyPressEventArgs('x');
                 ProgramHarness.Call(selector, "toolStripTextBoxChannelCurrent_KeyPress", null, letter);
                 Assert.True(letter.Handled);
@@ -221,7 +216,7 @@ namespace QUARONIX.Tests
                 Assert.Equal(3, channels.ActiveIndex);
                 Assert.Equal("3", box.Text);
 
-                Field<ToolStripCheckBox>(selector, "checkBoxApplyToAll").Checked = true;
+                ProgramHarness.Field<ToolStripCheckBox>(selector, "checkBoxApplyToAll").Checked = true;
                 Assert.True(HandelWrap.GetHandel().ApplyToAll);
             }
             finally

@@ -383,11 +383,13 @@ namespace QUARONIX.UI
 
         /// <summary>
         /// "name = text", the line written for the value into data file headers; a check box
-        /// writes its state (its text is its name).
+        /// writes its state (its text is its name). A caption's colon is left out, and an input
+        /// without a caption goes by its tag.
         /// </summary>
         public override string ToString()
         {
-            return AcquisitionName + " = " + (_Input is CheckBox ? ((CheckBox)_Input).Checked.ToString() : Text);
+            string name = AcquisitionName.Length > 0 ? AcquisitionName.TrimEnd(':') : AcquisitionTag;
+            return name + " = " + (_Input is CheckBox ? ((CheckBox)_Input).Checked.ToString() : Text);
         }
 
         #endregion
