@@ -83,6 +83,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
+
         [Fact]
         public void WithoutContinuousOnlyUpdateReadsTheRunAndResumeAddsToTheLastSpectrum()
         {
@@ -166,6 +167,7 @@ namespace QUARONIX.Tests
                 ProgramHarness.Close(form);
             }
         }
+
         /// <summary>Answers the next file dialog with OK on the given file.</summary>
         private static IDisposable ChooseFile(FMain form, string file)
         {
