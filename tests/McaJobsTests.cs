@@ -119,8 +119,7 @@ namespace QUARONIX.Tests
             Click(page, "cmdStartRun_Click");
             ProgramHarness.Pump(600);
             Click(page, "cmdStartRun_Click");
-            for (int i = 0; i < 30 && HandelWrap.GetHandel().CurrentStatus != HandelStatus.Ready; i++)
-                ProgramHarness.Pump(100);
+            ProgramHarness.PumpUntil(() => HandelWrap.GetHandel().CurrentStatus == HandelStatus.Ready, 3000);
         }
 
         private static string RoiValue(PageMCA page, string name)

@@ -108,6 +108,14 @@ namespace QUARONIX.Tests
             return timer;
         }
 
+        /// <summary>Pumps until the condition holds or the time is up; whether it holds.</summary>
+        public static bool PumpUntil(Func<bool> done, int milliseconds)
+        {
+            for (int waited = 0; !done() && waited < milliseconds; waited += 50)
+                Pump(50);
+            return done();
+        }
+
         /// <summary>Lets the window's timers and queued work run for a while.</summary>
         public static void Pump(int milliseconds)
         {

@@ -125,8 +125,7 @@ namespace QUARONIX.Tests
                 Assert.Equal(HandelStatus.Running, Handel.CurrentStatus);
 
                 ProgramHarness.Call(Field(form, "_PageMCA"), "StopRun");
-                for (int i = 0; i < 50 && Handel.CurrentStatus != HandelStatus.Ready; i++)
-                    ProgramHarness.Pump(100);
+                ProgramHarness.PumpUntil(() => Handel.CurrentStatus == HandelStatus.Ready, 5000);
                 ProgramHarness.Call(form, "mnuFileLoadConfiguration_Click", null, EventArgs.Empty);
                 ProgramHarness.Pump(300);
                 Assert.Equal(ProgramHarness.Sample("udxp.ini"), Handel.IniFile);

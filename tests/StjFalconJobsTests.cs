@@ -27,13 +27,6 @@ namespace QUARONIX.Tests
             ProgramHarness.Find<AcquisitionInput>(page, input).Controls.OfType<TextBox>().First().Text = text;
         }
 
-        private static bool PumpUntil(Func<bool> done, int milliseconds)
-        {
-            for (int waited = 0; !done() && waited < milliseconds; waited += 50)
-                ProgramHarness.Pump(50);
-            return done();
-        }
-
         [Fact]
         public void BiasScanRunsAllItsPointsThenSetsBiasFromTheCursorAndZeroFromTheField()
         {
@@ -49,7 +42,7 @@ namespace QUARONIX.Tests
                 var start = ProgramHarness.Find<Button>(page, "buttonStartScan");
                 Click(page, "cmdStartScan_Click");
                 Assert.Equal("Stop Scan", start.Text);
-                Assert.True(PumpUntil(() => start.Text == "Start Scan", 5000));
+                Assert.True(ProgramHarness.PumpUntil(() => start.Text == "Start Scan", 5000));
 
                 // Every point scanned (from -1024 µV, below the STJ's zero: negative currents).
                 double[] trace = page.Spectrum.MainSpectrum.Data;
@@ -90,8 +83,8 @@ namespace QUARONIX.Tests
                 Click(ProgramHarness.Field<PageDetectorBase>(form, "_PageDetector"), "cmdCharacterize_Click");
                 Assert.Same(page.Parent, ProgramHarness.Find<TabControl>(form, "tabGraph").SelectedTab);
                 Assert.Equal("Cancel", start.Text);
-                Assert.True(PumpUntil(() => progress.Value > 0, 2000));
-                Assert.True(PumpUntil(() => start.Text == "Characterize", 6000));
+                Assert.True(ProgramHarness.PumpUntil(() => progress.Value > 0, 2000));
+                Assert.True(ProgramHarness.PumpUntil(() => start.Text == "Characterize", 6000));
                 Assert.Equal(256, page.Spectrum.MainSpectrum.Length);
                 Assert.False(progress.Visible);
 
