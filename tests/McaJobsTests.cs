@@ -200,10 +200,12 @@ namespace QUARONIX.Tests
                     Assert.Contains(line, text);
                 double[] saved = page.Spectrum.MainSpectrum.Data;
 
-                page.Spectrum.ClearSpectrum();
+                // Another run, then the saved one opened: the ROI counts the opened spectrum.
+                Run(page);
                 using (ChooseFile(form, file))
                     ProgramHarness.Call(form, "mnuFileOpenMCAData_Click", null, EventArgs.Empty);
                 Assert.Equal(saved, page.Spectrum.MainSpectrum.Data);
+                Assert.Equal(saved.Skip(570).Take(41).Sum().ToString(), ProgramHarness.Field<InputGrid>(ProgramHarness.Field<UISpectrumROI>(page, "spcMCA"), "grdROIData").TextMatrix(0, 6));
                 Assert.Equal(0.01, page.Spectrum.XAxisInc);
 
                 File.WriteAllText(file, "Not a spectrum\r\n");
@@ -269,6 +271,17 @@ namespace QUARONIX.Tests
 
                 ProgramHarness.Field<ToolStripCheckBox>(selector, "checkBoxApplyToAll").Checked = true;
                 Assert.True(HandelWrap.GetHandel().ApplyToAll);
+
+                // Each channel's spectrum is read at its own number of bins.
+                double bins = 512;
+                HandelWrap.GetHandel().SetAcquisitionValue(0, "number_mca_channels", ref bins, true);
+                selector.ChangeChannel(0);
+                var page = ProgramHarness.Field<PageMCA>(form, "_PageMCA");
+                Run(page);
+                Assert.Equal(512, page.Spectrum.MainSpectrum.Length);
+                selector.ChangeChannel(2);
+                ProgramHarness.Pump(300);
+                Assert.Equal(2048, page.Spectrum.MainSpectrum.Length);
             }
             finally
             {

@@ -149,6 +149,32 @@ namespace QUARONIX.Tests
         }
 
         [Fact]
+        public void StatusBarPathsOpenTheirFoldersThroughTheDesktopOpener()
+        {
+            string dir = TempDir();
+            string opened = Path.Combine(dir, "opened");
+            File.WriteAllText(Path.Combine(dir, "xdg-open"), "#!/bin/sh\necho \"$1\" >> " + opened + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + Path.Combine(dir, "xdg-open")).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            FMain form = ProgramHarness.Open("mercury.ini");
+            try
+            {
+                foreach (string label in new[] { "toolStripStatusLabelIniPath", "toolStripStatusLabelFddPath" })
+                    ProgramHarness.Call(form, "toolStripStatusLabelClick", Field(form, label), EventArgs.Empty);
+                ProgramHarness.PumpUntil(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 2, 3000);
+                string samples = Path.GetDirectoryName(ProgramHarness.Sample("mercury.ini"));
+                Assert.Equal(new[] { samples, samples }, File.ReadAllLines(opened));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                ProgramHarness.Close(form);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
         public void RestartSystemReconnectsAndKeepsTheActiveChannel()
         {
             FMain form = ProgramHarness.Open("xmap.ini");

@@ -58,9 +58,6 @@ namespace QUARONIX.Components
         /// </summary>
 	    private bool _applyToModule;
 
-		/// <summary>MCA data length</summary>
-		private int _mcaLength;
-
 		/// <summary>
 		/// Timer class used for metric timing
 		/// </summary>
@@ -1519,7 +1516,6 @@ namespace QUARONIX.Components
 			// registry keeps its value until a new path is set.
 			_detectorType = null;
 			_mappingMode = null;
-			_mcaLength = 0;
 			_firmwareVersion = string.Empty;
 			_iniFile = string.Empty;
 
@@ -2286,12 +2282,6 @@ namespace QUARONIX.Components
 			    OnRunStart();
 			    MetricTimerStart();
 			    log.Infof("Starting run for {0} modules.", _channels.NumberModules);
-			    if (!isMapping)
-			    {
-				    // Non-mapping starts re-read the MCA length so GetMCAData uses the value
-				    // current at start. Mapping starts keep whatever is cached.
-				    _mcaLength = GetMCALength();
-			    }
 			    // The status is set before the per-module starts. Starting again without stopping
 			    // throws re-entry here, because Running to Running is refused.
 			    SetStatus(isMapping ? HandelStatus.Mapping : HandelStatus.Running);
@@ -2405,10 +2395,9 @@ namespace QUARONIX.Components
 	    /// <param name="channelIndex">Index of the channel to read</param>
 	    public void GetMCAData(ref uint[] mcaData, int channelIndex)
 	    {
-		    if (MCALength <= 0)
-		    {
-			    throw new HandelException("MCA length is undefined.");
-		    }
+		    // The length is asked for the channel that is read, on every read: channels may have
+		    // different numbers of bins, and a channel's number may change between reads.
+		    int mcaLength = GetMCALength(Channels.Alias(channelIndex));
 
 		    // The lock is held through all retries and their sleeps, so other locked members can
 		    // wait up to about half a second.
@@ -2417,9 +2406,9 @@ namespace QUARONIX.Components
 			    try
 			    {
 				    SetStatus(HandelStatus.Busy, true);
-				    // The caller's array is replaced by a new one of the cached length on every
+				    // The caller's array is replaced by a new one of the channel's length on every
 				    // call, not filled in place.
-				    mcaData = new uint[_mcaLength];
+				    mcaData = new uint[mcaLength];
 				    // Code 691 is neither retried nor logged as a readout failure. Any other
 				    // failing code gets up to five more reads, 100 ms apart. Example: three
 				    // failures then a success mean four reads and about 300 ms of sleeping. Six
@@ -3960,34 +3949,18 @@ namespace QUARONIX.Components
 	    #endregion //end of other functions
 
 		#region private functions
-		/// <summary>
-		/// Get the number of data points in a spectrum.  Cache the result for all future calls.
-		/// </summary>
-		private int MCALength
-        {
-            get
-            {
-                // Cached after the first successful read. StartRun refreshes it for non-mapping
-                // runs and LoadIniFile resets it.
-                if (_mcaLength <= 0)
-                {
-                    _mcaLength = GetMCALength();
-                }
-                return _mcaLength;
-            }
-        }
-
         /// <summary>
 		/// use this wrapper to actually query the number of data points in a spectrum from the API.
 		/// </summary>
+		/// <param name="alias">alias of the channel</param>
 		/// <returns>the length of the MCA</returns>
-		private int GetMCALength()
+		private int GetMCALength(int alias)
         {
             try
             {
 				uint mcaLength = 0;
-				HandelError.Check(quaronixGetRunData(_channels.ActiveAlias, "mca_length", ref mcaLength), null);
-                // A zero length throws instead of being cached, so the next access asks again.
+				HandelError.Check(quaronixGetRunData(alias, "mca_length", ref mcaLength), null);
+                // A zero length throws, so no spectrum is read at that length.
                 if (mcaLength == 0)
                 {
                     throw new HandelException("MCA data length is zero.");
@@ -3997,7 +3970,7 @@ namespace QUARONIX.Components
             }
             catch (HandelException mapEx)
             {
-	            throw new HandelException("Getting MCA Length of channel " + _channels.ActiveAlias + "\r\n" + mapEx.Message, mapEx);
+	            throw new HandelException("Getting MCA Length of channel " + alias + "\r\n" + mapEx.Message, mapEx);
             }
         }
 

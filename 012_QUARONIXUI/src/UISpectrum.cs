@@ -410,6 +410,8 @@ namespace QUARONIX.UI
             ClearSpectrum();
             XAxisInc = xAxisInc;
             SetSpectrum(data);
+            // Told again with the opened data: the clear above told the subscribers of no data.
+            OnDataCleared();
         }
 
         public void SaveSpectrum(string fileName, StringBuilder header)

@@ -93,9 +93,10 @@ namespace QUARONIX.UI
         /// </summary>
         private void uiSpectrum_DataCleared(object sender, EventArgs e)
         {
-            // Statistics are recomputed for every ROI. If the main spectrum is empty, each update
-            // returns early and the grid keeps its previous text.
-            this.ROIUpdateStatistics();
+            // Every ROI is checked against the new data, its fill redrawn and its statistics
+            // recomputed, as after SetSpectrum. If the main spectrum is empty, the fills are
+            // cleared and the grid keeps its previous text.
+            this.ROIUpdatePlots(true);
         }
 
         /// <summary>
