@@ -253,11 +253,11 @@ namespace QUARONIX.Tests
             }
         }
         /// <summary>
-        /// Once the wizard's search is done: checks Save stays disabled with nothing selected and with
-        /// no firmware for a mercury, then sets reset 25, polarity -, gain 7, the firmware, and saves.
+        /// Once the wizard's search is done: checks Save with nothing selected and with no firmware
+        /// for the board of that type, then sets reset 25, polarity -, gain 7, the firmware, and saves.
         /// Returns the two Save states seen before, or null while the search runs.
         /// </summary>
-        private static bool[] AnswerWizard(GenerateConfig wizard)
+        private static bool[] AnswerWizard(GenerateConfig wizard, BoardType type = BoardType.mercury)
         {
             var devices = (System.Collections.Generic.List<Device>)Field(wizard, "_devices");
             if (!((Button)Field(wizard, "buttonSearch")).Enabled || devices.Count == 0)
@@ -268,7 +268,7 @@ namespace QUARONIX.Tests
             firmware.Text = string.Empty;
             bool[] enabled = { save.Enabled, false };
             ProgramHarness.Call(wizard, "inputGridDevices_CellClicked", null,
-                new UIInputGridCellEventArgs(devices.FindIndex(d => d.Type == BoardType.mercury), 1, null));
+                new UIInputGridCellEventArgs(devices.FindIndex(d => d.Type == type), 1, null));
             enabled[1] = save.Enabled;
             firmware.Text = ProgramHarness.Sample("mercury.fdd");
             ((RadioButton)Field(wizard, "radioButtonReset")).Checked = true;
@@ -280,23 +280,26 @@ namespace QUARONIX.Tests
             return enabled;
         }
 
-        [Fact]
-        public void WizardSavesTheSelectedBoardsWithTheirSettingsAndConnectsToThem()
+        [Theory]
+        [InlineData(BoardType.mercury, "Mercury_usb2.ini", false, "module_type = mercury")]
+        // The network board, found by its answer to the discovery datagram, needs no firmware.
+        [InlineData(BoardType.falconxn, "FalconXn_inet.ini", true, "inet_address = 127.0.0.1")]
+        public void WizardSavesTheSelectedBoardsWithTheirSettingsAndConnectsToThem(BoardType type, string file, bool saveWithoutFirmware, string moduleLine)
         {
             FMain form = ProgramHarness.Open("xmap.ini");
             bool[] saveEnabled = null;
             var answers = ProgramHarness.AnswerDialogs(dialog =>
-                dialog is GenerateConfig && (saveEnabled = AnswerWizard((GenerateConfig)dialog)) != null);
+                dialog is GenerateConfig && (saveEnabled = AnswerWizard((GenerateConfig)dialog, type)) != null);
             try
             {
                 ProgramHarness.Call(form, "configurationWizardToolStripMenuItem_Click", null, EventArgs.Empty);
                 ProgramHarness.Pump(300);
-                Assert.Equal(new[] { false, false }, saveEnabled);
-                Assert.Equal("Mercury_usb2.ini", Path.GetFileName(Handel.IniFile));
-                Assert.Equal(BoardType.mercury, Handel.Board.Type);
+                Assert.Equal(new[] { false, saveWithoutFirmware }, saveEnabled);
+                Assert.Equal(file, Path.GetFileName(Handel.IniFile));
+                Assert.Equal(type, Handel.Board.Type);
                 Assert.Equal("Ready", Status(form, "toolStripStatusLabelOpStatus"));
                 string ini = File.ReadAllText(Handel.IniFile);
-                foreach (string line in new[] { "type = reset", "type_value =  25.000", "channel0_gain = 7.00000", "channel0_polarity = -", "module_type = mercury" })
+                foreach (string line in new[] { "type = reset", "type_value =  25.000", "channel0_gain = 7.00000", "channel0_polarity = -", moduleLine })
                     Assert.Contains(line, ini);
             }
             finally

@@ -2,8 +2,10 @@
  * It reads the .ini the program loads, plays the board named by module_type (udxp, xmap, mercury,
  * stj, dxpx10p, falconxn), keeps acquisition values and DSP parameters per channel, and computes
  * spectra, statistics, traces, baselines, mapping buffers, bias scans and characterization pulses
- * from its own state, wall-clock time and a seeded random source. */
+ * from its own state, wall-clock time and a seeded random source. It also answers the network
+ * boards' discovery datagram as the falconxn board it can play would (see the end of this file). */
 #define _DEFAULT_SOURCE
+#include <arpa/inet.h>
 #include <ctype.h>
 #include <limits.h>
 #include <math.h>
@@ -13,8 +15,10 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/socket.h>
 #include <sys/stat.h>
 #include <time.h>
+#include <unistd.h>
 
 #define EXPORT __attribute__((visibility("default")))
 #define MAXSYM 200
@@ -1825,4 +1829,39 @@ EXPORT int quaronixSetParameter(int detChan, const char *name, unsigned short va
 	par_set(c, name, value);
 	lg(3, __func__, "channel %d: %s = %u", detChan, name, value);
 	LEAVE(OK);
+}
+
+/* ---- the network boards' discovery ------------------------------------------------------------- */
+/* Stands in for a falconxn board's answer to the discovery datagram that the wizard's search sends
+ * (FalconxDiscover, to FalconxDiscoveryAddress:8755): from the program's start, when it loads this
+ * library, a thread listens on 127.0.0.1:8755 UDP, which only this machine's datagrams reach, and
+ * answers each discovery datagram to its sender with the channel count of falconxn.ini, a serial
+ * number and a product name. */
+static void *discovery(void *arg)
+{
+	int s = (int)(intptr_t)arg;
+	static const char answer[] = "numChannels=8\nserialNumber=FXN102400\nproductName=FalconXn\n";
+	char buf[512];
+	for (;;) {
+		struct sockaddr_in from;
+		socklen_t len = sizeof from;
+		ssize_t n = recvfrom(s, buf, sizeof buf, 0, (struct sockaddr *)&from, &len);
+		if (n < 16 || memcmp(buf, "SiToro discovery", 16) != 0) continue;
+		sendto(s, answer, sizeof answer - 1, 0, (struct sockaddr *)&from, len);
+		pthread_mutex_lock(&mtx);
+		lg(3, "discovery", "answered %s:%d", inet_ntoa(from.sin_addr), ntohs(from.sin_port));
+		pthread_mutex_unlock(&mtx);
+	}
+	return NULL;
+}
+
+__attribute__((constructor)) static void start_discovery(void)
+{
+	struct sockaddr_in at = { .sin_family = AF_INET, .sin_port = htons(8755), .sin_addr.s_addr = htonl(INADDR_LOOPBACK) };
+	int s = socket(AF_INET, SOCK_DGRAM, 0);
+	pthread_t t;
+	if (s < 0) return;
+	/* Where another running program holds the port, that one answers. */
+	if (bind(s, (struct sockaddr *)&at, sizeof at) != 0 || pthread_create(&t, NULL, discovery, (void *)(intptr_t)s) != 0) close(s);
+	else pthread_detach(t);
 }

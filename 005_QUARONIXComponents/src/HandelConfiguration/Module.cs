@@ -41,13 +41,13 @@ namespace QUARONIX.Components.HandelConfiguration
         }
 
         /// <summary>
-        /// A null type returns false, and udxp also returns false. Every other known type needs a
-        /// firmware file.
+        /// A null type returns false, and udxp and falconxn also return false. Every other known type
+        /// needs a firmware file.
         /// </summary>
         public static bool IsFirmwareRequired(BoardType? type)
         {
             if (type.HasValue)
-                return type.Value == BoardType.udxp ? false : true;
+                return type.Value == BoardType.udxp || type.Value == BoardType.falconxn ? false : true;
             return false;
         }
 
