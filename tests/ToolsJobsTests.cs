@@ -38,23 +38,24 @@ namespace QUARONIX.Tests
                 var grid = ProgramHarness.Field<InputGrid>(editor, "GridDSP");
                 ProgramHarness.Field<RadioButton>(editor, "optHex").Checked = true;
                 editor.UpdateDSPParameters();
-                int row = Array.IndexOf(parameters.IndexArray, Array.IndexOf(parameters.NamesArray, "MAXWIDTH"));
-                Assert.Equal("MAXWIDTH", grid.TextMatrix(row, 1));
+                int row = Array.IndexOf(parameters.IndexArray, Array.IndexOf(parameters.NamesArray, "DECIMATION"));
+                Assert.Equal("DECIMATION", grid.TextMatrix(row, 1));
 
-                // Hex input writes the parameter; input that is no number is dropped.
+                // Hex input writes the parameter, which the board keeps, though it derives it from the
+                // acquisition values; input that is no number is dropped.
                 ProgramHarness.Call(editor, "GridDSP_CellUpdateDone", grid, new UIInputGridCellEventArgs(row, 2, "1F"));
                 ProgramHarness.Call(editor, "GridDSP_CellUpdateDone", grid, new UIInputGridCellEventArgs(row, 2, "x"));
-                Assert.Equal(31, HandelWrap.GetHandel().GetParameter(0, "MAXWIDTH"));
+                Assert.Equal(31, HandelWrap.GetHandel().GetParameter(0, "DECIMATION"));
                 Assert.Equal("1F", grid.TextMatrix(row, 2));
 
                 // The next channel shows its own values and exports under its number.
                 ProgramHarness.Call(ProgramHarness.Field<ChannelSelector>(editor, "channelSelector"), "buttonNext_Click", null, EventArgs.Empty);
-                Assert.Equal("14", grid.TextMatrix(row, 2));
+                Assert.Equal("2", grid.TextMatrix(row, 2));
                 string file = TempFile("stj.dsp");
                 parameters.SaveParameters(file, false, false);
                 string[] lines = File.ReadAllLines(file);
                 Assert.Equal("[Channel=1]", lines[0]);
-                Assert.Contains("MAXWIDTH" + new string(' ', 13) + "=     20", lines);
+                Assert.Contains("DECIMATION" + new string(' ', 11) + "=      2", lines);
                 editor.Close();
             }
             finally

@@ -430,10 +430,17 @@ static int is_udxp(void) { return board == B_UDXP || board == B_UDXPS; }
 static int has_clock_speed(void) { return is_udxp() || board == B_FALCONXN; }
 static int wait_scaled(void) { return board == B_STJ || board == B_XMAP || board == B_MERCURY; }
 
-/* Recompute what the board derives from the acquisition values: filter lengths in clock ticks and
- * the gap time it actually uses. */
-static void derive(chan_t *c)
+/* Recompute what the board derives from the acquisition values: filter lengths in clock ticks, the
+ * gap time it actually uses and the MCA's upper limit; all of it (set NULL) or what follows from the
+ * value set, so a DSP parameter written since keeps its value until a value it follows is set. */
+static void derive(chan_t *c, const char *set)
 {
+	static const char *from[] = { "clock_speed", "fippi", "parset", "peaking_time", "minimum_gap_time", "gap_time",
+		"energy_gap_time", "peaksam_offset", "peakint_offset", "peak_sample_offset", "peak_interval_offset", NULL };
+	const char **f = from;
+	if (set == NULL || !strcmp(set, "number_mca_channels")) par_set(c, "MCALIMHI", acq(c, "number_mca_channels", 2048));
+	while (set && *f && strncmp(set, *f, strlen(*f))) f++;
+	if (set && *f == NULL) return;
 	double clk = has_clock_speed() ? acq(c, "clock_speed", 40.0) : par(c, "SYSMICROSEC", 50);
 	if (clk <= 0) clk = 40.0;
 	if (is_udxp()) {
@@ -469,7 +476,6 @@ static void derive(chan_t *c)
 	par_set(c, "SLOWGAP", slowgap);
 	par_set(c, "PEAKINT", slowlen + slowgap + intoff);
 	par_set(c, "PEAKSAM", slowlen + slowgap - samoff);
-	par_set(c, "MCALIMHI", acq(c, "number_mca_channels", 2048));
 }
 
 /* ---- spectra ------------------------------------------------------------------------------------ */
@@ -993,7 +999,7 @@ static int build_system(void)
 			block_t *db = find_block(S_DEF, dal);
 			for (int i = 0; db && i < db->n; i++)
 				if (strcmp(db->kv[i].key, "alias") != 0) acq_set(c, db->kv[i].key, atof(db->kv[i].val));
-			derive(c);
+			derive(c, NULL);
 		}
 	}
 	return OK;
@@ -1294,7 +1300,7 @@ static int set_acq(chan_t *c, const char *name, double v)
 	if (!strcmp(name, "number_mca_channels")) v = floor(v + 0.5);
 	if (c->active && (!strcmp(name, "number_mca_channels") || !strcmp(name, "mapping_mode"))) return E_RUNNING;
 	acq_set(c, name, v);
-	derive(c);
+	derive(c, name);
 	return OK;
 }
 
@@ -1336,7 +1342,7 @@ EXPORT int quaronixRemoveAcquisitionValues(int detChan, const char *name)
 	free(c->acq[i].name);
 	c->acq[i] = c->acq[--c->nacq];
 	/* Values the board derives come back at their defaults. */
-	derive(c);
+	derive(c, name);
 	lg(3, __func__, "channel %d: removed %s", detChan, name);
 	LEAVE(OK);
 }
@@ -1358,7 +1364,6 @@ EXPORT int quaronixGainOperation(int detChan, const char *name, double *value)
 	else if (!strcmp(name, "adjust_percent_rule") && acq_has(c, "adc_percent_rule"))
 		acq_set(c, "adc_percent_rule", acq(c, "adc_percent_rule", 5.0) * s);
 	else LEAVE(fail(__func__, E_BAD_NAME, name));
-	derive(c);
 	lg(3, __func__, "channel %d: %s by %f", detChan, name, s);
 	LEAVE(OK);
 }
@@ -1703,8 +1708,6 @@ EXPORT int quaronixBoardOperation(int detChan, const char *name, void *value)
 	if (value == NULL) LEAVE(fail(__func__, E_NULL, name));
 	int udxp = is_udxp();
 	if (!strcmp(name, "apply")) {
-		module_t *m = &mods[c->module];
-		for (int i = m->first; i < m->first + m->nch; i++) derive(&chans[i]);
 		*(int32_t *)value = 0;
 	} else if (!strcmp(name, "mapping_pixel_next")) {
 		unit_t *u = unit_of(c);
