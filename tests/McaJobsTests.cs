@@ -113,6 +113,23 @@ namespace QUARONIX.Tests
             }
         }
 
+        [Fact]
+        public void UdxpMcaRunPutsThePeakAtItsEnergyOnTheBinWidthOfTheAcquisitionPage()
+        {
+            var form = ProgramHarness.Open("udxp.ini");
+            try
+            {
+                var page = ProgramHarness.Field<PageMCA>(form, "_PageMCA");
+                Run(page);
+                double[] data = page.Spectrum.MainSpectrum.Data;
+                Assert.InRange(Array.IndexOf(data, data.Max()) * page.Spectrum.XAxisInc, 5.8, 6.1);
+            }
+            finally
+            {
+                ProgramHarness.Close(form);
+            }
+        }
+
         /// <summary>A full MCA run of about half a second.</summary>
         private static void Run(PageMCA page)
         {

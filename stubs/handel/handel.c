@@ -282,7 +282,7 @@ static const def_t defs_udxp[] = {
 	{ "fippi", 1 }, { "parset", 2 }, { "genset", 0 }, { "peaking_time", 1.6 }, { "gain", 5.0 }, { "gain_trim", 1.0 },
 	{ "baseline_threshold", 20 }, { "trigger_threshold", 40 }, { "energy_threshold", 0 }, { "baseline_length", 64 },
 	{ "clock_speed", 40.0 }, { "max_width", 1.0 }, { "trigger_peak_time", 0.1 }, { "energy_gap_time", 0.2 },
-	{ "peaksam_offset", 0.05 }, { "peakint_offset", 0.0 }, { "dynamic_range", 40000.0 },
+	{ "peaksam_offset", 0.05 }, { "peakint_offset", 0.0 }, { "dynamic_range", 20000.0 },
 	{ "trace_trigger_type", 0 }, { "trace_trigger_position", 1 }, { "auto_adjust_offset", 0 }, { NULL, 0 } };
 static const def_t defs_falconxn[] = {
 	{ "number_mca_channels", 4096 }, { "peaking_time", 1.0 }, { "analog_gain", 1.0 }, { "analog_offset", 0.0 },
@@ -607,7 +607,8 @@ static void run_step(chan_t *c, double dt)
 		double f = trig > 0 ? (pval - c->triggers) / trig : 0;
 		trig = pval - c->triggers; out = floor(out * f); dt *= f; done = 1;
 	}
-	double bw = acq(c, "mca_bin_width", 10.0);
+	/* The udxp's bin width counts steps of its dynamic range / 8000 eV, as its acquisition page shows. */
+	double bw = acq(c, "mca_bin_width", 10.0) * (is_udxp() ? acq(c, "dynamic_range", 20000.0) / 8000.0 : 1.0);
 	if (ptype == 3 && pval > 0 && out <= 200000) {
 		/* Event by event, so the run stops exactly at the preset. */
 		double f = gain_factor(c), n = 0;
