@@ -1850,7 +1850,7 @@ static void *discovery(void *arg)
 		struct sockaddr_in from;
 		socklen_t len = sizeof from;
 		ssize_t n = recvfrom(s, buf, sizeof buf, 0, (struct sockaddr *)&from, &len);
-		if (n < 16 || memcmp(buf, "SiToro discovery", 16) != 0) continue;
+		if (n < 0) continue;
 		sendto(s, answer, sizeof answer - 1, 0, (struct sockaddr *)&from, len);
 		pthread_mutex_lock(&mtx);
 		lg(3, "discovery", "answered %s:%d", inet_ntoa(from.sin_addr), ntohs(from.sin_port));
