@@ -2,8 +2,10 @@
  * It reads the .ini the program loads, plays the board named by module_type (udxp, xmap, mercury,
  * stj, dxpx10p, falconxn), keeps acquisition values and DSP parameters per channel, and computes
  * spectra, statistics, traces, baselines, mapping buffers, bias scans and characterization pulses
- * from its own state, wall-clock time and a seeded random source. */
+ * from its own state, wall-clock time and a seeded random source. It also answers the network
+ * boards' discovery datagram as the falconxn board it can play would (see the end of this file). */
 #define _DEFAULT_SOURCE
+#include <arpa/inet.h>
 #include <ctype.h>
 #include <limits.h>
 #include <math.h>
@@ -13,8 +15,10 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/socket.h>
 #include <sys/stat.h>
 #include <time.h>
+#include <unistd.h>
 
 #define EXPORT __attribute__((visibility("default")))
 #define MAXSYM 200
@@ -278,7 +282,7 @@ static const def_t defs_udxp[] = {
 	{ "fippi", 1 }, { "parset", 2 }, { "genset", 0 }, { "peaking_time", 1.6 }, { "gain", 5.0 }, { "gain_trim", 1.0 },
 	{ "baseline_threshold", 20 }, { "trigger_threshold", 40 }, { "energy_threshold", 0 }, { "baseline_length", 64 },
 	{ "clock_speed", 40.0 }, { "max_width", 1.0 }, { "trigger_peak_time", 0.1 }, { "energy_gap_time", 0.2 },
-	{ "peaksam_offset", 0.05 }, { "peakint_offset", 0.0 }, { "dynamic_range", 40000.0 },
+	{ "peaksam_offset", 0.05 }, { "peakint_offset", 0.0 }, { "dynamic_range", 20000.0 },
 	{ "trace_trigger_type", 0 }, { "trace_trigger_position", 1 }, { "auto_adjust_offset", 0 }, { NULL, 0 } };
 static const def_t defs_falconxn[] = {
 	{ "number_mca_channels", 4096 }, { "peaking_time", 1.0 }, { "analog_gain", 1.0 }, { "analog_offset", 0.0 },
@@ -426,10 +430,17 @@ static int is_udxp(void) { return board == B_UDXP || board == B_UDXPS; }
 static int has_clock_speed(void) { return is_udxp() || board == B_FALCONXN; }
 static int wait_scaled(void) { return board == B_STJ || board == B_XMAP || board == B_MERCURY; }
 
-/* Recompute what the board derives from the acquisition values: filter lengths in clock ticks and
- * the gap time it actually uses. */
-static void derive(chan_t *c)
+/* Recompute what the board derives from the acquisition values: filter lengths in clock ticks, the
+ * gap time it actually uses and the MCA's upper limit; all of it (set NULL) or what follows from the
+ * value set, so a DSP parameter written since keeps its value until a value it follows is set. */
+static void derive(chan_t *c, const char *set)
 {
+	static const char *from[] = { "clock_speed", "fippi", "parset", "peaking_time", "minimum_gap_time", "gap_time",
+		"energy_gap_time", "peaksam_offset", "peakint_offset", "peak_sample_offset", "peak_interval_offset", NULL };
+	const char **f = from;
+	if (set == NULL || !strcmp(set, "number_mca_channels")) par_set(c, "MCALIMHI", acq(c, "number_mca_channels", 2048));
+	while (set && *f && strncmp(set, *f, strlen(*f))) f++;
+	if (set && *f == NULL) return;
 	double clk = has_clock_speed() ? acq(c, "clock_speed", 40.0) : par(c, "SYSMICROSEC", 50);
 	if (clk <= 0) clk = 40.0;
 	if (is_udxp()) {
@@ -465,7 +476,6 @@ static void derive(chan_t *c)
 	par_set(c, "SLOWGAP", slowgap);
 	par_set(c, "PEAKINT", slowlen + slowgap + intoff);
 	par_set(c, "PEAKSAM", slowlen + slowgap - samoff);
-	par_set(c, "MCALIMHI", acq(c, "number_mca_channels", 2048));
 }
 
 /* ---- spectra ------------------------------------------------------------------------------------ */
@@ -597,7 +607,8 @@ static void run_step(chan_t *c, double dt)
 		double f = trig > 0 ? (pval - c->triggers) / trig : 0;
 		trig = pval - c->triggers; out = floor(out * f); dt *= f; done = 1;
 	}
-	double bw = acq(c, "mca_bin_width", 10.0);
+	/* The udxp's bin width counts steps of its dynamic range / 8000 eV, as its acquisition page shows. */
+	double bw = acq(c, "mca_bin_width", 10.0) * (is_udxp() ? acq(c, "dynamic_range", 20000.0) / 8000.0 : 1.0);
 	if (ptype == 3 && pval > 0 && out <= 200000) {
 		/* Event by event, so the run stops exactly at the preset. */
 		double f = gain_factor(c), n = 0;
@@ -989,7 +1000,7 @@ static int build_system(void)
 			block_t *db = find_block(S_DEF, dal);
 			for (int i = 0; db && i < db->n; i++)
 				if (strcmp(db->kv[i].key, "alias") != 0) acq_set(c, db->kv[i].key, atof(db->kv[i].val));
-			derive(c);
+			derive(c, NULL);
 		}
 	}
 	return OK;
@@ -1290,7 +1301,7 @@ static int set_acq(chan_t *c, const char *name, double v)
 	if (!strcmp(name, "number_mca_channels")) v = floor(v + 0.5);
 	if (c->active && (!strcmp(name, "number_mca_channels") || !strcmp(name, "mapping_mode"))) return E_RUNNING;
 	acq_set(c, name, v);
-	derive(c);
+	derive(c, name);
 	return OK;
 }
 
@@ -1332,7 +1343,7 @@ EXPORT int quaronixRemoveAcquisitionValues(int detChan, const char *name)
 	free(c->acq[i].name);
 	c->acq[i] = c->acq[--c->nacq];
 	/* Values the board derives come back at their defaults. */
-	derive(c);
+	derive(c, name);
 	lg(3, __func__, "channel %d: removed %s", detChan, name);
 	LEAVE(OK);
 }
@@ -1354,7 +1365,6 @@ EXPORT int quaronixGainOperation(int detChan, const char *name, double *value)
 	else if (!strcmp(name, "adjust_percent_rule") && acq_has(c, "adc_percent_rule"))
 		acq_set(c, "adc_percent_rule", acq(c, "adc_percent_rule", 5.0) * s);
 	else LEAVE(fail(__func__, E_BAD_NAME, name));
-	derive(c);
 	lg(3, __func__, "channel %d: %s by %f", detChan, name, s);
 	LEAVE(OK);
 }
@@ -1699,8 +1709,6 @@ EXPORT int quaronixBoardOperation(int detChan, const char *name, void *value)
 	if (value == NULL) LEAVE(fail(__func__, E_NULL, name));
 	int udxp = is_udxp();
 	if (!strcmp(name, "apply")) {
-		module_t *m = &mods[c->module];
-		for (int i = m->first; i < m->first + m->nch; i++) derive(&chans[i]);
 		*(int32_t *)value = 0;
 	} else if (!strcmp(name, "mapping_pixel_next")) {
 		unit_t *u = unit_of(c);
@@ -1825,4 +1833,39 @@ EXPORT int quaronixSetParameter(int detChan, const char *name, unsigned short va
 	par_set(c, name, value);
 	lg(3, __func__, "channel %d: %s = %u", detChan, name, value);
 	LEAVE(OK);
+}
+
+/* ---- the network boards' discovery ------------------------------------------------------------- */
+/* Stands in for a falconxn board's answer to the discovery datagram that the wizard's search sends
+ * (FalconxDiscover, to FalconxDiscoveryAddress:8755): from the program's start, when it loads this
+ * library, a thread listens on 127.0.0.1:8755 UDP, which only this machine's datagrams reach, and
+ * answers each discovery datagram to its sender with the channel count of falconxn.ini, a serial
+ * number and a product name. */
+static void *discovery(void *arg)
+{
+	int s = (int)(intptr_t)arg;
+	static const char answer[] = "numChannels=8\nserialNumber=FXN102400\nproductName=FalconXn\n";
+	char buf[512];
+	for (;;) {
+		struct sockaddr_in from;
+		socklen_t len = sizeof from;
+		ssize_t n = recvfrom(s, buf, sizeof buf, 0, (struct sockaddr *)&from, &len);
+		if (n < 0) continue;
+		sendto(s, answer, sizeof answer - 1, 0, (struct sockaddr *)&from, len);
+		pthread_mutex_lock(&mtx);
+		lg(3, "discovery", "answered %s:%d", inet_ntoa(from.sin_addr), ntohs(from.sin_port));
+		pthread_mutex_unlock(&mtx);
+	}
+	return NULL;
+}
+
+__attribute__((constructor)) static void start_discovery(void)
+{
+	struct sockaddr_in at = { .sin_family = AF_INET, .sin_port = htons(8755), .sin_addr.s_addr = htonl(INADDR_LOOPBACK) };
+	int s = socket(AF_INET, SOCK_DGRAM, 0);
+	pthread_t t;
+	if (s < 0) return;
+	/* Where another running program holds the port, that one answers. */
+	if (bind(s, (struct sockaddr *)&at, sizeof at) != 0 || pthread_create(&t, NULL, discovery, (void *)(intptr_t)s) != 0) close(s);
+	else pthread_detach(t);
 }
