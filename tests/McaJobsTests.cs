@@ -259,6 +259,9 @@ namespace QUARONIX.Tests
                 selector.Previous();
 
                 var box = ProgramHarness.Field<ToolStripTextBox>(selector, "toolStripTextBoxChannelCurrent");
+                // The box keeps its designer width and every item fits the strip.
+                Assert.Equal(30, box.TextBox.Width);
+                Assert.All(box.Owner.Items.Cast<ToolStripItem>(), item => Assert.Equal(ToolStripItemPlacement.Main, item.Placement));
                 var letter = new KeyPressEventArgs('x');
                 ProgramHarness.Call(selector, "toolStripTextBoxChannelCurrent_KeyPress", null, letter);
                 Assert.True(letter.Handled);

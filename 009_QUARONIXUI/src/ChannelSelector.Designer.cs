@@ -76,6 +76,7 @@ namespace QUARONIX.UI
             this.toolStripTextBoxChannelCurrent.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.toolStripTextBoxChannelCurrent.Name = "toolStripTextBoxChannelCurrent";
             this.toolStripTextBoxChannelCurrent.Size = new System.Drawing.Size(30, 25);
+            this.toolStripTextBoxChannelCurrent.TextBox.MinimumSize = new System.Drawing.Size(30, 0);
             // 
             // labelRange
             // 
@@ -115,6 +116,7 @@ namespace QUARONIX.UI
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.grpChannels);
+            this.Font = new System.Drawing.Font("Arial", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Name = "ChannelSelector";
             this.Size = new System.Drawing.Size(237, 46);
             this.Load += new System.EventHandler(this.ChannelSelector_Load);

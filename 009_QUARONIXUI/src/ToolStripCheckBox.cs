@@ -14,7 +14,8 @@ namespace QUARONIX.UI
         public ToolStripCheckBox()
             : base(new CheckBox())
         {
-            Control.BackColor = Color.Transparent;
+            // Not transparent: Mono paints a transparent box's tool strip into it with the strip's items out of place.
+            Control.BackColor = SystemColors.Control;
             ((CheckBox)Control).CheckedChanged += CheckBox_CheckedChanged;
         }
 
