@@ -80,7 +80,9 @@ namespace QUARONIX.Tests
                 {
                     window.AddTab(path, "Program");
                     window.RefreshLog();
-                    ProgramHarness.Field<ToolStripTextBox>(window, "txtFind").Text = "NEEDLE";
+                    var find = ProgramHarness.Field<ToolStripTextBox>(window, "txtFind");
+                    Assert.Equal(150, find.TextBox.Width); // laid out at its designer width
+                    find.Text = "NEEDLE";
                     ProgramHarness.Field<ToolStripButton>(window, "cmdFindNext").PerformClick();
 
                     var log = ProgramHarness.Field<RichTextBox>(window, "richTextBoxLog");

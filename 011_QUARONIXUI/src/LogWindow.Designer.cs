@@ -88,6 +88,7 @@ namespace QUARONIX.UI
         	this.txtFind.Font = new System.Drawing.Font("Arial", 8.25F);
         	this.txtFind.Name = "txtFind";
         	this.txtFind.Size = new System.Drawing.Size(150, 25);
+        	this.txtFind.TextBox.MinimumSize = new System.Drawing.Size(150, 0);
         	this.txtFind.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtFind_KeyPress);
         	// 
         	// cmdFindNext
