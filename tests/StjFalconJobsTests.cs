@@ -107,6 +107,8 @@ namespace QUARONIX.Tests
             {
                 var handel = HandelWrap.GetHandel();
                 var page = ProgramHarness.Field<PageFalconDetector>(form, "_PageDetector");
+                // The front end, Analog Offset included, ends above the Digital Offset group.
+                Assert.True(ProgramHarness.Find<ConfigGroupBox>(page, "groupBox1").Bottom <= ProgramHarness.Find<GroupBox>(page, "groupBox2").Top);
                 Func<string, ComboBox> combo = name => ProgramHarness.Find<AcquisitionInput>(page, name).Controls.OfType<ComboBox>().First();
                 combo("acqTermination").SelectedIndex = 0;
                 combo("acqAttenuation").SelectedIndex = 2;

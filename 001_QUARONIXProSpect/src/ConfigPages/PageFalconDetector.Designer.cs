@@ -267,7 +267,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             // 
             // cmdCalcDCOffset
             // 
-            this.cmdCalcDCOffset.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.cmdCalcDCOffset.Font = new System.Drawing.Font("Arial", 8.25F);
             this.cmdCalcDCOffset.Location = new System.Drawing.Point(25, 87);
             this.cmdCalcDCOffset.Margin = new System.Windows.Forms.Padding(93, 3, 3, 3);
             this.cmdCalcDCOffset.Name = "cmdCalcDCOffset";
@@ -280,7 +280,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             // 
             // cmdCharacterize
             // 
-            this.cmdCharacterize.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.cmdCharacterize.Font = new System.Drawing.Font("Arial", 8.25F);
             this.cmdCharacterize.Location = new System.Drawing.Point(117, 403);
             this.cmdCharacterize.Name = "cmdCharacterize";
             this.cmdCharacterize.Size = new System.Drawing.Size(74, 32);
@@ -292,7 +292,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             // 
             // cmdCalcDCOffsetAllChannels
             // 
-            this.cmdCalcDCOffsetAllChannels.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.cmdCalcDCOffsetAllChannels.Font = new System.Drawing.Font("Arial", 8.25F);
             this.cmdCalcDCOffsetAllChannels.Location = new System.Drawing.Point(115, 87);
             this.cmdCalcDCOffsetAllChannels.Margin = new System.Windows.Forms.Padding(93, 3, 3, 3);
             this.cmdCalcDCOffsetAllChannels.Name = "cmdCalcDCOffsetAllChannels";
@@ -359,7 +359,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             // PageFalconDetector
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.cmdCharacterize);
             this.Controls.Add(this.groupBox1);

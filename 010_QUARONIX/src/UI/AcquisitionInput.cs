@@ -123,6 +123,8 @@ namespace QUARONIX.UI
             lblName.TextAlign = ContentAlignment.MiddleLeft;
             lblUnit = new Label();
             lblUnit.AutoSize = true;
+            // No margins: Mono adds them to an auto-sized input, which the designers size to its controls.
+            lblName.Margin = lblUnit.Margin = Padding.Empty;
             Controls.Add(lblName);
             Controls.Add(lblUnit);
             CreateInput();
@@ -451,6 +453,7 @@ namespace QUARONIX.UI
                     break;
             }
             _Input.KeyDown += Input_KeyDown;
+            _Input.Margin = Padding.Empty;
             Controls.Add(_Input);
 
             SetTextAlign();
