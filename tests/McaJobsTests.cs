@@ -139,6 +139,8 @@ namespace QUARONIX.Tests
                 Run(page);
                 // An ROI around the 5.9 keV peak (10 eV bins), calibrated to 6.2 keV.
                 ProgramHarness.Call(roi, "uiSpectrum_NeedAddRoi", null, new RoiUpdateEventArgs(590, 570, 610));
+                // The grid shows its row: Mono's list puts no scroll bar in its place.
+                Assert.False(ProgramHarness.Field<ScrollBar>(ProgramHarness.Field<ListViewNF>(grid, "lstGrid"), "h_scroll").Visible);
                 Assert.Equal(5.96, double.Parse(RoiValue(page, "Mean")), 1);
                 grid.SetTextMatrix(0, 10, "6.2");
                 ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 10, "6.2"));

@@ -498,8 +498,9 @@ namespace QUARONIX.UI
 
         private int FitGridRowOnly(int nbrRows)
         {
-            // Example: 10 rows of 18 plus a 20 header and no horizontal scrollbar gives 200.
-            int totalRowHeight = (nbrRows) * this.RowHeight + this.HeaderHeight + _HScrollHeight;
+            // Example: 10 rows of 18 plus a 20 header and no horizontal scrollbar gives 200. Mono's
+            // list takes 2 pixels more for the grid lines under its rows.
+            int totalRowHeight = (nbrRows) * this.RowHeight + this.HeaderHeight + _HScrollHeight + (lstGrid.GridLines && nbrRows > 0 ? 2 : 0);
 
             if (_UseNewRow)
             {
