@@ -156,6 +156,8 @@ namespace QUARONIX.Tests
                 Run(page);
                 // An ROI around the 5.9 keV peak (10 eV bins), calibrated to 6.2 keV.
                 ProgramHarness.Call(roi, "uiSpectrum_NeedAddRoi", null, new RoiUpdateEventArgs(590, 570, 610));
+                // The grid shows its row: Mono's list puts no scroll bar in its place.
+                Assert.False(ProgramHarness.Field<ScrollBar>(ProgramHarness.Field<ListViewNF>(grid, "lstGrid"), "h_scroll").Visible);
                 Assert.Equal(5.96, double.Parse(RoiValue(page, "Mean")), 1);
                 grid.SetTextMatrix(0, 10, "6.2");
                 ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 10, "6.2"));
@@ -278,6 +280,9 @@ namespace QUARONIX.Tests
                 selector.Previous();
 
                 var box = ProgramHarness.Field<ToolStripTextBox>(selector, "toolStripTextBoxChannelCurrent");
+                // The box keeps its designer width and every item fits the strip.
+                Assert.Equal(30, box.TextBox.Width);
+                Assert.All(box.Owner.Items.Cast<ToolStripItem>(), item => Assert.Equal(ToolStripItemPlacement.Main, item.Placement));
                 var letter = new KeyPressEventArgs('x');
                 ProgramHarness.Call(selector, "toolStripTextBoxChannelCurrent_KeyPress", null, letter);
                 Assert.True(letter.Handled);
