@@ -437,10 +437,10 @@ static void derive(chan_t *c, const char *set)
 {
 	static const char *from[] = { "clock_speed", "fippi", "parset", "peaking_time", "minimum_gap_time", "gap_time",
 		"energy_gap_time", "peaksam_offset", "peakint_offset", "peak_sample_offset", "peak_interval_offset", NULL };
-	const char **f = from;
+	const char **follows = from;
 	if (set == NULL || !strcmp(set, "number_mca_channels")) par_set(c, "MCALIMHI", acq(c, "number_mca_channels", 2048));
-	while (set && *f && strncmp(set, *f, strlen(*f))) f++;
-	if (set && *f == NULL) return;
+	while (set && *follows && strncmp(set, *follows, strlen(*follows))) follows++;
+	if (set && *follows == NULL) return;
 	double clk = has_clock_speed() ? acq(c, "clock_speed", 40.0) : par(c, "SYSMICROSEC", 50);
 	if (clk <= 0) clk = 40.0;
 	if (is_udxp()) {
