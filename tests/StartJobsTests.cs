@@ -307,10 +307,10 @@ namespace QUARONIX.Tests
         }
 
         [Theory]
-        [InlineData(BoardType.mercury, "Mercury_usb2.ini", false, "module_type = mercury")]
-        // The network board, found by its answer to the discovery datagram, needs no firmware.
-        [InlineData(BoardType.falconxn, "FalconXn_inet.ini", true, "inet_address = 127.0.0.1")]
-        public void WizardSavesTheSelectedBoardsWithTheirSettingsAndConnectsToThem(BoardType type, string file, bool saveWithoutFirmware, string moduleLine)
+        [InlineData(BoardType.mercury, "Mercury_usb2.ini", false, "module_type = mercury", 2)]
+        // The network board, found by its answer to the discovery datagram, needs no firmware; its 8 channels are the detector's.
+        [InlineData(BoardType.falconxn, "FalconXn_inet.ini", true, "inet_address = 127.0.0.1", 8)]
+        public void WizardSavesTheSelectedBoardsWithTheirSettingsAndConnectsToThem(BoardType type, string file, bool saveWithoutFirmware, string moduleLine, int channels)
         {
             FMain form = ProgramHarness.Open("xmap.ini");
             bool[] saveEnabled = null;
@@ -325,7 +325,8 @@ namespace QUARONIX.Tests
                 Assert.Equal(type, Handel.Board.Type);
                 Assert.Equal("Ready", Status(form, "toolStripStatusLabelOpStatus"));
                 string ini = File.ReadAllText(Handel.IniFile);
-                foreach (string line in new[] { "type = reset", "type_value =  25.000", "channel0_gain = 7.00000", "channel0_polarity = -", moduleLine })
+                foreach (string line in new[] { "type = reset", "type_value =  25.000", "channel0_gain = 7.00000", "channel0_polarity = -", moduleLine,
+                    "alias = detector1\r\nnumber_of_channels = " + channels, "channel" + (channels - 1) + "_polarity = -" })
                     Assert.Contains(line, ini);
             }
             finally

@@ -141,6 +141,8 @@ namespace QUARONIX.Components.HandelConfiguration
         public bool SaveSystem(string confPath)
         {
             StringBuilder builder = new StringBuilder();
+            // A module's channel count may have been set after it was added.
+            Modules.RecountDetectorChannels();
 
             WriteSectionName(builder, "detector definitions");
             WriteSectionStart(builder, 0);

@@ -46,7 +46,7 @@ namespace QUARONIX.Components.HandelConfiguration
             }
         }
 
-        private void RecountDetectorChannels()
+        internal void RecountDetectorChannels()
         {
             int numberOfChannels = 0;
             foreach (Module module in this)
