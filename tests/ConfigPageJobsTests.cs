@@ -308,6 +308,14 @@ namespace QUARONIX.Tests
                 Type((AcquisitionInput)find("acqPulseRate"), "250");
                 ((Button)find("cmdApplyPulserSettings")).PerformClick();
                 Assert.Equal(250, handel.GetParameter("PULSERATE"));
+                // Apply with nothing changed leaves the button usable; with Apply to All every channel takes the value.
+                ((Button)find("cmdApplyPulserSettings")).PerformClick();
+                Assert.True(find("cmdApplyPulserSettings").Enabled);
+                handel.ApplyToAll = true;
+                Type((AcquisitionInput)find("acqPulseRate"), "300");
+                ((Button)find("cmdApplyPulserSettings")).PerformClick();
+                handel.ApplyToAll = false;
+                Assert.Equal(300, handel.GetParameter(handel.Channels.Count - 1, "PULSERATE"));
 
                 // A PMT trigger module shows its dynode master settings, written to the module.
                 // (The firmware's code variant holds for the whole module.)

@@ -91,7 +91,14 @@ namespace QUARONIX.ProSpect.ConfigPages
             DetectModuleType();
             SetPanelVisibility();
             UpdateAnalogModuleInfo();
-            UpdateAcquisitionValues();
+            try
+            {
+                UpdateAcquisitionValues();
+            }
+            catch (HandelException ex)
+            {
+                OnHandelException(ex);
+            }
         }
 
         #endregion
@@ -197,11 +204,12 @@ namespace QUARONIX.ProSpect.ConfigPages
             cmdApplyPulserSettings.Enabled = false;
             cmdApplyPulserSettings.Text = "Applying...";
 
-            // With no pending changes the button is left disabled, because it is re-enabled only
-            // in the finally block below.
+            // With no pending changes the button is restored here, because the finally block
+            // below is not reached.
             if (_pulserSettings.UpdatedAcqControls.Count == 0)
             {
                 cmdApplyPulserSettings.Text = "Apply";
+                cmdApplyPulserSettings.Enabled = true;
                 return;
             }
 
@@ -521,6 +529,7 @@ namespace QUARONIX.ProSpect.ConfigPages
             catch (HandelException ex)
             {
                 OnHandelException(ex);
+                return;
             }
             finally
             {
@@ -528,8 +537,8 @@ namespace QUARONIX.ProSpect.ConfigPages
                 _Handel.ApplyToModule = currentApplyToModule;
             }
 
-            // This runs after the try as well, so changes are cleared and the applied event fires
-            // even when a HandelException was caught above.
+            // This runs only when the try completed, so changes are cleared and the applied event
+            // fires only when no HandelException was caught above.
             acqControls.ClearChanged(true);
             OnAcquisitionChangesApplied();
         }
