@@ -54,10 +54,12 @@ namespace QUARONIX.Tests
             }
         }
 
-        [Fact]
-        public void EnterDuringARunAsksToApplyAndRestartsTheRun()
+        [Theory]
+        [InlineData("xmap.ini", "acqEnergyThreshold", "energy_threshold", "Energy")]
+        [InlineData("udxp.ini", "acqTriggerThreshold", "trigger_threshold", "Trigger")]
+        public void EnterDuringARunAsksToApplyAndRestartsTheRun(string sample, string inputName, string acqName, string shownName)
         {
-            FMain form = ProgramHarness.Open("xmap.ini");
+            FMain form = ProgramHarness.Open(sample);
             string asked = null;
             var answers = ProgramHarness.AnswerDialogs(dialog =>
             {
@@ -68,7 +70,7 @@ namespace QUARONIX.Tests
             try
             {
                 var page = ProgramHarness.Field<ConfigPage>(form, "_PageAcquisition");
-                var input = ProgramHarness.Find<AcquisitionInput>(page, "acqEnergyThreshold");
+                var input = ProgramHarness.Find<AcquisitionInput>(page, inputName);
                 ProgramHarness.Field<GraphPage>(form, "_PageMCA").Start();
                 Assert.Equal(HandelStatus.Running, HandelWrap.GetHandel().CurrentStatus);
 
@@ -76,8 +78,8 @@ namespace QUARONIX.Tests
                 ProgramHarness.Call(input, "Input_KeyDown", null, new KeyEventArgs(Keys.Enter));
                 ProgramHarness.Pump(1500);
 
-                Assert.Contains("Energy", asked);
-                Assert.Equal(0.5, HandelWrap.GetHandel().GetAcquisitionValue("energy_threshold"));
+                Assert.Contains(shownName, asked);
+                Assert.Equal(0.5, HandelWrap.GetHandel().GetAcquisitionValue(acqName));
                 Assert.Equal(HandelStatus.Running, HandelWrap.GetHandel().CurrentStatus);
             }
             finally

@@ -373,7 +373,7 @@ namespace QUARONIX.ProSpect.ConfigPages
 
         /// <summary>
         /// Sends every changed control of the set to the hardware. It does nothing when no control
-        /// changed. It proceeds only when the hardware is Ready or a run is in progress; otherwise
+        /// changed. It proceeds only when the hardware is Ready, so not during a run; otherwise
         /// it raises the during-run notice and returns without touching the undo stack.
         /// </summary>
         void ApplyChanges(AcquisitionSet set, bool saveUndo)
@@ -383,7 +383,7 @@ namespace QUARONIX.ProSpect.ConfigPages
                 return;
             }
             
-            if (!_Handel.Ready && _Handel.CurrentStatus != HandelStatus.Running)
+            if (!_Handel.Ready)
             {
                 this.OnAcqInputPressedEnterDuringRun(new EventArgs());
                 return;
