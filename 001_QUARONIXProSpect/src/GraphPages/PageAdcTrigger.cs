@@ -221,7 +221,9 @@ namespace QUARONIX.ProSpect.GraphPages
             {
                 double num = (!_Handel.Board.NeedTraceTriggerScaling)
                                  ? cboTriggerType.SelectedIndex
-                                 : Math.Pow(2, (double) (cboTriggerType.SelectedIndex - 1));
+                                 : ((cboTriggerType.SelectedIndex > 0)
+                                        ? Math.Pow(2, (double) (cboTriggerType.SelectedIndex - 1))
+                                        : cboTriggerType.SelectedIndex);
                 bool flag = num < 0;
                 if (num != _lastTriggerType && !flag)
                 {
