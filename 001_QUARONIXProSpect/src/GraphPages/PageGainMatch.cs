@@ -290,6 +290,9 @@ namespace QUARONIX.ProSpect.GraphPages
             }
             else
             {
+                // A session needs a numeric acquisition time; without one nothing starts.
+                if (!QUARONIX.Components.SysUtilities.IsNumeric(this.textBoxAcquisistionTime.Text))
+                    return;
                 _CachedCaption = buttonGetTestSpectra.Text;
                 buttonGetTestSpectra.Text = "Getting Test Spectra";
                 this.GainMatchIterations(true);
@@ -482,7 +485,7 @@ namespace QUARONIX.ProSpect.GraphPages
             // yielded doubles as "finished". The progress bar is filled only when the last
             // acquisition ran to completion.
             this.StopGainMatch(isTest, yielded);
-            return acquired && isMatched;
+            return acquired && isMatched && yielded;
         }
         /// <summary>
         /// Fits each channel's peak and applies scale = CalPeakEnergy / fitted energy. A
@@ -938,6 +941,8 @@ namespace QUARONIX.ProSpect.GraphPages
             }
             else
             {
+                if (!QUARONIX.Components.SysUtilities.IsNumeric(this.textBoxAcquisistionTime.Text))
+                    return;
                 _CachedCaption = buttonGainMatch.Text;
                 buttonGainMatch.Text = "Stop Gain Matching";
                 buttonGainMatch.BackColor = System.Drawing.Color.Red;
@@ -954,14 +959,21 @@ namespace QUARONIX.ProSpect.GraphPages
         }
 
         /// <summary>
-        /// Aborting goes through the click handler, so captions and colours are restored by the
-        /// same code as a user stop.
+        /// Aborting goes through the running button's click handler, so captions and colours are
+        /// restored by the same code as a user stop.
         /// </summary>
         public override void StopRun()
         {
             if (this.IsRunStarted())
             {
-                this.buttonGainMatch_Click(this, null);
+                if (buttonGetTestSpectra.Text.Contains("Getting"))
+                {
+                    this.buttonGetTestSpectra_Click(this, null);
+                }
+                else
+                {
+                    this.buttonGainMatch_Click(this, null);
+                }
             }
         }
 

@@ -63,7 +63,7 @@ namespace QUARONIX.ProSpect.GraphPages
 
         /// <summary>
         /// Runs up to NumberIterations passes: with Optimize Gain, pass 1 calibrates analog gain
-        /// and pass 2 digital gain. Returns true only if some acquisition finished and the final
+        /// and pass 2 digital gain. Returns true only if the last acquisition finished and the final
         /// GainMatch reported success.
         /// </summary>
         protected override bool GainMatchIterations(bool isTest)
@@ -149,7 +149,7 @@ namespace QUARONIX.ProSpect.GraphPages
                 }
             }
             StopGainMatch(isTest, flag);
-            return flag3 && flag2;
+            return flag3 && flag2 && flag;
         }
 
         /// <summary>
