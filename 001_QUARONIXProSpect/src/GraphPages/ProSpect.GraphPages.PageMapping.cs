@@ -494,8 +494,8 @@ namespace QUARONIX.ProSpect.GraphPages
 
         /// <summary>
         /// Shared by the timer tick and Start. The lock keeps two passes from running together. The
-        /// timer is stopped on entry and restarted only on the paused and running paths. After
-        /// StopRun, or after the board is found idle, it stays stopped.
+        /// timer is stopped on entry and restarted on the paused, running and board-idle paths.
+        /// After StopRun it stays stopped.
         /// </summary>
         private void TickTimer()
         {
@@ -515,7 +515,7 @@ namespace QUARONIX.ProSpect.GraphPages
                 {
                     // Board stopped unexpectedly
                     FlagRunStopped();
-                    return;
+                    _UpdateTimer.Start();
                 }
                 else
                 {
