@@ -365,8 +365,8 @@ namespace QUARONIX.QuickConfig
                 inputGridDetectorElement.SetTextMatrix(0, (int)DETECTOR_COL.Polarity, value); 
 
             value = SysUtilities.RegStrRead(Name, "toolStripSplitButtonSave.Text");
-            // Any stored text other than the "Save" item's text selects Save As.
-            if (value.Length != 0)
+            // Any stored text other than the "Save" item's text selects Save As. Standalone mode keeps Save As.
+            if (value.Length != 0 && !Standalone)
                 SetSaveButton(IsDefaultSaveButton(value) ? saveToolStripMenuItem : saveAsToolStripMenuItem);
 
             value = SysUtilities.RegStrRead(Name, "UdpTimeout");
@@ -410,10 +410,17 @@ namespace QUARONIX.QuickConfig
             // Start ini file
             var conf = new HandelConfiguration.ConfigurationFile(devBoard.Interface, type, devBoard.Variant);
             conf.DetectorTypeIsReset = radioButtonReset.Checked;
-            // double.Parse throws on text that is not a number in the current culture. The grid
+            // Text that is not a number in the current culture stops the save. The grid
             // cells are not validated on edit.
-            conf.Detector.TypeValue = double.Parse(inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.TypeValue));
-            conf.Detector.Gain = double.Parse(inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.Gain));
+            double typeValue, gain;
+            if (!double.TryParse(inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.TypeValue), out typeValue) ||
+                !double.TryParse(inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.Gain), out gain))
+            {
+                MessageBox.Show("The detector values must be numbers.");
+                return false;
+            }
+            conf.Detector.TypeValue = typeValue;
+            conf.Detector.Gain = gain;
             // Any polarity text other than "+" is written as negative.
             conf.Detector.Polarity = inputGridDetectorElement.TextMatrix(0, (int)DETECTOR_COL.Polarity) == "+" ? DetectorPolarity.positive : DetectorPolarity.negative;
 
