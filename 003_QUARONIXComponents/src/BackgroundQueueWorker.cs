@@ -47,6 +47,7 @@ namespace QUARONIX.Components {
         lock (this) {
           if (_WorkThread == null) {
             _WorkThread = new Thread(DoWork);
+            _WorkThread.IsBackground = true;
             _WorkThread.Start();
           }
         }
@@ -112,13 +113,15 @@ namespace QUARONIX.Components {
     /// started.
     /// </summary>
     public bool ShutDown(int millisecondsTimeout) {
+      Thread thread;
       lock (this) {
         _Stop.Set();
-        if (_WorkThread == null) {
-          return true;
-        }
-        return _WorkThread.Join(millisecondsTimeout);
+        thread = _WorkThread;
       }
+      if (thread == null) {
+        return true;
+      }
+      return thread.Join(millisecondsTimeout);
     }
 
     /// <summary>
