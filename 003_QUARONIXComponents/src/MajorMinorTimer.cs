@@ -35,6 +35,8 @@ namespace QUARONIX.Components
         private State _LastEvent;
         private double _MajorInterval;
         private double _MinorInterval;
+        private readonly object _Sync = new object();
+        private bool _Running;
 
         public MajorMinorTimer(double interval)
         {
@@ -60,7 +62,10 @@ namespace QUARONIX.Components
                         _LastEvent = State.Minor;
                         _Timer.Interval = _MinorInterval;
                     }
-                    _Timer.Start();
+                    lock (_Sync)
+                    {
+                        if (_Running) _Timer.Start();
+                    }
                 });
         }//End constructor
 
@@ -73,7 +78,11 @@ namespace QUARONIX.Components
             // first event is Minor.
             _Timer.Interval = 1;
             _LastEvent = State.Major;
-            _Timer.Start();
+            lock (_Sync)
+            {
+                _Running = true;
+                _Timer.Start();
+            }
         }
 
         /// <summary>
@@ -81,9 +90,13 @@ namespace QUARONIX.Components
         /// </summary>
         public void Stop()
         {
-            // This stops only pending ticks. A handler already running will call Start again at
+            // This stops pending ticks. A handler already running will not call Start again at
             // its end.
-            _Timer.Stop();
+            lock (_Sync)
+            {
+                _Running = false;
+                _Timer.Stop();
+            }
         }
     }
 }
