@@ -240,7 +240,7 @@ namespace QUARONIX.Components
 			if (reg.Length == 0) return;
 
 			// Assure at least a few characters for 4 numbers
-			if (reg.IndexOf(",", 0, 4) <= 0) return;
+			if (reg.IndexOf(",") <= 0) return;
 
 			string[] wndSize = reg.Split(',');
 			// Only set size for child sized windows
