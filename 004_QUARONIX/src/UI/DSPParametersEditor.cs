@@ -250,7 +250,8 @@ namespace QUARONIX.UI
 
             // current size of grid is the same, write the parameter again
             // and fit the grid
-            if (nRows == GridDSP.Rows)
+            if (nRows == GridDSP.Rows && (nRows == 0 ||
+                GridDSP.Cols == 2 * (int)(Math.Ceiling(nbrParams / (double)nRows)) + 1))
             {
                 // Names and colors are rewritten only for boards whose parameter list can change
                 // per channel. Otherwise only the value column is redrawn.
@@ -509,6 +510,8 @@ namespace QUARONIX.UI
 
             // convert row/column position to index.
             int ix = ((e.CellCol-1) / 2) * GridDSP.Rows + e.CellRow; 
+            if (ix >= _DSPParameters.IndexArray.Length)
+                return; 
             int dspIndex = _DSPParameters.IndexArray[ix];
             try
             {
