@@ -307,11 +307,15 @@ namespace QUARONIX.Tests
         }
 
         [Theory]
-        [InlineData(BoardType.mercury, "Mercury_usb2.ini", false, "module_type = mercury", 2)]
+        [InlineData(BoardType.mercury, "Mercury_usb2.ini", false, "module_type = mercury", 2, "en-US")]
         // The network board, found by its answer to the discovery datagram, needs no firmware; its 8 channels are the detector's.
-        [InlineData(BoardType.falconxn, "FalconXn_inet.ini", true, "inet_address = 127.0.0.1", 8)]
-        public void WizardSavesTheSelectedBoardsWithTheirSettingsAndConnectsToThem(BoardType type, string file, bool saveWithoutFirmware, string moduleLine, int channels)
+        [InlineData(BoardType.falconxn, "FalconXn_inet.ini", true, "inet_address = 127.0.0.1", 8, "en-US")]
+        // With a decimal comma the file still holds the numbers as the board library reads them.
+        [InlineData(BoardType.mercury, "Mercury_usb2.ini", false, "module_type = mercury", 2, "de-DE")]
+        public void WizardSavesTheSelectedBoardsWithTheirSettingsAndConnectsToThem(BoardType type, string file, bool saveWithoutFirmware, string moduleLine, int channels, string culture)
         {
+            var userCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
             FMain form = ProgramHarness.Open("xmap.ini");
             bool[] saveEnabled = null;
             var answers = ProgramHarness.AnswerDialogs(dialog =>
@@ -333,6 +337,7 @@ namespace QUARONIX.Tests
             {
                 answers.Dispose();
                 ProgramHarness.Close(form);
+                System.Threading.Thread.CurrentThread.CurrentCulture = userCulture;
             }
         }
 

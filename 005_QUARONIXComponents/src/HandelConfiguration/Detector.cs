@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Globalization;
 using System.Text;
 
 namespace QUARONIX.Components.HandelConfiguration
@@ -41,13 +42,12 @@ namespace QUARONIX.Components.HandelConfiguration
             builder.Append(string.Format("alias = {0}\r\n", Alias));
             builder.Append(string.Format("number_of_channels = {0}\r\n", NumberOfChannels));
             builder.Append(string.Format("type = {0}\r\n", Type));
-            // Writes three decimals using the current culture, so on a comma-decimal locale 50.0
-            // becomes "50,000".
-            builder.Append(string.Format("type_value =  {0:0.000}\r\n", TypeValue));
+            // Writes three decimals using the invariant culture, so 50.0 always becomes "50.000".
+            builder.Append(string.Format(CultureInfo.InvariantCulture, "type_value =  {0:0.000}\r\n", TypeValue));
 
             for (int i = 0; i < NumberOfChannels; i++)
             {
-                builder.Append(string.Format("channel{0}_gain = {1:0.00000}\r\n", i, Gain));
+                builder.Append(string.Format(CultureInfo.InvariantCulture, "channel{0}_gain = {1:0.00000}\r\n", i, Gain));
                 builder.Append(string.Format("channel{0}_polarity = {1}\r\n",
                     i, (Polarity == DetectorPolarity.positive) ? "+" : "-"));
             }

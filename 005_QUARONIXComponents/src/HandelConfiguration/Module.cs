@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Collections.Generic;
@@ -113,8 +114,8 @@ namespace QUARONIX.Components.HandelConfiguration
                 // written for one channel only.
                 if (item.IsPerModule && !includePerModule)
                     continue;
-                // formatString formats the value in the current culture.
-                builder.AppendFormat("{0} = {1}\r\n", item.Name, string.Format(formatString, item.Value));
+                // formatString formats the value in the invariant culture, as the library reads it.
+                builder.AppendFormat("{0} = {1}\r\n", item.Name, string.Format(CultureInfo.InvariantCulture, formatString, item.Value));
             }
             return builder.ToString();
         }
