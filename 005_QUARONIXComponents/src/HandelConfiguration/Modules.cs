@@ -40,8 +40,9 @@ namespace QUARONIX.Components.HandelConfiguration
             set
             {
                 _ChannelsPerModule = value;
-                foreach (Module module in this)
-                    module.NumberOfChannels = value;
+                if (value > 0)
+                    foreach (Module module in this)
+                        module.NumberOfChannels = value;
                 RecountDetectorChannels();
             }
         }
