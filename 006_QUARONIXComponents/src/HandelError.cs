@@ -20,14 +20,14 @@ namespace QUARONIX.Components
         public const int QUARONIX_TIMEOUT = 610;
 
         [DllImport("handel.dll", CallingConvention = CallingConvention.Cdecl)]
-        private static extern string quaronixGetErrorText(int errorcode);
+        private static extern IntPtr quaronixGetErrorText(int errorcode);
 
         /// <summary>
-        /// Relies on the marshaller to convert the native string returned by handel.dll.
+        /// Copies the native string returned by handel.dll without freeing it.
         /// </summary>
         private static string TranslateErrorCode(int errorCode)
         {
-            return quaronixGetErrorText(errorCode);
+            return Marshal.PtrToStringAnsi(quaronixGetErrorText(errorCode));
         }
 
         /// <summary>Determines if the Handel library is successful.</summary>

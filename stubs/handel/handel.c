@@ -1088,13 +1088,13 @@ EXPORT int quaronixCloseLog(void)
 
 EXPORT int quaronixSetIOPriority(int pri) { ENTER; lg(4, __func__, "priority %d", pri); LEAVE(OK); }
 
-EXPORT char *quaronixGetErrorText(int code)
+EXPORT const char *quaronixGetErrorText(int code)
 {
 	for (size_t i = 0; i < sizeof error_texts / sizeof error_texts[0]; i++)
-		if (error_texts[i].code == code) return strdup(error_texts[i].text);
-	char buf[64];
+		if (error_texts[i].code == code) return error_texts[i].text;
+	static __thread char buf[64];
 	snprintf(buf, sizeof buf, "Unknown error code %d", code);
-	return strdup(buf);
+	return buf;
 }
 
 EXPORT int quaronixGetVersionInfo(int rel, int min, int maj, char *pretty)
