@@ -247,14 +247,18 @@ namespace QUARONIX.Tests
                 Assert.Equal(PageSystem.IMAGEKEY_YES, modules.TextMatrix(0, 2));
                 Assert.Equal("5:13", modules.TextMatrix(0, 3));
 
-                // Master: a click sets it, a second clears it; a front panel connection makes the
-                // first module master with that connection.
-                Click(modules, 0, 5);
+                // Master: a front panel connection makes the first module master with that
+                // connection; a click on the master clears it, a second sets it again.
+                var connection = ProgramHarness.Find<AcquisitionInput>(page, "acqFrontPanelInput").Controls.OfType<ComboBox>().Single();
+                connection.SelectedIndex = (int)FrontPanelControl.Lbus;
                 Assert.Equal(0, handel.FindMasterModule(out control));
+                Assert.Equal(FrontPanelControl.Lbus, control);
                 Assert.Equal(PageSystem.IMAGEKEY_YES, modules.TextMatrix(0, 5));
                 Click(modules, 0, 5);
                 Assert.Null(handel.FindMasterModule(out control));
-                ProgramHarness.Find<AcquisitionInput>(page, "acqFrontPanelInput").Controls.OfType<ComboBox>().Single().SelectedIndex = (int)FrontPanelControl.Gate;
+                Click(modules, 0, 5);
+                Assert.Equal(0, handel.FindMasterModule(out control));
+                connection.SelectedIndex = (int)FrontPanelControl.Gate;
                 Assert.Equal(0, handel.FindMasterModule(out control));
                 Assert.Equal(FrontPanelControl.Gate, control);
 

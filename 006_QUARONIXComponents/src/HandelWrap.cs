@@ -3115,7 +3115,7 @@ namespace QUARONIX.Components
 				}
 		        else if (ApplyToAll)
 		        {
-			        HandelError.Check(quaronixSetParameter(_channels.ActiveAlias, paramName, value), null);
+			        Channels.DoEachChannel(channel => HandelError.Check(quaronixSetParameter(_channels.Alias(channel), paramName, value), null));
 			        Channels.DoEachModule(channel => HandelError.Check(quaronixBoardOperation(channel, "apply", ref rval), null));
 				}
 		        else
@@ -3880,7 +3880,7 @@ namespace QUARONIX.Components
 					dvalue = ((isMaster == true) && (control == FrontPanelControl.Sync)) ? 1.0 : 0.0;
 					HandelError.Check(quaronixSetAcquisitionValues(channel, "sync_master", ref dvalue), null);
 
-					dvalue = ((isMaster == true) && (control == FrontPanelControl.None)) ? 1.0 : 0.0;
+					dvalue = ((isMaster == true) && (control == FrontPanelControl.Lbus)) ? 1.0 : 0.0;
 					HandelError.Check(quaronixSetAcquisitionValues(channel, "lbus_master", ref dvalue), null);
 
 					HandelError.Check(quaronixBoardOperation(_channels.Alias(channel), "apply", ref value), null);
