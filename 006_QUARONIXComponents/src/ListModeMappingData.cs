@@ -153,9 +153,9 @@ namespace QUARONIX.Components
                         throw new HandelException("List mode buffer data format error, rollover channel: " + chan + " is out of range.");
                     }
 
-                    // Stores the upper time bits for this channel, shifted above the 16-bit low
-                    // word that each later event supplies.
-                    rolloverCount[chan] = (((ulong)eventData[1] + (eventData[2] << 16)) << 16);
+                    // Stores the upper time bits for this channel, shifted above the 32-bit
+                    // time that each later event supplies.
+                    rolloverCount[chan] = (((ulong)eventData[1] + (eventData[2] << 16)) << 32);
                     specRecords++;
                 }
                 else if (mode == ListModeVariant.StjAllChannels)
