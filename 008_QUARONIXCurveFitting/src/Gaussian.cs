@@ -117,7 +117,7 @@ namespace QUARONIX.CurveFitting
         }
 
         /// <summary>
-        /// Centroid with bin centres at i + 0.5, but the spread is measured from i, not i + 0.5. If
+        /// Centroid and spread both use bin centres at i + 0.5. If
         /// all weights are zero, sum is 0 and the results are NaN.
         /// </summary>
         public static Description WeightedAvgIndex(double[] data, uint index, long len)
@@ -134,7 +134,7 @@ namespace QUARONIX.CurveFitting
             double sw = 0;
             for (uint i = index; i < (long)index + len && i < data.Length; i++)
             {
-                double diff = i - cent;
+                double diff = i + 0.5 - cent;
                 sw += data[i] * diff * diff;
             }
             double sd = Math.Sqrt(sw / sum);
