@@ -19,9 +19,8 @@ namespace QUARONIX.CurveFitting
             {
                 for (ushort c = 0; c <= order; c++)
                 {
-                    // Rows are offset by nRight, which matches the range from -nLeft only when
-                    // nLeft equals nRight.
-                    a[(int)(row + nRight), c] = Math.Pow(row, c);
+                    // Rows are offset by nLeft, so the range from -nLeft starts at row 0.
+                    a[(int)(row + nLeft), c] = Math.Pow(row, c);
                 }
             }
 
