@@ -320,7 +320,21 @@ namespace QUARONIX.UI
             //get new index value
             int newChannelIndex;
             // Text that is not an int, such as "" or "2.5", leaves the active channel unchanged.
-            if (!int.TryParse(toolStripTextBoxChannelCurrent.Text, out newChannelIndex)) { return; }
+            int typedAlias;
+            if (!int.TryParse(toolStripTextBoxChannelCurrent.Text, out typedAlias)) { return; }
+            if (_Handel == null) { return; }
+
+            // The text box shows an alias, so the channel that carries it is chosen. A number that
+            // is no channel's alias is taken as an index, which ChangeChannel clamps.
+            newChannelIndex = typedAlias;
+            for (int i = 0; i < _Handel.Channels.Count; i++)
+            {
+                if (_Handel.Channels.Alias(i) == typedAlias)
+                {
+                    newChannelIndex = i;
+                    break;
+                }
+            }
 
             // update to new channel, handel ccall-back will update display
             ChangeChannel(newChannelIndex);
