@@ -532,6 +532,8 @@ namespace QUARONIX.UI
             ListViewItem.ListViewSubItem clickedCell = lstGrid.Items[clickedRow].SubItems[clickedCol];
             // The editor is laid over the cell; selecting all makes typing replace the old text.
             txtInput.Bounds = clickedCell.Bounds;
+            txtInput.Font = this.Font;
+            txtInput.BackColor = Color.FromKnownColor(KnownColor.Control);
             txtInput.Text = clickedCell.Text;
             txtInput.SelectAll();
             txtInput.Visible = true;
