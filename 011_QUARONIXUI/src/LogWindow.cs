@@ -16,6 +16,7 @@ namespace QUARONIX.UI
         #region Private Fields
         private int _LastFound;
         private int _LastReadLogSize;
+        private string _LastReadLogFile;
         /// <summary>
         /// Maps each TabPage added by AddTab to its log file path.
         /// </summary>
@@ -132,13 +133,14 @@ namespace QUARONIX.UI
             int offset = 0;
 
             // Dont update unless it has changed
-            if (fileSize == _LastReadLogSize)
+            if (fileSize == _LastReadLogSize && logFile == _LastReadLogFile)
             {
                 return;
             }
             // The size is recorded before the empty check, so an empty file is remembered as 0 and
-            // the old text stays shown.
+            // the text is cleared.
             _LastReadLogSize = fileSize;
+            _LastReadLogFile = logFile;
 
             // File big enough?
             if (fileSize > bytesToDisplay)
@@ -149,6 +151,7 @@ namespace QUARONIX.UI
             {   // No. Display all the data
                 if (fileSize <= 0)
                 {
+                    richTextBoxLog.Clear();
                     return;
                 }
                 bytesToDisplay = fileSize;
