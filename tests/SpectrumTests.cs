@@ -24,6 +24,11 @@ namespace QUARONIX.Tests
             double xAxisInc;
             Assert.Equal(new double[] { 3, 0, 7.25 }, SpectrumFile.OpenSpectrumFile(_file, out xAxisInc));
             Assert.Equal(0.5, xAxisInc);
+
+            // A file of bare channel values, with no header, is read whole from its first line.
+            File.WriteAllText(_file, "4\r\n0\r\n9\r\n");
+            Assert.Equal(new double[] { 4, 0, 9 }, SpectrumFile.OpenSpectrumFile(_file, out xAxisInc));
+            Assert.Equal(1.0, xAxisInc);
         }
 
         [Fact]

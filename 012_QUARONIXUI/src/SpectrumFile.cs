@@ -29,12 +29,12 @@ namespace QUARONIX.UI
             {
                 //GENIE has a raw format; check if first entry is numeric
                 string line = reader.ReadLine();
-                // A numeric first line means the raw format: every remaining non-empty line is a
-                // channel, and that first line itself is not stored.
+                // A numeric first line means the raw format: every non-empty line is a
+                // channel, that first line included.
                 if (SysUtilities.IsNumeric(line))
                 {
                     isRaw = true;
-                    rawData = reader.ReadToEnd().Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+                    rawData = (line + "\n" + reader.ReadToEnd()).Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
                     chunkSize = rawData.Length;
                 }
                 else
