@@ -160,6 +160,12 @@ namespace QUARONIX.Tests
                 // The grid shows its row: Mono's list puts no scroll bar in its place.
                 Assert.False(ProgramHarness.Field<ScrollBar>(ProgramHarness.Field<ListViewNF>(grid, "lstGrid"), "h_scroll").Visible);
                 Assert.Equal(5.96, double.Parse(RoiValue(page, "Mean")), 1);
+                // A bound typed in the grid refits the ROI (half a peak has no fit); text that is no number is refused.
+                ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 5, "5.9"));
+                Assert.Equal("-", RoiValue(page, "Mean"));
+                ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 4, "x"));
+                ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 5, "6.1"));
+                Assert.Equal(5.96, double.Parse(RoiValue(page, "Mean")), 1);
                 grid.SetTextMatrix(0, 10, "6.2");
                 ProgramHarness.Call(roi, "grdROIData_CellUpdateDone", null, new UIInputGridCellEventArgs(0, 10, "6.2"));
                 double gain = HandelWrap.GetHandel().GetAcquisitionValue("preamp_gain");

@@ -1000,12 +1000,16 @@ namespace QUARONIX.UI
                 case (int)GRID_COL.Upper:
                     // Converts the typed energy to a bin index. For example, 5.127 / 0.01 = 512.7
                     // becomes bin 513. Convert.ToInt32 rounds exact halves to the even integer.
-                    roiItem.UpperBound = Convert.ToInt32(Double.Parse(e.CellText) / uiSpectrum.XAxisInc);
+                    double upperValue;
+                    if (!Double.TryParse(e.CellText, out upperValue)) { this.ROIUpdateBounds(roiItem, e.CellRow); return; }
+                    roiItem.UpperBound = Convert.ToInt32(upperValue / uiSpectrum.XAxisInc);
                     roiBoundChanged = true;
                     break;
 
                 case (int)GRID_COL.Lower:
-                    roiItem.LowerBound = Convert.ToInt32(Double.Parse(e.CellText) / uiSpectrum.XAxisInc);
+                    double lowerValue;
+                    if (!Double.TryParse(e.CellText, out lowerValue)) { this.ROIUpdateBounds(roiItem, e.CellRow); return; }
+                    roiItem.LowerBound = Convert.ToInt32(lowerValue / uiSpectrum.XAxisInc);
                     roiBoundChanged = true;
                     break;
 
@@ -1021,6 +1025,7 @@ namespace QUARONIX.UI
                 this.ROICheckLimits(ref roiItem);
                 this.ROIUpdateBounds(roiItem, e.CellRow);
                 this.ROIUpdateStatistics(e.CellRow);
+                roiItem = _RoiData[e.CellRow];
 
                 if (e.CellRow == this.CurrentROI) uiSpectrum.ROICursorUpdate(roiItem.LowerBound, roiItem.UpperBound);
             }
