@@ -165,24 +165,24 @@ namespace QUARONIX.ProSpect.GraphPages
         {
             try
             {
-                double num = _Handel.GetAcquisitionValue(acquisitionInputTriggerPosition.AcquisitionTag);
-                acquisitionInputTriggerPosition.AcquisitionValue = num;
-                _lastTriggerPosition = (int) num;
-                num = _Handel.GetAcquisitionValue("trace_trigger_type");
-                _lastTriggerType = (int) num;
+                double value = _Handel.GetAcquisitionValue(acquisitionInputTriggerPosition.AcquisitionTag);
+                acquisitionInputTriggerPosition.AcquisitionValue = value;
+                _lastTriggerPosition = (int) value;
+                value = _Handel.GetAcquisitionValue("trace_trigger_type");
+                _lastTriggerType = (int) value;
                 // With trace trigger scaling the board holds one bit per type, so the combo index
                 // is log2(value) + 1 and a value of 0 maps to index 0; for example 4 gives index
                 // 3.
-                int num2 = (!_Handel.Board.NeedTraceTriggerScaling)
-                               ? ((int) num)
-                               : ((num > 0)
-                                      ? ((int) Math.Log(num, 2) + 1)
+                int comboIndex = (!_Handel.Board.NeedTraceTriggerScaling)
+                               ? ((int) value)
+                               : ((value > 0)
+                                      ? ((int) Math.Log(value, 2) + 1)
                                       : 0);
                 // A value with no matching entry, such as one set outside this page, shows as free
                 // text instead of picking a wrong item.
-                if (num2 >= 0 && num2 < cboTriggerType.Items.Count)
+                if (comboIndex >= 0 && comboIndex < cboTriggerType.Items.Count)
                 {
-                    cboTriggerType.SelectedIndex = num2;
+                    cboTriggerType.SelectedIndex = comboIndex;
                 }
                 else
                 {
@@ -199,14 +199,14 @@ namespace QUARONIX.ProSpect.GraphPages
         {
             try
             {
-                double num = acquisitionInputTriggerPosition.NewValue;
+                double value = acquisitionInputTriggerPosition.NewValue;
                 // Writing only on change avoids a device write and an OnAcquisitionChangesApplied
                 // notice on every data refresh.
-                if (num != _lastTriggerPosition)
+                if (value != _lastTriggerPosition)
                 {
-                    _Handel.SetAcquisitionValue(acquisitionInputTriggerPosition.AcquisitionTag, ref num, _Handel.Board.IsUdxp);
+                    _Handel.SetAcquisitionValue(acquisitionInputTriggerPosition.AcquisitionTag, ref value, _Handel.Board.IsUdxp);
                     OnAcquisitionChangesApplied();
-                    _lastTriggerPosition = (int) num;
+                    _lastTriggerPosition = (int) value;
                 }
             }
             catch (HandelException ex)
@@ -219,17 +219,17 @@ namespace QUARONIX.ProSpect.GraphPages
         {
             try
             {
-                double num = (!_Handel.Board.NeedTraceTriggerScaling)
+                double value = (!_Handel.Board.NeedTraceTriggerScaling)
                                  ? cboTriggerType.SelectedIndex
                                  : ((cboTriggerType.SelectedIndex > 0)
-                                        ? Math.Pow(2, (double) (cboTriggerType.SelectedIndex - 1))
+                                        ? Math.Pow(2, cboTriggerType.SelectedIndex - 1)
                                         : cboTriggerType.SelectedIndex);
-                bool flag = num < 0;
-                if (num != _lastTriggerType && !flag)
+                bool negative = value < 0;
+                if (value != _lastTriggerType && !negative)
                 {
-                    _Handel.SetAcquisitionValue("trace_trigger_type", ref num, _Handel.Board.IsUdxp);
+                    _Handel.SetAcquisitionValue("trace_trigger_type", ref value, _Handel.Board.IsUdxp);
                     OnAcquisitionChangesApplied();
-                    _lastTriggerType = (int) num;
+                    _lastTriggerType = (int) value;
                 }
             }
             catch (HandelException ex)
@@ -247,12 +247,12 @@ namespace QUARONIX.ProSpect.GraphPages
             try
             {
                 bool applyToAll = _Handel.ApplyToAll;
-                double num = 0.0;
+                double value = 0.0;
                 _Handel.ApplyToAll = true;
-                _Handel.SetAcquisitionValue("trace_trigger_enable", ref num, false);
-                num = 1.0;
+                _Handel.SetAcquisitionValue("trace_trigger_enable", ref value, false);
+                value = 1.0;
                 _Handel.ApplyToAll = false;
-                _Handel.SetAcquisitionValue("trace_trigger_enable", ref num, false);
+                _Handel.SetAcquisitionValue("trace_trigger_enable", ref value, false);
                 _Handel.ApplyToAll = applyToAll;
             }
             catch (HandelException ex)

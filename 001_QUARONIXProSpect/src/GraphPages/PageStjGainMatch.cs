@@ -68,62 +68,62 @@ namespace QUARONIX.ProSpect.GraphPages
         /// </summary>
         protected override bool GainMatchIterations(bool isTest)
         {
-            int count = _Handel.Channels.Count;
+            int channelCount = _Handel.Channels.Count;
             UpdateNumberIterations();
-            int num = isTest ? 1 : NumberIterations;
-            bool flag = false;
-            bool flag2 = false;
-            bool flag3 = false;
+            int nbrIterations = isTest ? 1 : NumberIterations;
+            bool yielded = false;
+            bool isMatched = false;
+            bool acquired = false;
             bool doChannelDisable = checkBoxDisableChannel.Checked;
-            bool[] array = new bool[count];
-            InitGainMatch(isTest, ProgressBarTime(num));
-            for (int i = 1; i <= num; i++)
+            bool[] calSkipped = new bool[channelCount];
+            InitGainMatch(isTest, ProgressBarTime(nbrIterations));
+            for (int i = 1; i <= nbrIterations; i++)
             {
                 // Acquire on every pass except pass 1 when existing MCA data is reused; that pass
                 // counts as a finished acquisition.
-                bool flag4 = !checkBoxUseExistingMcaData.Checked || i != 1;
-                bool flag5 = checkBoxOptimizeGain.Checked && i == 1;
-                // A test pass marks every channel in the array before matching.
+                bool acquire = !checkBoxUseExistingMcaData.Checked || i != 1;
+                bool calibrateAnalog = checkBoxOptimizeGain.Checked && i == 1;
+                // A test pass marks every channel as skipped before matching.
                 if (isTest)
                 {
-                    for (int j = 0; j < count; j++)
+                    for (int j = 0; j < channelCount; j++)
                     {
-                        array[j] = true;
+                        calSkipped[j] = true;
                     }
                 }
                 if (!isTest)
                 {
-                    MarkGainMatchIteration(i, num);
-                    AppendDisplay(PageGainMatch.LogCategory.Marker, flag5 ? "Calibrate analog gain." : "Calibrate digital gain");
+                    MarkGainMatchIteration(i, nbrIterations);
+                    AppendDisplay(PageGainMatch.LogCategory.Marker, calibrateAnalog ? "Calibrate analog gain." : "Calibrate digital gain");
                 }
                 try
                 {
-                    if (flag4)
+                    if (acquire)
                     {
                         _Handel.StartRun();
-                        flag = Yield((int) (AcquisitionTime*1000.0));
+                        yielded = Yield((int) (AcquisitionTime*1000.0));
                     }
                     else
                     {
-                        flag = true;
+                        yielded = true;
                     }
-                    if (flag4)
+                    if (acquire)
                     {
                         _Handel.StopRun();
                     }
-                    for (int k = 0; k < count; k++)
+                    for (int k = 0; k < channelCount; k++)
                     {
-                        array[k] |= !flag;
+                        calSkipped[k] |= !yielded;
                     }
-                    flag2 = GainMatch(doChannelDisable, flag5 ? GainCalibration.AnalogGain : GainCalibration.DigitalGain, ref array);
+                    isMatched = GainMatch(doChannelDisable, calibrateAnalog ? GainCalibration.AnalogGain : GainCalibration.DigitalGain, ref calSkipped);
                     // After an analog calibration the result is not taken as final and the channel
                     // marks are cleared, so the loop goes on to the digital pass.
-                    if (flag5 && flag)
+                    if (calibrateAnalog && yielded)
                     {
-                        flag2 = false;
-                        for (int l = 0; l < count; l++)
+                        isMatched = false;
+                        for (int l = 0; l < channelCount; l++)
                         {
-                            array[l] = false;
+                            calSkipped[l] = false;
                         }
                     }
                 }
@@ -131,25 +131,25 @@ namespace QUARONIX.ProSpect.GraphPages
                 {
                     // A run that was started is stopped before the error is reported and the loop
                     // ends.
-                    if (flag4)
+                    if (acquire)
                     {
                         _Handel.StopRun();
                     }
                     OnHandelException(ex);
                     break;
                 }
-                if (flag)
+                if (yielded)
                 {
-                    flag3 = true;
+                    acquired = true;
                 }
                 // Stop on an interrupted acquisition or once matching succeeds.
-                if (!flag || flag2)
+                if (!yielded || isMatched)
                 {
                     break;
                 }
             }
-            StopGainMatch(isTest, flag);
-            return flag3 && flag2 && flag;
+            StopGainMatch(isTest, yielded);
+            return acquired && isMatched && yielded;
         }
 
         /// <summary>
