@@ -96,7 +96,7 @@ namespace QUARONIX.ProSpect
 
             // Five bytes, one per status field read below.
             hardware_status = new byte[5];
-            var koppis = new Dictionary<string, string>();
+            var kvps = new Dictionary<string, string>();
 
             try
             {
@@ -108,16 +108,16 @@ namespace QUARONIX.ProSpect
                 {
                     this.OnHandelException(this, new HandelExceptionEventArgs(exc));
                 }
-                return koppis;
+                return kvps;
             }
 
-            koppis.Add("PIC Status", hardware_status[0].ToString());
-            koppis.Add("DSP Boot Status", hardware_status[1].ToString());
-            koppis.Add("Run State", hardware_status[2].ToString());
-            koppis.Add("DSP BUSY", hardware_status[3].ToString());
-            koppis.Add("DSP RUNERROR", hardware_status[4].ToString());
+            kvps.Add("PIC Status", hardware_status[0].ToString());
+            kvps.Add("DSP Boot Status", hardware_status[1].ToString());
+            kvps.Add("Run State", hardware_status[2].ToString());
+            kvps.Add("DSP BUSY", hardware_status[3].ToString());
+            kvps.Add("DSP RUNERROR", hardware_status[4].ToString());
 
-            return koppis;
+            return kvps;
         }
    
         /// <summary>
@@ -129,7 +129,7 @@ namespace QUARONIX.ProSpect
             int nFippis;
             byte[] board_info;
             bool usesUpdatedBoardInfo = false;
-            var koppis = new Dictionary<string, string>();
+            var kvps = new Dictionary<string, string>();
 
             try
             {
@@ -153,22 +153,22 @@ namespace QUARONIX.ProSpect
                 {
                     this.OnHandelException(this, new HandelExceptionEventArgs(exc));
                 }
-                return koppis;
+                return kvps;
             }
 
-            koppis.Add("Serial Number", _handel.SerialNumber);
-            koppis.Add("PIC Code Variant", board_info[0].ToString());
-            koppis.Add("PIC Code Major Version", board_info[1].ToString());
-            koppis.Add("PIC Code Minor Version", board_info[2].ToString());
-            koppis.Add("DSP Code Variant", board_info[3].ToString());
-            koppis.Add("DSP Code Major Version", board_info[4].ToString());
-            koppis.Add("DSP Code Minor Version", board_info[5].ToString());
-            koppis.Add("DSP Clock Speed", board_info[6].ToString());
-            koppis.Add("Clock Enable Register", "0x" + board_info[7].ToString("X2"));
+            kvps.Add("Serial Number", _handel.SerialNumber);
+            kvps.Add("PIC Code Variant", board_info[0].ToString());
+            kvps.Add("PIC Code Major Version", board_info[1].ToString());
+            kvps.Add("PIC Code Minor Version", board_info[2].ToString());
+            kvps.Add("DSP Code Variant", board_info[3].ToString());
+            kvps.Add("DSP Code Major Version", board_info[4].ToString());
+            kvps.Add("DSP Code Minor Version", board_info[5].ToString());
+            kvps.Add("DSP Clock Speed", board_info[6].ToString());
+            kvps.Add("Clock Enable Register", "0x" + board_info[7].ToString("X2"));
             // Byte 8 is only shown when the count was queried from the board.
             if(!usesUpdatedBoardInfo)
             {
-                koppis.Add("Number of FiPPIs", board_info[8].ToString());
+                kvps.Add("Number of FiPPIs", board_info[8].ToString());
             }
 
             // Values outside 0 to 4 add no Gain Mode entry; the same holds for the other lookups
@@ -176,67 +176,67 @@ namespace QUARONIX.ProSpect
             switch (board_info[9])
             {
                 case 0:
-                    koppis.Add("Gain Mode", "Fixed");
+                    kvps.Add("Gain Mode", "Fixed");
                     break;
                 case 1:
-                    koppis.Add("Gain Mode", "Variable");
+                    kvps.Add("Gain Mode", "Variable");
                     break;
                 case 2:
-                    koppis.Add("Gain Mode", "Variable + Digital");
+                    kvps.Add("Gain Mode", "Variable + Digital");
                     break;
                 case 3:
-                    koppis.Add("Gain Mode", "Switched + Digital");
+                    kvps.Add("Gain Mode", "Switched + Digital");
                     break;
                 case 4:
-                    koppis.Add("Gain Mode", "Ketek High / Low");
+                    kvps.Add("Gain Mode", "Ketek High / Low");
                     break;
             }
             // Bytes 10 and 11 form a little-endian 16-bit mantissa scaled by 2^g over 32768;
             // 0x4000 with g = 1 gives 1.
             var f = (board_info[11] << 8) + board_info[10];
             var g = board_info[12];
-            koppis.Add("Gain", (f / (float)(32768) * Math.Pow(2, g)).ToString());
+            kvps.Add("Gain", (f / (float)(32768) * Math.Pow(2, g)).ToString());
 
             var nyquist = "Nyquist Filter";
             switch (board_info[13])
             {
                 case 0:
-                    koppis.Add(nyquist, "2 MHz");
+                    kvps.Add(nyquist, "2 MHz");
                     break;
                 case 1:
-                    koppis.Add(nyquist, "4 MHz");
+                    kvps.Add(nyquist, "4 MHz");
                     break;
                 case 2:
-                    koppis.Add(nyquist, "10 MHz");
+                    kvps.Add(nyquist, "10 MHz");
                     break;
                 case 3:
-                    koppis.Add(nyquist, "15 MHz");
+                    kvps.Add(nyquist, "15 MHz");
                     break;
             }
             var adc = "ADC Speed Grade";
             switch (board_info[14])
             {
                 case 0:
-                    koppis.Add(adc, "20 MHz");
+                    kvps.Add(adc, "20 MHz");
                     break;
                 case 1:
-                    koppis.Add(adc, "40 MHz");
+                    kvps.Add(adc, "40 MHz");
                     break;
                 case 2:
-                    koppis.Add(adc, "65 MHz");
+                    kvps.Add(adc, "65 MHz");
                     break;
                 case 3:
-                    koppis.Add(adc, "80 MHz");
+                    kvps.Add(adc, "80 MHz");
                     break;
             }
-            koppis.Add("FPGA Speed", board_info[15].ToString());
+            kvps.Add("FPGA Speed", board_info[15].ToString());
             switch (board_info[16])
             {
                 case 0:
-                    koppis.Add("Analog Power Supply", "Local Regulators");
+                    kvps.Add("Analog Power Supply", "Local Regulators");
                     break;
                 case 1:
-                    koppis.Add("Analog Power Supply", "No Local Regulators");
+                    kvps.Add("Analog Power Supply", "No Local Regulators");
                     break;
             }
 
@@ -245,13 +245,13 @@ namespace QUARONIX.ProSpect
             for (int i = 0; i < nFippis; i++)
             {
                 var num = nFippis == 1 ? "" : i.ToString() + " ";
-                koppis.Add("FiPPI " + num + "Decimation", board_info[17 + i * 3].ToString());
-                koppis.Add("FiPPI " + num + "Version", board_info[18 + i * 3].ToString());
-                koppis.Add("FiPPI " + num + "Variant", board_info[19 + i * 3].ToString());
+                kvps.Add("FiPPI " + num + "Decimation", board_info[17 + i * 3].ToString());
+                kvps.Add("FiPPI " + num + "Version", board_info[18 + i * 3].ToString());
+                kvps.Add("FiPPI " + num + "Variant", board_info[19 + i * 3].ToString());
             }
 
             // USB2 only
-            if (_handel.BoardInterface != "usb2") return koppis;
+            if (_handel.BoardInterface != "usb2") return kvps;
 
             try
             {
@@ -261,21 +261,21 @@ namespace QUARONIX.ProSpect
                     _handel.BoardOperation("get_udxp_cpld_version", ref cpld_version);
                     // Version packs major in the top byte, minor in the next, build in the low 16
                     // bits; 0x01020003 reads 1, 2, 3.
-                    koppis.Add("CPLD Major Version", ((cpld_version >> 24) & 0xFF).ToString());
-                    koppis.Add("CPLD Minor Version", ((cpld_version >> 16) & 0xFF).ToString());
-                    koppis.Add("CPLD Build Version", (cpld_version & 0xFFFF).ToString());
+                    kvps.Add("CPLD Major Version", ((cpld_version >> 24) & 0xFF).ToString());
+                    kvps.Add("CPLD Minor Version", ((cpld_version >> 16) & 0xFF).ToString());
+                    kvps.Add("CPLD Build Version", (cpld_version & 0xFFFF).ToString());
                     // The same variable is reused to receive the variant; only its low byte is
                     // shown.
                     _handel.BoardOperation("get_udxp_cpld_variant", ref cpld_version);
-                    koppis.Add("CPLD Variant", (cpld_version & 0xFF).ToString());
+                    kvps.Add("CPLD Variant", (cpld_version & 0xFF).ToString());
                 }
                 else
                 {
                     _handel.BoardOperation("get_usb_version", ref cpld_version);
-                    koppis.Add("USB Major Version", ((cpld_version >> 24) & 0xFF).ToString());
-                    koppis.Add("USB Minor Version", ((cpld_version >> 16) & 0xFF).ToString());
+                    kvps.Add("USB Major Version", ((cpld_version >> 24) & 0xFF).ToString());
+                    kvps.Add("USB Minor Version", ((cpld_version >> 16) & 0xFF).ToString());
                     // Only the low byte is taken as the USB build number.
-                    koppis.Add("USB Build Version", (cpld_version & 0xFF).ToString());
+                    kvps.Add("USB Build Version", (cpld_version & 0xFF).ToString());
                 }
             }
             catch (HandelException exc)
@@ -286,7 +286,7 @@ namespace QUARONIX.ProSpect
                 }
             }
 
-            return koppis;
+            return kvps;
         }
 
         private void DisplayStatus()

@@ -187,7 +187,7 @@ namespace QUARONIX.Components {
             get { return _activeIndex; }
             set {
                 if(value != _activeIndex) {
-                    bool isInitialChannel = _activeIndex != HandelChannels.INVALID;
+                    bool hadActiveChannel = _activeIndex != HandelChannels.INVALID;
 
                     if(value >= Count || value < 0) {
                         throw new HandelException("Trying to set active channel to invalid index {0}", value);
@@ -196,15 +196,15 @@ namespace QUARONIX.Components {
                     _activeIndex = value;
 
                     int newModuleIndex = ModuleIndex(value);
-                    bool isNewModuleFirstChanInModule = (ActiveModuleIndex != newModuleIndex);
+                    bool moduleChanged = (ActiveModuleIndex != newModuleIndex);
                     ActiveModuleIndex = newModuleIndex;
 
-                    if(isInitialChannel) {
+                    if(hadActiveChannel) {
                         if(ChannelUpdated != null) {
                             ChannelUpdated(this, new System.EventArgs());
                         }
 
-                        if(isNewModuleFirstChanInModule) {
+                        if(moduleChanged) {
                             if(ModuleUpdated != null) {
                                 ModuleUpdated(this, new System.EventArgs());
                             }

@@ -310,21 +310,21 @@ namespace QUARONIX.UI
 
                 for (int n = 1; n < settingsInfo.Length; n++)
                 {
-                    string roiIssue = settingsInfo[n]; // read the entire line
+                    string roiLine = settingsInfo[n]; // read the entire line
 
-                    string[] issueLine = roiIssue.Split('\t');
+                    string[] roiFields = roiLine.Split('\t');
 
                     // A short line stops the restore. ROIs added from earlier lines stay in place,
                     // and no row is highlighted.
-                    if (issueLine.Length < 6) return;
+                    if (roiFields.Length < 6) return;
 
                     // Field 0 (the colour) is written but not read back. Colours are reassigned
                     // from position in SetRoiColor.
-                    bool fLock = bool.Parse(issueLine[1]);
-                    bool fAccept = bool.Parse(issueLine[2]);
-                    int loBound = int.Parse(issueLine[3]);
-                    int hiBound = int.Parse(issueLine[4]);
-                    double calibration = double.Parse(issueLine[5]);
+                    bool fLock = bool.Parse(roiFields[1]);
+                    bool fAccept = bool.Parse(roiFields[2]);
+                    int loBound = int.Parse(roiFields[3]);
+                    int hiBound = int.Parse(roiFields[4]);
+                    double calibration = double.Parse(roiFields[5]);
 
                     // This overload takes the upper bound before the lower one. ROIUpdateBounds
                     // orders them anyway.
@@ -343,7 +343,7 @@ namespace QUARONIX.UI
         {
             int roiCount = 0;
             const string FORMAT = "{0} {1} = {2}\r\n";
-            StringBuilder roiLot = new StringBuilder();
+            StringBuilder roiInfo = new StringBuilder();
             string roiName;
 
             foreach (RoiData roi in _RoiData)
@@ -352,17 +352,17 @@ namespace QUARONIX.UI
 
                 // Values are copied from the grid text, so they appear as displayed, scaled to
                 // energy or "-" after a failed fit. ROI names are zero-based.
-                roiLot.AppendFormat(FORMAT, roiName, "Lower", grdROIData.TextMatrix(roiCount, (int)GRID_COL.Lower));
-                roiLot.AppendFormat(FORMAT, roiName, "Upper", grdROIData.TextMatrix(roiCount, (int)GRID_COL.Upper));
-                roiLot.AppendFormat(FORMAT, roiName, "OCR", grdROIData.TextMatrix(roiCount, (int)GRID_COL.OCR));
-                roiLot.AppendFormat(FORMAT, roiName, "Mean", grdROIData.TextMatrix(roiCount, (int)GRID_COL.Mean));
-                roiLot.AppendFormat(FORMAT, roiName, "FWHM", grdROIData.TextMatrix(roiCount, (int)GRID_COL.FWHM));
-                roiLot.AppendFormat(FORMAT, roiName, "Calib", grdROIData.TextMatrix(roiCount, (int)GRID_COL.CalEnergy));
+                roiInfo.AppendFormat(FORMAT, roiName, "Lower", grdROIData.TextMatrix(roiCount, (int)GRID_COL.Lower));
+                roiInfo.AppendFormat(FORMAT, roiName, "Upper", grdROIData.TextMatrix(roiCount, (int)GRID_COL.Upper));
+                roiInfo.AppendFormat(FORMAT, roiName, "OCR", grdROIData.TextMatrix(roiCount, (int)GRID_COL.OCR));
+                roiInfo.AppendFormat(FORMAT, roiName, "Mean", grdROIData.TextMatrix(roiCount, (int)GRID_COL.Mean));
+                roiInfo.AppendFormat(FORMAT, roiName, "FWHM", grdROIData.TextMatrix(roiCount, (int)GRID_COL.FWHM));
+                roiInfo.AppendFormat(FORMAT, roiName, "Calib", grdROIData.TextMatrix(roiCount, (int)GRID_COL.CalEnergy));
 
                 roiCount++;
             }
 
-            return roiLot.ToString();
+            return roiInfo.ToString();
         }
 
         #endregion
