@@ -227,7 +227,7 @@ namespace QUARONIX.QuickConfig
                 // The timeout defaults to 100 when no numeric UdpTimeout was stored. The search
                 // order fixes the order of grid rows. Within one board type, rows follow the
                 // interface location.
-                List<Device> usbDevices = UdpTimeout.HasValue ? HandelDevices.FindDevices(board, UdpTimeout.Value, false) : HandelDevices.FindDevices(board, 100, false);
+                List<Device> usbDevices = UdpTimeout.HasValue ? HandelDevices.FindDevices(board, UdpTimeout.Value, false) : HandelDevices.FindDevices(board, FalconxDiscover.DEFAULT_UDP_TIMEOUT, false);
                 usbDevices.Sort(DeviceSort.CompareInterfaceLocation);
                 foreach (var device in usbDevices)
                     bw.ReportProgress(0, device);

@@ -143,7 +143,7 @@ namespace QUARONIX.Components
         }
 
         //----------------------------------------------------------------------------//
-        public static List<Device> FindDevices(BoardType type, int udpTimeout = 100, bool skipRs232 = false)
+        public static List<Device> FindDevices(BoardType type, int udpTimeout = FalconxDiscover.DEFAULT_UDP_TIMEOUT, bool skipRs232 = false)
         {
             switch (type)
             {
@@ -338,7 +338,7 @@ namespace QUARONIX.Components
             {
                 // All discovered boards share the fixed port 8756 and a 1000 ms timeout; the type
                 // argument is ignored and falconxn is used.
-                Device new_dev = new Device(BoardType.falconxn, discovery.NumberChannels, discovery.IpAddress, 8756, 1000);
+                Device new_dev = new Device(BoardType.falconxn, discovery.NumberChannels, discovery.IpAddress, FalconxDiscover.Xn.InetPort, FalconxDiscover.Xn.InetTimeout);
                 new_dev.InstanceID = discovery.SerialNumber;
                 new_dev.ProductName = discovery.ProductName;
                 devices.Add(new_dev);

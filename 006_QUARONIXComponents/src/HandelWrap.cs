@@ -1035,7 +1035,7 @@ namespace QUARONIX.Components
             {
                 // Error 321 falls back to reset. Other Handel errors are caught as well and leave
                 // the name empty, which also ends as reset.
-                if (ex.ErrorCode == 321) //preamp_type
+                if (ex.ErrorCode == HandelError.QUARONIX_NOT_FOUND) //preamp_type
                 {
                     detectorName = new StringBuilder("reset"); //set to reset mode as default, for backward compatibility
                 }
@@ -1088,7 +1088,7 @@ namespace QUARONIX.Components
             {
                 // Error 306 means no serial number. The cache is set to null so the property asks
                 // again next time.
-                if (ex.ErrorCode == 306)
+                if (ex.ErrorCode == HandelError.QUARONIX_BAD_NAME)
                 {
                     _channels.SerialNumber = null;
                     return string.Empty;
@@ -1472,7 +1472,7 @@ namespace QUARONIX.Components
 	    /// <param name="iniFile">INI file to load</param>
 	    /// <param name="logFile">log file path name</param>
 	    /// <param name="loggingLevel">initialize logging during startup</param>
-	    public void InitializeHandel(string iniFile, string logFile, int loggingLevel = 4)
+	    public void InitializeHandel(string iniFile, string logFile, int loggingLevel = QUARONIX_MD_DEBUG)
 	    {
 		    LoadIniFile(iniFile, logFile, loggingLevel);
 		    StartSystem();
@@ -1886,10 +1886,10 @@ namespace QUARONIX.Components
             {
                 // Only certain failed or not found errors are valid, so make sure those are handled okay
                 // "Firmware done failed", "Gets for soft values are invalid", "Couldn't determine firmware max order"
-                if (e.ErrorCode == 321 
-                    || e.ErrorCode == 604 
-                    || e.ErrorCode == 603 
-                    || e.ErrorCode == 306)
+                if (e.ErrorCode == HandelError.QUARONIX_NOT_FOUND 
+                    || e.ErrorCode == HandelError.QUARONIX_UNKNOWN_VALUE 
+                    || e.ErrorCode == HandelError.QUARONIX_NOSUPPORT_VALUE 
+                    || e.ErrorCode == HandelError.QUARONIX_BAD_NAME)
                 {
                     // These codes make the method return 0 with notFound set instead of throwing.
                     // Callers that don't pass the flag cannot tell a missing value from a real 0.
@@ -1920,7 +1920,7 @@ namespace QUARONIX.Components
             catch (HandelException exception)
             {
                 // "Firmware Done Failed" and "Gets for soft values are invalid" errors are okay.
-                if (exception.ErrorCode != 321 && exception.ErrorCode != 604)
+                if (exception.ErrorCode != HandelError.QUARONIX_NOT_FOUND && exception.ErrorCode != HandelError.QUARONIX_UNKNOWN_VALUE)
                 {
                     throw new HandelException("Removing acquisition value of " + acqName + "\r\n" + exception.Message, exception);
                 }
@@ -2414,7 +2414,7 @@ namespace QUARONIX.Components
 				    // failures then a success mean four reads and about 300 ms of sleeping. Six
 				    // failures in a row give up after roughly 500 ms.
 				    int status = quaronixGetRunData(Channels.Alias(channelIndex), "mca", mcaData);
-				    if (status != 691 && !HandelError.IsSuccess(status))
+				    if (status != HandelError.QUARONIX_NO_SPECTRUM && !HandelError.IsSuccess(status))
 				    {
 					    for (int retry = 0; !HandelError.IsSuccess(status) && retry < 5; retry++)
 					    {
@@ -2447,7 +2447,7 @@ namespace QUARONIX.Components
 				    // whatever the buffer holds. Any other failure drops the cached status, leaves
 				    // the wrapper in Error and rethrows. The rethrow keeps only the error code,
 				    // not the inner exception.
-				    if (ex.ErrorCode == 691)
+				    if (ex.ErrorCode == HandelError.QUARONIX_NO_SPECTRUM)
 				    {
 					    ResetStatus();
 				    }
@@ -3006,7 +3006,7 @@ namespace QUARONIX.Components
 		    {
 			    // A 691 returns the buffer as it stands. In the uint path that happens before the
 			    // copy, so the result is all zeros.
-			    if (ex.ErrorCode == 691)
+			    if (ex.ErrorCode == HandelError.QUARONIX_NO_SPECTRUM)
 			    {
 				    return scaData;
 			    }

@@ -176,7 +176,7 @@ namespace QUARONIX.Components
 			catch (HandelException ex)
 			{
 				// Only error code 11 is ignored; any other board error propagates.
-				if (ex.ErrorCode != 11)
+				if (ex.ErrorCode != HandelError.QUARONIX_NOT_ACTIVE)
 				{
 					throw;
 				}
@@ -198,7 +198,7 @@ namespace QUARONIX.Components
 			}
 			catch (HandelException ex)
 			{
-				if (ex.ErrorCode != 11)
+				if (ex.ErrorCode != HandelError.QUARONIX_NOT_ACTIVE)
 				{
 					throw;
 				}

@@ -313,7 +313,7 @@ namespace QUARONIX.ProSpect.GraphPages
             {
                 // Error 610 is logged as a timed-out read and otherwise dropped, so no error
                 // dialog is shown for it; every other Handel error goes through OnHandelException.
-                if (ex.ErrorCode == 610)
+                if (ex.ErrorCode == HandelError.QUARONIX_TIMEOUT)
                 {
                     log.Warnf("Timed out reading {0} oscilloscope points", acqTraceCount.Text);
                     return;
