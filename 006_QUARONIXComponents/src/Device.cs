@@ -169,7 +169,7 @@ namespace QUARONIX.Components
             {
                 return this.InstanceID;
             }
-            return string.Format("Device type {0}, variant {1}, interface {2}, location {3}", (object)this.Type, (object)this.Variant, (object)this.Interface, (object)this.Location);
+            return string.Format("Device type {0}, variant {1}, interface {2}, location {3}", this.Type, this.Variant, this.Interface, this.Location);
         }
     }
 

@@ -22,7 +22,7 @@ namespace QUARONIX.Components
         /// </returns>
         public static int? FindPmtTriggerModule(HandelWrap handel)
         {
-            var codevar = (int)0;
+            var codevar = 0;
 
             var pmtTriggerModuleIndex = ((int?)null);
 

@@ -539,7 +539,7 @@ namespace QUARONIX.ProSpect.ConfigPages
         /// </summary>
         void UpdateFippi(double fippi)
         {
-            int decimation = (int)_Handel.GetParameter("DECIMATION");
+            int decimation = _Handel.GetParameter("DECIMATION");
             groupBoxFippi.Text = groupBoxFippi.Tag + string.Format("(DECIMATION: {0})", decimation);
 
             UpdateAcqVal(acquisitionInputClockSpeed);

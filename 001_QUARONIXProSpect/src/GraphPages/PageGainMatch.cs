@@ -665,7 +665,7 @@ namespace QUARONIX.ProSpect.GraphPages
             this.xAxisChannels.CustomDivisions.Clear();
             for (int i = 0; i < this._Handel.Channels.Count; i++)
             {
-                this.xAxisChannels.CustomDivisions.Add(new AxisCustomDivision((double)i, i.ToString()));
+                this.xAxisChannels.CustomDivisions.Add(new AxisCustomDivision(i, i.ToString()));
                 this.xAxisChannels.CustomDivisions[i].TickVisible = false;
             }
         }
@@ -786,12 +786,12 @@ namespace QUARONIX.ProSpect.GraphPages
             {
                 if (fitted[i])
                 {
-                    scatterPlotEnergy.PlotXYAppend((double)i, values[i]);
+                    scatterPlotEnergy.PlotXYAppend(i, values[i]);
                 }
                 else
                 {
                     values[i] = this._CalPeakEnergy;
-                    scatterPlotFailed.PlotXYAppend((double)i, values[i]);
+                    scatterPlotFailed.PlotXYAppend(i, values[i]);
                 }
             }
             this._MeanEnergies = values;

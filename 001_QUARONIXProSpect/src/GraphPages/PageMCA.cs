@@ -269,7 +269,7 @@ namespace QUARONIX.ProSpect.GraphPages
             statControls[(int)HandelStatistics.Realtime].AcquisitionValue = statVals[(int)HandelStatistics.Realtime];
             // Live time comes from the index chosen per board in InitHandelDependentUI, energy or
             // fast live time, and is shown in the same control either way.
-            statControls[(int)HandelStatistics.EnergyLivetime].AcquisitionValue = statVals[(int)(_livetimeIndex)];
+            statControls[(int)HandelStatistics.EnergyLivetime].AcquisitionValue = statVals[_livetimeIndex];
 
             // Dead time is 100 - 100*OCR/ICR, rounded to one decimal; e.g. ICR 20000 and OCR 15000
             // give 25.0%. A NaN or zero ICR, or OCR above ICR, shows 0 instead of a negative or

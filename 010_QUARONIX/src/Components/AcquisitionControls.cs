@@ -318,7 +318,7 @@ namespace QUARONIX.Components
             // only their children are searched.
             if (control.GetType() == typeof(AcquisitionInput))
             {
-                Add((AcquisitionInput)(Control)control);
+                Add((AcquisitionInput)control);
                 // The children of a matched input are not searched.
                 return;
             }
