@@ -235,7 +235,6 @@ namespace QUARONIX.UI
                     }
                 }
             } while (iStartPos >= 0);
-            sTheText = null;
         }
 
         private void cmdFindNext_Click(object sender, EventArgs e)

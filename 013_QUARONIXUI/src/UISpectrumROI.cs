@@ -753,16 +753,13 @@ namespace QUARONIX.UI
         private static Color ROIColors(int roiIndex)
         {
             // Collect all color property names
-            Color defaultColor = Color.Blue;
-
             const int SKIP = 10; // skip the "blue" and whatever else wuold conflict with the Gaussian curve color scheme
             PropertyInfo[] propertiesInfo = typeof(System.Drawing.Color).GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly);
             // Takes the public static Color properties, skips the first SKIP of them, and wraps
             // around by position. With P properties, ROI k gets property (k mod (P - 10)) + 10, so
             // colours repeat after P - 10 ROIs. Colour depends only on position, so deleting an
             // ROI recolours the ones after it.
-            Color roiColor = (Color)propertiesInfo[roiIndex % (propertiesInfo.Length - SKIP) + SKIP].GetValue(null, null);
-            return roiColor;
+            return (Color)propertiesInfo[roiIndex % (propertiesInfo.Length - SKIP) + SKIP].GetValue(null, null);
         }
 
         /// <summary>
