@@ -326,15 +326,8 @@ namespace QUARONIX.UI
 
             // The text box shows an alias, so the channel that carries it is chosen. A number that
             // is no channel's alias is taken as an index, which ChangeChannel clamps.
-            newChannelIndex = typedAlias;
-            for (int i = 0; i < _Handel.Channels.Count; i++)
-            {
-                if (_Handel.Channels.Alias(i) == typedAlias)
-                {
-                    newChannelIndex = i;
-                    break;
-                }
-            }
+            newChannelIndex = _Handel.Channels.IndexFromAlias(typedAlias);
+            if (newChannelIndex == QUARONIX.Components.HandelChannels.INVALID) { newChannelIndex = typedAlias; }
 
             // update to new channel, handel ccall-back will update display
             ChangeChannel(newChannelIndex);
