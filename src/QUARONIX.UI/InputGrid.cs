@@ -531,9 +531,9 @@ namespace QUARONIX.UI
         {
             ListViewItem.ListViewSubItem clickedCell = lstGrid.Items[clickedRow].SubItems[clickedCol];
             // The editor is laid over the cell; selecting all makes typing replace the old text.
+            // The editor starts plain again: an earlier edit left it bold and yellow.
+            InitializeInputTextBox();
             txtInput.Bounds = clickedCell.Bounds;
-            txtInput.Font = this.Font;
-            txtInput.BackColor = Color.FromKnownColor(KnownColor.Control);
             txtInput.Text = clickedCell.Text;
             txtInput.SelectAll();
             txtInput.Visible = true;
