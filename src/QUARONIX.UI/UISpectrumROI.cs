@@ -991,22 +991,23 @@ namespace QUARONIX.UI
             // only lower and upper are applicable - but then only within limits
             if (roiItem.Locked) if (e.CellCol == (int)GRID_COL.Upper || e.CellCol == (int)GRID_COL.Lower) return;
 
+            // A bound that is no number is refused, and the cell shows the bound again.
+            double bound = 0;
+            if (e.CellCol == (int)GRID_COL.Upper || e.CellCol == (int)GRID_COL.Lower)
+                if (!Double.TryParse(e.CellText, out bound)) { this.ROIUpdateBounds(roiItem, e.CellRow); return; }
+
             bool roiBoundChanged = false;
             switch (e.CellCol)
             {
                 case (int)GRID_COL.Upper:
                     // Converts the typed energy to a bin index. For example, 5.127 / 0.01 = 512.7
                     // becomes bin 513. Convert.ToInt32 rounds exact halves to the even integer.
-                    double upperValue;
-                    if (!Double.TryParse(e.CellText, out upperValue)) { this.ROIUpdateBounds(roiItem, e.CellRow); return; }
-                    roiItem.UpperBound = Convert.ToInt32(upperValue / uiSpectrum.XAxisInc);
+                    roiItem.UpperBound = Convert.ToInt32(bound / uiSpectrum.XAxisInc);
                     roiBoundChanged = true;
                     break;
 
                 case (int)GRID_COL.Lower:
-                    double lowerValue;
-                    if (!Double.TryParse(e.CellText, out lowerValue)) { this.ROIUpdateBounds(roiItem, e.CellRow); return; }
-                    roiItem.LowerBound = Convert.ToInt32(lowerValue / uiSpectrum.XAxisInc);
+                    roiItem.LowerBound = Convert.ToInt32(bound / uiSpectrum.XAxisInc);
                     roiBoundChanged = true;
                     break;
 
