@@ -42,13 +42,13 @@ namespace QUARONIX.Components.HandelConfiguration
         }
 
         /// <summary>
-        /// A null type returns false, and udxp and falconxn also return false. Every other known type
-        /// needs a firmware file.
+        /// A null type returns false; otherwise the board's own rule (Board.NeedsFdd) decides, so
+        /// udxp and falconxn need no firmware file.
         /// </summary>
         public static bool IsFirmwareRequired(BoardType? type)
         {
             if (type.HasValue)
-                return type.Value == BoardType.udxp || type.Value == BoardType.falconxn ? false : true;
+                return new Board(type.Value, BoardVariant.none).NeedsFdd;
             return false;
         }
 
