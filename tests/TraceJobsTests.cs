@@ -31,10 +31,12 @@ namespace QUARONIX.Tests
             declaring.GetMethod(handler, Private).Invoke(page, new object[] { null, EventArgs.Empty });
         }
 
-        [Fact]
-        public void TraceOfEachTypeWithIntervalTriggerAndAdjustedOffset()
+        [Theory]
+        [InlineData("udxp.ini", 4096)]
+        [InlineData("stj.ini", 8192)]
+        public void TraceOfEachTypeWithIntervalTriggerAndAdjustedOffset(string sample, int samples)
         {
-            FMain form = ProgramHarness.Open("udxp.ini");
+            FMain form = ProgramHarness.Open(sample);
             try
             {
                 var page = Assert.IsType<PageAdcTrigger>(Show(form, "_PageADC"));
@@ -44,7 +46,7 @@ namespace QUARONIX.Tests
 
                 interval.Text = "0.1";
                 traceType.SelectedIndex = traceType.Items.Count - 1;
-                Assert.Equal(4096, page.Spectrum.MainSpectrum.Length);
+                Assert.Equal(samples, page.Spectrum.MainSpectrum.Length);
                 Assert.Equal(traceType.Text + " (Arb. Units)", page.Spectrum.YCaption);
                 Assert.Equal("0.1", interval.Text);
 
@@ -57,6 +59,13 @@ namespace QUARONIX.Tests
                 ProgramHarness.Find<AcquisitionInput>(page, "acquisitionInputADCOffset").Text = "1000";
                 Click(page, typeof(PageAdcTrigger), "buttonAdjustOffsets_Click");
                 Assert.Equal(1000, handel.GetParameter("SETOFFADC"));
+
+                // Within the module a new channel reads the trace that the last run captured.
+                int dialogs = 0;
+                using (ProgramHarness.AnswerDialogs(dialog => { dialogs++; dialog.Close(); return true; }))
+                    ProgramHarness.Find<ChannelSelector>(form, "channelSelector").Next();
+                Assert.Equal(0, dialogs);
+                Assert.Equal(samples, page.Spectrum.MainSpectrum.Length);
             }
             finally
             {

@@ -1613,7 +1613,8 @@ EXPORT int quaronixDoSpecialRun(int detChan, const char *name, double *info)
 			us = ns / 1000.0;
 			n = is_udxp() || board == B_DXPX10P ? 4096 : 8192;
 		}
-		make_trace(c, name, n, us);
+		/* One run captures the whole module: each channel's trace from its own state. */
+		for (int i = mods[c->module].first; i < mods[c->module].first + mods[c->module].nch; i++) make_trace(&chans[i], name, n, us);
 	} else if (!strcmp(name, "baseline_history")) {
 		/* Baseline samples around zero with a slow drift, one per baseline event. */
 		free(c->hist);
