@@ -162,13 +162,21 @@ namespace QUARONIX.Tests
             {
                 foreach (string label in new[] { "toolStripStatusLabelIniPath", "toolStripStatusLabelFddPath" })
                     ProgramHarness.Call(form, "toolStripStatusLabelClick", Field(form, label), EventArgs.Empty);
-                ProgramHarness.PumpUntil(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 2, 3000);
+                ProgramHarness.Call(form, "mnuToolsDiagnostics_Click", null, EventArgs.Empty);
+                var window = ProgramHarness.Field<LogWindow>(form, "_LogWindow");
+                ProgramHarness.Field<TabControl>(window, "tabLog").SelectedIndex = 1; // the board library's log
+                window.RefreshLog();
+                string log = ProgramHarness.Field<ToolStripStatusLabel>(window, "statusLabelLogFile").Text;
+                ProgramHarness.Call(window, "statusLabelLogFile_Click", null, EventArgs.Empty);
+                ProgramHarness.PumpUntil(() => File.Exists(opened) && File.ReadAllLines(opened).Length == 3, 3000);
                 string samples = Path.GetDirectoryName(ProgramHarness.Sample("mercury.ini"));
-                Assert.Equal(new[] { samples, samples }, File.ReadAllLines(opened));
+                string logOpened = Win32API.CanOpenFileType(log) ? log : Path.GetDirectoryName(log);
+                Assert.Equal(new[] { samples, samples, logOpened }, File.ReadAllLines(opened));
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
+                ((Form)Field(form, "_LogWindow")).Dispose();
                 ProgramHarness.Close(form);
                 Directory.Delete(dir, true);
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Text;
 using System.Runtime.InteropServices;
 using System.IO;
@@ -51,6 +52,18 @@ namespace QUARONIX.Components
 			if (Executable.Length == 0) return false;
 
 			return true;
+		}
+
+		/// <summary>
+		/// Opens a file or folder as the desktop does. Mono's shell-execute never reaches the
+		/// desktop opener, so under Mono the path is handed to xdg-open.
+		/// </summary>
+		public static void OpenWithShell(string path)
+		{
+			if (Type.GetType("Mono.Runtime") != null)
+				Process.Start("xdg-open", "\"" + path + "\"");
+			else
+				Process.Start(path);
 		}
 
 		public static void LockWindow(IntPtr handle)

@@ -1987,25 +1987,13 @@ namespace QUARONIX.ProSpect
             {
                 if (Win32API.CanOpenFileType(fileName))
                 {
-                    OpenWithShell(fileName);
+                    Win32API.OpenWithShell(fileName);
                 }
                 else
                 {
-                    OpenWithShell(Path.GetDirectoryName(fileName));
+                    Win32API.OpenWithShell(Path.GetDirectoryName(fileName));
                 }
             }
-        }
-
-        /// <summary>
-        /// Opens a file or folder as the desktop does. Mono's shell-execute never reaches the
-        /// desktop opener, so under Mono the path is handed to xdg-open.
-        /// </summary>
-        private static void OpenWithShell(string path)
-        {
-            if (Type.GetType("Mono.Runtime") != null)
-                Process.Start("xdg-open", "\"" + path + "\"");
-            else
-                Process.Start(path);
         }
 
         private void configurationWizardToolStripMenuItem_Click(object sender, EventArgs e)

@@ -354,12 +354,12 @@ namespace QUARONIX.UI
             {
                 if (Win32API.CanOpenFileType(fullPath))
                 {
-                    Process.Start(fullPath);
+                    Win32API.OpenWithShell(fullPath);
                 }
                 else
                 {
                     // Opens the folder when the file type cannot be opened.
-                    Process.Start(Path.GetDirectoryName(fullPath));
+                    Win32API.OpenWithShell(Path.GetDirectoryName(fullPath));
                 }
             }
         }
