@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
