@@ -79,6 +79,8 @@ namespace QUARONIX.Tests
                 var start = ProgramHarness.Find<Button>(page, "cmdStart");
                 var progress = ProgramHarness.Find<QUARONIX.UI.ProgressBar>(page, "prgChar");
                 Assert.Equal("No Characterization Data", progress.Caption);
+                int completed = 0;
+                page.CharacterizationCompleted += delegate { completed++; };
 
                 Click(ProgramHarness.Field<PageDetectorBase>(form, "_PageDetector"), "cmdCharacterize_Click");
                 Assert.Same(page.Parent, ProgramHarness.Find<TabControl>(form, "tabGraph").SelectedTab);
@@ -87,11 +89,25 @@ namespace QUARONIX.Tests
                 Assert.True(ProgramHarness.PumpUntil(() => start.Text == "Characterize", 6000));
                 Assert.Equal(256, page.Spectrum.MainSpectrum.Length);
                 Assert.False(progress.Visible);
+                Assert.Equal(1, completed);
 
                 Click(page, "cmdStart_Click");
                 Click(page, "cmdStart_Click");
                 Assert.Equal("Characterization Failed", progress.Caption);
                 Assert.Equal(0, page.Spectrum.MainSpectrum.Length);
+                ProgramHarness.Pump(500);
+                Assert.Equal(2, completed);
+
+                // A stop the board refuses leaves the run going, its Cancel button usable, until it ends.
+                Click(page, "cmdStart_Click");
+                var channel = ProgramHarness.Field<System.Collections.Generic.List<HandelChannels.Channel>>(HandelWrap.GetHandel().Channels, "_channels")[HandelWrap.GetHandel().Channels.ActiveIndex];
+                channel.alias += 100;
+                using (ProgramHarness.AnswerDialogs(dialog => (dialog.DialogResult = DialogResult.Cancel) != DialogResult.None))
+                    Click(page, "cmdStart_Click");
+                channel.alias -= 100;
+                Assert.Equal("Cancel", start.Text);
+                Assert.True(start.Enabled);
+                Assert.True(ProgramHarness.PumpUntil(() => start.Text == "Characterize", 6000));
             }
             finally
             {

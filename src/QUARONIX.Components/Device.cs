@@ -65,8 +65,7 @@ namespace QUARONIX.Components
         /// <param name="slot"></param>
         public Device(BoardType type, int device_number, int bus, int slot)
         {
-            // device_number is not passed on, so Number stays zero for boards built this way.
-            this.Initialize(type, Interface.pxi, BoardVariant.none, 0, bus, slot, 0, 0, 0, null, 0, 0);
+            this.Initialize(type, Interface.pxi, BoardVariant.none, device_number, bus, slot, 0, 0, 0, null, 0, 0);
         }
 
         /// <summary>

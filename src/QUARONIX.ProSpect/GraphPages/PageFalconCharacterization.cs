@@ -183,10 +183,24 @@ namespace QUARONIX.ProSpect.GraphPages
 
         public override void StopRun()
         {
-            // Stopping is set before the stop command so the button is disabled while it runs.
+            // Stopping is set before the stop command so the button is disabled while it runs; the
+            // poll timer stops so no later tick finalizes the run a second time.
             State = CharacterizationState.Stopping;
+            _UpdateTimer.Stop();
 
-            _Handel.DoSpecialRun("detc-stop", null, false);
+            try
+            {
+                _Handel.DoSpecialRun("detc-stop", null, false);
+            }
+            catch (HandelException e)
+            {
+                // The run goes on: the button is Cancel again and polling resumes.
+                OnHandelException(e);
+                State = CharacterizationState.Characterizing;
+                cmdStart.Enabled = true;
+                _UpdateTimer.Start();
+                return;
+            }
 
             FinalizeCharacterization();
         }
